@@ -1,0 +1,89 @@
+using System;
+using ICSharpCode.SharpZipLib.Zip;
+using System.IO;
+
+namespace TorraDex.Platform.UpdateLib.Helper
+{
+    /// <summary>
+    /// 解压功能(解压压缩文件到指定目录)
+    /// </summary>
+    internal class ZipHelper
+    {
+        internal static void UnZipFile(string sourceZip, string targetPath)
+        {
+            string basePath = Path.GetFullPath(string.IsNullOrEmpty(targetPath) ? "." : targetPath)
+                .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            using (ZipInputStream s = new ZipInputStream(File.OpenRead(sourceZip)))
+            {
+                ZipEntry theEntry;
+                while ((theEntry = s.GetNextEntry()) != null)
+                {
+                    string directoryName = Path.GetDirectoryName(theEntry.Name);
+                    string fileName = Path.GetFileName(theEntry.Name);
+
+                    // create directory 
+                    string target = Path.Combine(targetPath, directoryName);
+                    string fullPath = Path.Combine(target, fileName);
+
+                    if (!IsWithin(basePath, target) || !IsWithin(basePath, fullPath))
+                        throw new InvalidDataException("Zip entry is outside the target directory: " + theEntry.Name);
+
+                    var dirExist = Directory.Exists(target);
+                    if (!dirExist)
+                        Directory.CreateDirectory(target);
+
+                    if (!string.IsNullOrEmpty(fileName))
+                    {
+                        //创建目标文件stream，FileStream用于读写文件
+                        FileStream streamWriter = null;
+                        try
+                        {
+                            streamWriter = File.Create(fullPath);
+                            streamWriter.Seek(0, SeekOrigin.Begin);
+
+                            //分段写 break; If file size is negative or 0, EOF=> break;
+                            long block = 2048;
+                            long view = s.Length / 2048;
+                            long remain = s.Length % block;
+
+                            int n = 0;
+                            while (true)
+                            {
+                                byte[] data = new byte[0];
+                                if (view > n)
+                                    data = new byte[block];
+                                else
+                                    data = new byte[remain];
+
+                                block = s.Read(data, 0, data.Length);
+                                if (block > 0)
+                                {
+                                    streamWriter.Write(data, 0, data.Length);
+                                }
+                                else
+                                    break;
+                                n++;
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            throw e;
+                        }
+                        finally
+                        {
+                            if (streamWriter != null)
+                                streamWriter.Close();
+                        }
+                    }
+                }
+            }
+        }
+
+        private static bool IsWithin(string basePath, string path)
+        {
+            string full = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            return full.Equals(basePath, StringComparison.OrdinalIgnoreCase)
+                || full.StartsWith(basePath + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}
