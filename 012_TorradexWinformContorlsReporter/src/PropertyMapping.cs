@@ -6,7 +6,6 @@ using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraPrinting;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.XtraReports.Wizards;
 using DevExpress.XtraPrinting.BarCode;
 using System.Drawing.Drawing2D;
 using DevExpress.XtraCharts;

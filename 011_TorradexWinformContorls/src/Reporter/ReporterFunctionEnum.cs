@@ -6,6 +6,10 @@ namespace Torradex.Winform.Contorls.Reporter
     public enum ReporterFunctionEnum
     {
         /// <summary>
+        /// 无。
+        /// </summary>
+        None = 0x00,
+        /// <summary>
         /// 显示菜单栏。
         /// </summary>
         ShowMenu = 0x01,
