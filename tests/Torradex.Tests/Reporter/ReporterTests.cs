@@ -24,8 +24,10 @@ namespace Torradex.Tests.Reporter
         static void WhenShown<T>(Action<T> act) where T : Form
         {
             EventHandler idle = null;
+            System.Threading.Thread thread = System.Threading.Thread.CurrentThread;
             idle = (s, e) =>
             {
+                if (System.Threading.Thread.CurrentThread != thread) return;
                 T form = Application.OpenForms.OfType<T>().FirstOrDefault();
                 if (form == null || !form.Visible) return;
                 Application.Idle -= idle;
