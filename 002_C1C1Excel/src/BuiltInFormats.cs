@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Globalization;
 
 namespace C1.C1Excel
@@ -18,6 +19,35 @@ namespace C1.C1Excel
 
 		private static DateTime _minJpDate;
 		private static Calendar _jpCalendar;
+
+		// the built-in number formats of BIFF8, by index; 0 (General) is the empty format
+		static BuiltInFormats()
+		{
+			string[] formats = {
+				"", "0", "0.00", "#,##0", "#,##0.00",
+				"\"$\"#,##0_);(\"$\"#,##0)", "\"$\"#,##0_);[Red](\"$\"#,##0)",
+				"\"$\"#,##0.00_);(\"$\"#,##0.00)", "\"$\"#,##0.00_);[Red](\"$\"#,##0.00)",
+				"0%", "0.00%", "0.00E+00", "# ?/?", "# ??/??",
+				"m/d/yy", "d-mmm-yy", "d-mmm", "mmm-yy",
+				"h:mm AM/PM", "h:mm:ss AM/PM", "h:mm", "h:mm:ss", "m/d/yy h:mm",
+			};
+			string[] formats37 = {
+				"#,##0_);(#,##0)", "#,##0_);[Red](#,##0)",
+				"#,##0.00_);(#,##0.00)", "#,##0.00_);[Red](#,##0.00)",
+				"_(* #,##0_);_(* (#,##0);_(* \"-\"_);_(@_)",
+				"_(\"$\"* #,##0_);_(\"$\"* (#,##0);_(\"$\"* \"-\"_);_(@_)",
+				"_(* #,##0.00_);_(* (#,##0.00);_(* \"-\"??_);_(@_)",
+				"_(\"$\"* #,##0.00_);_(\"$\"* (#,##0.00);_(\"$\"* \"-\"??_);_(@_)",
+				"mm:ss", "[h]:mm:ss", "mm:ss.0", "##0.0E+0", "@",
+			};
+			// keys are boxed shorts, as the book looks them up
+			ListDictionary table = new ListDictionary();
+			for (int i = 0; i < formats.Length; i++)
+				table.Add((short)i, formats[i]);
+			for (int i = 0; i < formats37.Length; i++)
+				table.Add((short)(37 + i), formats37[i]);
+			_formats = table;
+		}
 
 		internal static IDictionary GetFormats()
 		{

@@ -274,7 +274,7 @@ namespace C1.C1Excel
 				#region read shared string
 				case BiffCode.LABELSST:
 				{
-					int i = (int)br.ReadUInt16();
+					int i = br.ReadInt32();
 					if (i > -1 && i < book._sst.Count)
 						val = book._sst[i];
 					goto case BiffCode.BLANK;
@@ -528,9 +528,10 @@ namespace C1.C1Excel
 		#endregion
 
 		#region internal statics
-		private static char[] DateTimeChars;
-		private static char[] NumberChars;
-		private static DateTime CheckDate;
+		private static char[] DateTimeChars = { 'd', 'm', 'y', 'h', 's' };
+		private static char[] NumberChars = { '0', '#' };
+		// serial 60 is Excel's 29 Feb 1900, a day that does not exist
+		private static DateTime CheckDate = new DateTime(1900, 3, 1);
 		#endregion
 	}
 }

@@ -178,7 +178,7 @@ namespace C1.C1Excel
 			int ih = link.LastIndexOf('#');
 			if (ih > -1)
 			{
-				mark = link.Substring(ih);
+				mark = link.Substring(ih + 1);
 				link = link.Substring(0, ih);
 			}
 

@@ -426,7 +426,7 @@ namespace C1.C1Excel
             
 			// default column width (in characters)
 			bw.Open(BiffCode.DEFCOLWIDTH);
-			bw.Write(_defColWidth / 256);
+			bw.Write((ushort)(_defColWidth / 256));
 			bw.Close();
 			// default column width
 			bw.Open(BiffCode.STANDARDWIDTH);
