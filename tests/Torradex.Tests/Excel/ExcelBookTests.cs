@@ -170,6 +170,7 @@ namespace Torradex.Tests.Excel
             made.CreateCell(2).SetCellValue(2.25);
             made.CreateCell(3).SetCellValue(false);
             sheet.CreateRow(1).CreateCell(0).SetCellFormula("B1*2");
+            HSSFFormulaEvaluator.EvaluateAllFormulaCells(written);
             string file = Path.Combine(_dir, "made.xls");
             using (FileStream fs = File.Create(file))
                 written.Write(fs);
@@ -178,6 +179,7 @@ namespace Torradex.Tests.Excel
             book.Load(file);
             XLSheet loaded = book.Sheets["Made"];
             Assert.Equal(new object[] { "外部", 3.0, 2.25, false }, new[] { 0, 1, 2, 3 }.Select(c => loaded[0, c].Value));
+            Assert.Equal(6.0, loaded[1, 0].Value);
         }
 
         [Fact]
@@ -209,9 +211,13 @@ namespace Torradex.Tests.Excel
         [Fact]
         public void BadFilesEmptyBooksBadNamesAndOverlapsAreRefused()
         {
-            string text = Path.Combine(_dir, "text.xls");
-            File.WriteAllText(text, "this is not a workbook, only some plain text that is long enough to fill a header block" + new string('x', 600));
-            Assert.Equal("Invalid File Format.", Assert.Throws<ApplicationException>(() => NewBook().Load(text)).Message);
+            // a text file longer and shorter than a compound file header
+            foreach (string content in new[] { new string('x', 600), "hello" })
+            {
+                string text = Path.Combine(_dir, "text.xls");
+                File.WriteAllText(text, content);
+                Assert.Equal("Invalid File Format.", Assert.Throws<ApplicationException>(() => NewBook().Load(text)).Message);
+            }
 
             C1XLBook book = NewBook();
             book.Sheets.Clear();
