@@ -83,10 +83,6 @@ namespace Torradex.Platform.ImImpl
         ///重建通道失败事件
         /// </summary>
         private event Action _constraintRebuildFailure;
-        /// <summary>
-        /// Nothing in this class subscribes TcpPassiveEngine_ConnectionRebuildFailure to the
-        /// engine, so only that method raises this event.
-        /// </summary>
         public event System.Action ConnectionRebuildFailure
         {
             add
@@ -150,10 +146,6 @@ namespace Torradex.Platform.ImImpl
         ///重建长连接通道成功事件
         /// </summary>
         private event Action _connectionRebuildSucceed;
-        /// <summary>
-        /// Like ConnectionRebuildFailure, this is raised only by
-        /// TcpPassiveEngine_ConnectionRebuildSucceed, which no engine event is wired to here.
-        /// </summary>
         public event System.Action ConnectionRebuildSucceed
         {
             add
@@ -436,6 +428,8 @@ namespace Torradex.Platform.ImImpl
             LogonResponse logonResponse =_rapidEngine.Initialize(userID, logonPassword, serverIP, serverPort, handler);
             _rapidEngine.ConnectionInterrupted += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionInterrupted);
             _rapidEngine.ConnectionRebuildStart += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildStart);
+            _rapidEngine.ConnectionRebuildSucceed += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildSucceed);
+            _rapidEngine.ConnectionRebuildFailure += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildFailure);
             _rapidEngine.RelogonCompleted += new ESBasic.CbGeneric<LogonResponse>(_rapidEngine_RelogonCompleted);
 
            

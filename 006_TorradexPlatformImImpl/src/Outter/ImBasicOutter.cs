@@ -84,12 +84,9 @@ namespace Torradex.Platform.ImImpl.Outter
             return _friendOutter.GetAllOnlineFriends();
         }
 
-        /// <summary>
-        /// GetAllOnlineGroupmates and GetFriends always throw here.
-        /// </summary>
         List<string> IImBasicOutter.GetAllOnlineGroupmates()
         {
-            throw new Exception("IImBasicOutter.GetAllOnlineGroupmates方法未实现"); 
+            return _groupOutter.GetAllOnlineGroupmates();
         }
 
         List<string> IImBasicOutter.GetAllOnlineUsers()
@@ -99,7 +96,7 @@ namespace Torradex.Platform.ImImpl.Outter
 
         List<string> IImBasicOutter.GetFriends()
         {
-            throw new Exception("IImBasicOutter.GetFriends方法未实现"); 
+            return _friendOutter.GetFriends();
         }
 
         IPEndPoint IImBasicOutter.GetMyIPE()

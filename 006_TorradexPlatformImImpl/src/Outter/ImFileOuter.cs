@@ -152,17 +152,15 @@ namespace Torradex.Platform.ImImpl.Outter
         #endregion
 
         /// <summary>
-        /// Initialized and Initialize always throw here; the library outter is expected to be ready
-        /// when passed in.
+        /// The library outter is ready when passed in, so there is nothing to initialize.
         /// </summary>
         bool IImFileOutter.Initialized
         {
-            get { throw new Exception("IImFileOutter.Initialized属性未实现"); }
+            get { return true; }
         }
 
         void IImFileOutter.Initialize(string currentUserID)
         {
-            throw new Exception("IImFileOutter.Initialize方法未实现"); 
         }
 
         ImFileTransferingEvents IImFileOutter.FileReceivingEvents
