@@ -68,7 +68,11 @@ namespace ESPlus.Rapid
         {
             lock (hubs)
             {
-                hubs.Remove(address);
+                ServerHub current;
+                if (hubs.TryGetValue(address, out current) && current == this)
+                {
+                    hubs.Remove(address);
+                }
             }
             foreach (RapidPassiveEngine engine in Snapshot(online.Values))
             {
