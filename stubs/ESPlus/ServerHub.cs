@@ -115,6 +115,10 @@ namespace ESPlus.Rapid
             {
                 return new LogonResponse { LogonResult = ImLogonResult.Failed, FailureCause = "Wrong user ID or password." };
             }
+            if (engine.Connected && engine.CurrentUserID != userID)
+            {
+                Leave(engine, true);
+            }
             RapidPassiveEngine old;
             string token = Guid.NewGuid().ToString("N");
             lock (sync)

@@ -127,6 +127,7 @@ namespace Torradex.Tests.Im
             Assert.Equal(ImLogonResult.Failed, other.BasicOutter.Logon(alice2.SystemToken, "bad").LogonResult);
             Assert.Equal(ImLogonResult.Succeed, other.BasicOutter.Logon(token, "pw").LogonResult);
             Assert.Equal("alice", other.CurrentUserID);
+            Assert.False(other.BasicOutter.IsUserOnline("carol"));
             Assert.False(alice2.Connected);
         }
 
