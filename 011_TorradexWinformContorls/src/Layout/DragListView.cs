@@ -172,7 +172,7 @@ namespace Torradex.Winform.Contorls.Layout
                 if (nearestItem == null || nearestItem == _draggingItem)
                     return;
 
-                List<ListViewItem> items = Items.ToList();
+                List<ListViewItem> items = Items.ToList<ListViewItem>();
                 switch (drgevent.Effect)
                 {
                     case DragDropEffects.Move:

@@ -804,7 +804,7 @@ namespace Torradex.Winform.Contorls.Layout
                 else
                 {
                     //定位到最近组项
-                    List<MetroViewGroup> groups = Groups.ToList();
+                    List<MetroViewGroup> groups = Groups.ToList<MetroViewGroup>();
                     MetroViewGroup fitGroup = groups.Find(p => p.Bounds.Contains(point));
                     if (fitGroup != null)
                     {

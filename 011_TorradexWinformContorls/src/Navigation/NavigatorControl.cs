@@ -1,4 +1,3 @@
-using Torradex.Winform.Contorls.Resources;
 using Torradex.Winform.Contorls.Util;
 using System;
 using System.Collections.Generic;
