@@ -873,14 +873,14 @@ namespace Torradex.Winform.Contorls.Attachment
         protected override void OnExecCompleted(EventArgs e)
         {
             base.OnExecCompleted(e);
-            // The argument must be a DockPanelControlLoadDataEventArgs; its ResultData is read
+            // The argument must be a DockPanelControlLoadDataEventArgs; its DataSource is read
             // without a type check.
             DockPanelControlLoadDataEventArgs args = e as DockPanelControlLoadDataEventArgs;
 
             //有回收站
-            if (args.ResultData is object[] && (args.ResultData as object[]).Length == 2)
+            if (args.DataSource is object[] && (args.DataSource as object[]).Length == 2)
             {
-                object[] objs = args.ResultData as object[];
+                object[] objs = args.DataSource as object[];
 
                 _useRecycle = true;
                 _recyclesDataSource = objs[0];
@@ -892,7 +892,7 @@ namespace Torradex.Winform.Contorls.Attachment
             else
             {
                 _useRecycle = false;
-                lsvFiles.DataSource = args.ResultData;
+                lsvFiles.DataSource = args.DataSource;
             }
 
             if (imagePreview1.Visible)

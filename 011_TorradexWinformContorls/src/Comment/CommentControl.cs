@@ -677,7 +677,7 @@ settings.isGrouped = true;
         {
             base.OnLoadData(e);
 
-            List<CommentVo> lsCommentVo = e.ResultData as List<CommentVo>;
+            List<CommentVo> lsCommentVo = e.DataSource as List<CommentVo>;
             if (lsCommentVo != null)
             {
                 lsCommentVo.ForEach(delegate(CommentVo item)
@@ -749,7 +749,7 @@ settings.isGrouped = true;
                     this.cbxCondition.Properties.Items.Clear();
                     this.webBrowserComment.Document.InvokeScript("clearComment");
 
-                    List<CommentVo> lsCommentVo = args.ResultData as List<CommentVo>;
+                    List<CommentVo> lsCommentVo = args.DataSource as List<CommentVo>;
                     if (lsCommentVo != null && lsCommentVo.Count > 0)
                     {
                         this.cbxCondition.Properties.Items.Add(new ImageComboBoxItem("全部", ""));
