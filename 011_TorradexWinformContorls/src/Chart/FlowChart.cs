@@ -284,12 +284,12 @@ namespace Torradex.Winform.Contorls.Chart
         /// </summary>
         public void ClearGraphics()
         {
-            // Only the model lists are cleared; list view items that were already created stay on
-            // screen.
+            // Once the control is created, its list view items and background are cleared too.
             _modules.Clear();
             _groups.Clear();
             _items.Clear();
             _lines.Clear();
+            if (Created) RebuildViewItems();
         }
         /// <summary>
         /// 向图表添加流程项
@@ -586,8 +586,8 @@ namespace Torradex.Winform.Contorls.Chart
                     _modules.Add(module);
                 }
             }
-            // Only repaints; list view items are built in OnCreateControl, so items added after
-            // the control is created do not appear as list items.
+            // List view items are built in OnCreateControl; after that they are rebuilt here.
+            if (Created) RebuildViewItems();
             flowListView1.Invalidate();
         }
         /// <summary>
@@ -875,25 +875,33 @@ namespace Torradex.Winform.Contorls.Chart
                     this.flowListView1.ImageList = ImageList;
                 }
 
-                foreach (var item in _items)
-                {
-                    ListViewItem lvItem = new ListViewItem(item.Text);
-                    lvItem.Tag = item;
-                    lvItem.ImageIndex = item.ImageIndex;
-                    lvItem.ToolTipText = item.ToolTipText;
-                    flowListView1.Items.Add(lvItem);
-                    item.ViewItem = lvItem;
-
-                    // The position comes from lvItem.Bounds, which is only available after the
-                    // item is added to the list view, so this step has to follow Items.Add.
-                    Size size = lvItem.Bounds.Size;
-                    lvItem.Position = new Point(item.GridLocation.X * size.Width + flowListView1.Padding.Left, item.GridLocation.Y * size.Height + flowListView1.Padding.Top);
-
-                }
-                // Built after all items are placed, because the drawing code reads Items[0].Bounds
-                // and would throw on an empty list view.
-                flowListView1.BackgroundImage = DrawBackgroundImage();
+                RebuildViewItems();
             }
+        }
+        /// <summary>
+        /// Builds one list view item per flow item at its grid position, and the background.
+        /// </summary>
+        private void RebuildViewItems()
+        {
+            flowListView1.Items.Clear();
+            foreach (var item in _items)
+            {
+                ListViewItem lvItem = new ListViewItem(item.Text);
+                lvItem.Tag = item;
+                lvItem.ImageIndex = item.ImageIndex;
+                lvItem.ToolTipText = item.ToolTipText;
+                flowListView1.Items.Add(lvItem);
+                item.ViewItem = lvItem;
+
+                // The position comes from lvItem.Bounds, which is only available after the
+                // item is added to the list view, so this step has to follow Items.Add.
+                Size size = lvItem.Bounds.Size;
+                lvItem.Position = new Point(item.GridLocation.X * size.Width + flowListView1.Padding.Left, item.GridLocation.Y * size.Height + flowListView1.Padding.Top);
+
+            }
+            // Built after all items are placed, because the drawing code reads Items[0].Bounds
+            // and would throw on an empty list view.
+            flowListView1.BackgroundImage = DrawBackgroundImage();
         }
         protected override void OnInvalidated(InvalidateEventArgs e)
         {

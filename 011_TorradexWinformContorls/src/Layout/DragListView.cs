@@ -92,10 +92,19 @@ namespace Torradex.Winform.Contorls.Layout
                 _dragItemPoint = new Point(p.X - _dragItemMouseOffset.X, p.Y - _dragItemMouseOffset.Y);
 
             }
+            // An ItemDragging handler can change Effect, and setting it to None keeps the drag
+            // from starting.
+            DragEventArgs da = new DragEventArgs(new DataObject(e.Item), (int)Control.ModifierKeys,
+                MousePosition.X, MousePosition.Y, DragDropEffects.Move, DragDropEffects.Move);
+            this.OnItemDragging(da);
+            if (da.Effect == DragDropEffects.None)
+            {
+                return;
+            }
             // DoDragDrop blocks until the drop ends, so the flag is true for the whole drag and
             // the paint handler draws the ghost only then.
             _isItemDragging = true;
-            this.DoDragDrop(e.Item, DragDropEffects.Move);
+            this.DoDragDrop(e.Item, da.Effect);
             _isItemDragging = false;
         }
 

@@ -30,7 +30,7 @@ namespace Torradex.Winform.Contorls.Layout
         private Timer timerShowPopup;
         private Timer timerHidePopup;
 
-        private string _text;
+        private string _text = string.Empty;
 
         private MetroViewItemCollection _items = null;
         private MetroViewGroupCollection _groups = null;
@@ -94,6 +94,7 @@ namespace Torradex.Winform.Contorls.Layout
 
             // Property setters invalidate pictureBox1, which exists only after this call.
             InitializeComponent();
+            base.AutoScroll = _autoScroll;
         }
 
         /// <summary>
@@ -674,7 +675,7 @@ namespace Torradex.Winform.Contorls.Layout
         public override bool AutoScroll
         {
             get { return _autoScroll; }
-            set { _autoScroll = value; }
+            set { _autoScroll = value; base.AutoScroll = value; }
         }
 
         #region 事件
@@ -1702,14 +1703,14 @@ namespace Torradex.Winform.Contorls.Layout
 
             if (this.ShowGroup)
             {
-                List<MetroViewItem> ungroupItems = new List<MetroViewItem>();
+                List<MetroViewItem> placedItems = new List<MetroViewItem>();
                 foreach (object o in Items)
                 {
                     MetroViewItem item = (MetroViewItem)o;
                     if (item.Group == null)
                     {
                         this.SetItemBounds(item, ref col, ref row);
-                        ungroupItems.Add(item);
+                        placedItems.Add(item);
                     }
                     this.SetSubItemBounds(g, item);
                 }
@@ -1718,12 +1719,12 @@ namespace Torradex.Winform.Contorls.Layout
                 foreach (MetroViewGroup group in Groups)
                 {
                     // A partly filled row is closed before a group header starts. The step down is
-                    // the largest RowSpan among ungrouped items in the current row.
+                    // the largest RowSpan among the items already placed in the current row.
                     if (col > 0)
                     {
                         col = 0;
                         //组上归位
-                        int maxPrevRow = ungroupItems.FindAll(p => p.RowIndex == row).Max(p => p.RowSpan);
+                        int maxPrevRow = placedItems.FindAll(p => p.RowIndex == row).Max(p => p.RowSpan);
                         row += maxPrevRow;
                     }
 
@@ -1742,6 +1743,7 @@ namespace Torradex.Winform.Contorls.Layout
                         MetroViewItem item = (MetroViewItem)o;
                         this.SetItemBounds(item, ref col, ref row, ref groupNum);
                         this.SetSubItemBounds(g, item);
+                        placedItems.Add(item);
                     }
                 }
             }
@@ -1787,9 +1789,10 @@ namespace Torradex.Winform.Contorls.Layout
             {
                 itemHeight += _labelHeight + _labelMargin.Vertical;
             }
-            // This header height leaves out ItemMargin. With the default 24-pixel group image size
-            // and group padding of 2 top and bottom, each header above adds 28 pixels here.
-            int groupHeight = this.GroupImageSize.Height + this._groupPadding.Vertical;
+            // The same header height as in CalculateBounds, so tiles start below their header. With
+            // the default 24-pixel group image size, group padding and item margin of 2 top and
+            // bottom, each header above adds 32 pixels here.
+            int groupHeight = this.GroupImageSize.Height + this._groupPadding.Vertical + ItemMargin.Vertical;
             int maxColumn = this.MaxColumn;
             int colSpan = item.ColSpan;
 

@@ -73,6 +73,7 @@ namespace Torradex.Winform.Contorls.Loader
             this.opacityLayer1.Size = new System.Drawing.Size(265, 398);
             this.opacityLayer1.TabIndex = 0;
             this.opacityLayer1.Text = "opacityLayer1";
+            this.opacityLayer1.Visible = false;
             // 
             // DockPanelControl
             // 
@@ -220,9 +221,9 @@ namespace Torradex.Winform.Contorls.Loader
             opacityLayer1.Visible = false;
             if (e.Error != null)
             {
-                // Rethrowing on the UI thread sends the handler's exception to the caller of this
-                // event rather than losing it.
-                throw e.Error;
+                // The handler's exception goes to the application's UI-thread exception handling
+                // rather than being lost (a rethrow here is swallowed under Mono).
+                Application.OnThreadException(e.Error);
             }
             else if (!e.Cancelled)
             {

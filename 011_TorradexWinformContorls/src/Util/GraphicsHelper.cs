@@ -200,6 +200,8 @@ namespace Torradex.Winform.Contorls.Util
             float lineHeight = font.GetHeight(g);
             float x = rect.X, y = rect.Y;
             FontStyle style = font.Style;
+            GraphicsState state = g.Save();
+            g.SetClip(rect, CombineMode.Intersect);
             using (StringFormat measure = new StringFormat(StringFormat.GenericTypographic))
             {
                 measure.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
@@ -223,15 +225,16 @@ namespace Torradex.Winform.Contorls.Util
                             x = rect.X;
                             y += lineHeight;
                         }
-                        if (y + lineHeight > rect.Bottom + 1)
+                        if (y >= rect.Bottom)
                         {
-                            return;
+                            break;
                         }
-                        g.DrawString(word, f, brush, new RectangleF(x, y, Math.Max(rect.Right - x, 0), lineHeight), measure);
+                        g.DrawString(word, f, brush, new PointF(x, y), measure);
                         x += width;
                     }
                 }
             }
+            g.Restore(state);
         }
         #endregion
 

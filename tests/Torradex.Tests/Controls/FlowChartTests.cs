@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Torradex.Winform.Contorls.Chart;
+using Torradex.Winform.Contorls.Util;
+using Xunit;
+
+namespace Torradex.Tests.Controls
+{
+    [Collection("WinForms")]
+    public class FlowChartTests
+    {
+        [Fact]
+        public void ClickingAnItemRaisesItemClickOnlyForItemsInTheDefaultState()
+        {
+            FlowChart chart = new FlowChart();
+            FlowItem ready = new FlowItem { Id = "a", Text = "A", GridLocation = new Point(0, 0) };
+            FlowItem invalid = new FlowItem { Id = "b", Text = "B", GridLocation = new Point(1, 0), State = FlowItemState.Invalid };
+            chart.AddItem(ready);
+            chart.AddItem(invalid);
+            using (UiHost.Show(chart))
+            {
+                List<FlowItem> clicked = new List<FlowItem>();
+                chart.ItemClick += (s, e) => clicked.Add(e.Item);
+                foreach (FlowItem item in new[] { ready, invalid })
+                {
+                    Rectangle r = item.ViewItem.Bounds;
+                    UiHost.Raise(chart.Controls[0], "OnMouseClick", UiHost.Click(new Point(r.X + r.Width / 2, r.Y + r.Height / 2)));
+                }
+                Assert.Equal(new[] { ready }, clicked);
+            }
+        }
+
+        [Fact]
+        public void SaveThenLoadRestoresTheChartAndShowsIt()
+        {
+            FlowChart source = new FlowChart { Version = "1.0" };
+            FlowModule module = new FlowModule { Id = "m", Text = "Module", HeadDirection = DirectionLocation.Top };
+            FlowGroup group = new FlowGroup { Id = "g", Text = "Group" };
+            source.AddGroup(group, module);
+            source.AddItem(new FlowItem { Id = "a", Text = "A", GridLocation = new Point(0, 0), SumNumber = 2 }, group);
+            source.AddItem(new FlowItem { Id = "b", Text = "B", GridLocation = new Point(2, 0), ItemType = FlowItemType.Info }, module);
+            source.AddLine(new FlowLine { Id = "l", FromItemId = "a", ToItemId = "b", FromDirection = DirectionLocation.Right, ToDirection = DirectionLocation.Left, BrokenOffset = 8 });
+            string file = Path.GetTempFileName();
+            source.Save(file);
+
+            FlowChart chart = new FlowChart();
+            using (UiHost.Show(chart))
+            {
+                ListView list = (ListView)chart.Controls[0];
+                chart.Load(file);
+                FlowItem a = chart.Items.Single(p => p.Id == "a"), b = chart.Items.Single(p => p.Id == "b");
+                FlowLine line = chart.Lines.Single();
+                Assert.Equal(new object[] { "1.0", "g", "m", null, "m", 2, FlowItemType.Info },
+                    new object[] { chart.Version, a.Group.Id, a.Module.Id, b.Group, b.Module.Id, a.SumNumber, b.ItemType });
+                Assert.Same(chart.Modules.Single(), chart.Groups.Single().Module);
+                Assert.Equal(new object[] { a, b, 8 }, new object[] { line.FromItem, line.ToItem, line.BrokenOffset });
+                Assert.Equal(2, list.Items.Count);
+
+                // The arrow is drawn over the tiles and its polyline kept for hit tests.
+                list.Invalidate();
+                Assert.True(UiHost.Pump(2000, () => line.Points.Count >= 2));
+
+                chart.ClearGraphics();
+                Assert.Empty(list.Items);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ArrowsAreRightAngledLinesFromOneSideIntoTheOther()
+        {
+            using (Bitmap bitmap = new Bitmap(300, 300))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                Point[] straight = GraphicsHelper.DrawArrow(g, LineBrokenMode.Direct, new Point(10, 50), new Point(100, 50), "go",
+                    DirectionLocation.Right, DirectionLocation.Left, 0, 0, false);
+                Assert.Equal(new[] { new Point(10, 50), new Point(100, 50) }, straight);
+
+                Point[] elbow = GraphicsHelper.DrawArrow(g, LineBrokenMode.Direct, new Point(10, 10), new Point(100, 100), null,
+                    DirectionLocation.Right, DirectionLocation.Top, 0, 0, 6, false);
+                Assert.Equal(new[] { new Point(10, 10), new Point(100, 10), new Point(100, 100) }, elbow);
+
+                // Going back against the start side, Avoid routes round below (clockwise) the items.
+                GraphicsHelper.DefaultItemSize = new Size(40, 40);
+                Point[] detour = GraphicsHelper.DrawArrow(g, LineBrokenMode.Avoid, new Point(200, 150), new Point(50, 150), null,
+                    DirectionLocation.Right, DirectionLocation.Left, 0, 0, 6, true);
+                Assert.Equal(new[] { new Point(200, 150), new Point(206, 150), new Point(206, 176), new Point(44, 176), new Point(44, 150), new Point(50, 150) }, detour);
+                for (int i = 1; i < detour.Length; i++)
+                    Assert.True(detour[i].X == detour[i - 1].X || detour[i].Y == detour[i - 1].Y);
+            }
+        }
+    }
+}
