@@ -201,11 +201,16 @@ namespace DevExpress.XtraTreeList
             RaiseFocusedNodeChanged(e.Node as TreeListNode);
         }
 
+        /// <summary>Draws the focused row's highlight, then the custom drawing, then the node text.</summary>
         protected override void OnDrawNode(DrawTreeNodeEventArgs e)
         {
+            bool focused = e.Node == SelectedNode;
+            if (focused)
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
             if (CustomDrawNodeCell != null && e.Node is TreeListNode)
                 CustomDrawNodeCell(this, new CustomDrawNodeCellEventArgs((TreeListNode)e.Node, e.Graphics, e.Bounds));
-            e.DrawDefault = true;
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont ?? Font, e.Bounds, focused ? SystemColors.HighlightText : ForeColor,
+                TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
             base.OnDrawNode(e);
         }
 

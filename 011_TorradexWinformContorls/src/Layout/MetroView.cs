@@ -1524,16 +1524,17 @@ namespace Torradex.Winform.Contorls.Layout
         {
             // The item tooltip appears only when the cursor has stayed at the same position for
             // one 200 ms tick and no sub-item tooltip is showing. Otherwise the current position
-            // is recorded and the timer keeps running. It uses the hot-track item, which MouseMove
-            // updates only while HotTrack is on.
-            if (_hotTrackItem != null
+            // is recorded and the timer keeps running. It uses the item MouseMove kept in the
+            // tooltip's Tag, with or without HotTrack.
+            MetroViewItem tipItem = itemToolTip1.Tag as MetroViewItem;
+            if (tipItem != null
                 && (timer1.Tag == null || (Point)timer1.Tag == _lastHoverPostion)
                 && string.IsNullOrEmpty(subToolTip1.GetToolTip(pictureBox1)))
             {
                 Point showPoint = timer1.Tag == null ? _lastHoverPostion : (Point)timer1.Tag;
-                itemToolTip1.ToolTipTitle = _hotTrackItem.ToolTipTitle;
-                itemToolTip1.SetToolTip(this.pictureBox1, _hotTrackItem.ToolTipText);
-                itemToolTip1.Show(_hotTrackItem.ToolTipText, this.pictureBox1, showPoint.X, showPoint.Y + 25);
+                itemToolTip1.ToolTipTitle = tipItem.ToolTipTitle;
+                itemToolTip1.SetToolTip(this.pictureBox1, tipItem.ToolTipText);
+                itemToolTip1.Show(tipItem.ToolTipText, this.pictureBox1, showPoint.X, showPoint.Y + 25);
                 this.timer1.Stop();
             }
             else
@@ -1884,9 +1885,9 @@ namespace Torradex.Winform.Contorls.Layout
                 int width = item.Bounds.Width - ItemImageSize.Width - _itemPadding.Horizontal - _subAreaPadding.Horizontal;
                 if (!_accordantImageSize)
                 {
-                    // When images are not made uniform, the measuring width is the item's own
-                    // image width. An item without an image gets 0.
-                    width = GetItemImageSize(item).Width;
+                    // When images are not made uniform, the item's own image width is taken off
+                    // instead. An item without an image keeps the whole padded width.
+                    width = item.Bounds.Width - GetItemImageSize(item).Width - _itemPadding.Horizontal - _subAreaPadding.Horizontal;
                 }
 
                 //子区域宽度不足，表示弹出
