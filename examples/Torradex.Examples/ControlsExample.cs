@@ -60,7 +60,7 @@ namespace Torradex.Examples
             string[] steps = { "Draft", "Check", "Approve", "Ship" };
             for (int i = 0; i < steps.Length; i++)
             {
-                FlowItem item = new FlowItem { Id = "i" + i, Text = steps[i], GridLocation = new Point(i, 1), ToolTipText = steps[i] };
+                FlowItem item = new FlowItem { Id = "i" + i, Text = steps[i], GridLocation = new Point(i, 0), ToolTipText = steps[i] };
                 if (i == 1) item.SumNumber = 3;
                 if (i == 2) item.ItemType = FlowItemType.Configurable;
                 if (i == 1 || i == 2) chart.AddItem(item, group); else chart.AddItem(item, module);
