@@ -30,7 +30,7 @@ namespace Torradex.Winform.Contorls.Layout
         private Timer timerShowPopup;
         private Timer timerHidePopup;
 
-        private string _text;
+        private string _text = string.Empty;
 
         private MetroViewItemCollection _items = null;
         private MetroViewGroupCollection _groups = null;
@@ -94,6 +94,7 @@ namespace Torradex.Winform.Contorls.Layout
 
             // Property setters invalidate pictureBox1, which exists only after this call.
             InitializeComponent();
+            base.AutoScroll = _autoScroll;
         }
 
         /// <summary>
@@ -674,7 +675,7 @@ namespace Torradex.Winform.Contorls.Layout
         public override bool AutoScroll
         {
             get { return _autoScroll; }
-            set { _autoScroll = value; }
+            set { _autoScroll = value; base.AutoScroll = value; }
         }
 
         #region 事件
@@ -804,7 +805,7 @@ namespace Torradex.Winform.Contorls.Layout
                 else
                 {
                     //定位到最近组项
-                    List<MetroViewGroup> groups = Groups.ToList();
+                    List<MetroViewGroup> groups = Groups.ToList<MetroViewGroup>();
                     MetroViewGroup fitGroup = groups.Find(p => p.Bounds.Contains(point));
                     if (fitGroup != null)
                     {
@@ -1523,16 +1524,17 @@ namespace Torradex.Winform.Contorls.Layout
         {
             // The item tooltip appears only when the cursor has stayed at the same position for
             // one 200 ms tick and no sub-item tooltip is showing. Otherwise the current position
-            // is recorded and the timer keeps running. It uses the hot-track item, which MouseMove
-            // updates only while HotTrack is on.
-            if (_hotTrackItem != null
+            // is recorded and the timer keeps running. It uses the item MouseMove kept in the
+            // tooltip's Tag, with or without HotTrack.
+            MetroViewItem tipItem = itemToolTip1.Tag as MetroViewItem;
+            if (tipItem != null
                 && (timer1.Tag == null || (Point)timer1.Tag == _lastHoverPostion)
                 && string.IsNullOrEmpty(subToolTip1.GetToolTip(pictureBox1)))
             {
                 Point showPoint = timer1.Tag == null ? _lastHoverPostion : (Point)timer1.Tag;
-                itemToolTip1.ToolTipTitle = _hotTrackItem.ToolTipTitle;
-                itemToolTip1.SetToolTip(this.pictureBox1, _hotTrackItem.ToolTipText);
-                itemToolTip1.Show(_hotTrackItem.ToolTipText, this.pictureBox1, showPoint.X, showPoint.Y + 25);
+                itemToolTip1.ToolTipTitle = tipItem.ToolTipTitle;
+                itemToolTip1.SetToolTip(this.pictureBox1, tipItem.ToolTipText);
+                itemToolTip1.Show(tipItem.ToolTipText, this.pictureBox1, showPoint.X, showPoint.Y + 25);
                 this.timer1.Stop();
             }
             else
@@ -1702,14 +1704,14 @@ namespace Torradex.Winform.Contorls.Layout
 
             if (this.ShowGroup)
             {
-                List<MetroViewItem> ungroupItems = new List<MetroViewItem>();
+                List<MetroViewItem> placedItems = new List<MetroViewItem>();
                 foreach (object o in Items)
                 {
                     MetroViewItem item = (MetroViewItem)o;
                     if (item.Group == null)
                     {
                         this.SetItemBounds(item, ref col, ref row);
-                        ungroupItems.Add(item);
+                        placedItems.Add(item);
                     }
                     this.SetSubItemBounds(g, item);
                 }
@@ -1718,12 +1720,12 @@ namespace Torradex.Winform.Contorls.Layout
                 foreach (MetroViewGroup group in Groups)
                 {
                     // A partly filled row is closed before a group header starts. The step down is
-                    // the largest RowSpan among ungrouped items in the current row.
+                    // the largest RowSpan among the items already placed in the current row.
                     if (col > 0)
                     {
                         col = 0;
                         //组上归位
-                        int maxPrevRow = ungroupItems.FindAll(p => p.RowIndex == row).Max(p => p.RowSpan);
+                        int maxPrevRow = placedItems.FindAll(p => p.RowIndex == row).Max(p => p.RowSpan);
                         row += maxPrevRow;
                     }
 
@@ -1742,6 +1744,7 @@ namespace Torradex.Winform.Contorls.Layout
                         MetroViewItem item = (MetroViewItem)o;
                         this.SetItemBounds(item, ref col, ref row, ref groupNum);
                         this.SetSubItemBounds(g, item);
+                        placedItems.Add(item);
                     }
                 }
             }
@@ -1787,9 +1790,10 @@ namespace Torradex.Winform.Contorls.Layout
             {
                 itemHeight += _labelHeight + _labelMargin.Vertical;
             }
-            // This header height leaves out ItemMargin. With the default 24-pixel group image size
-            // and group padding of 2 top and bottom, each header above adds 28 pixels here.
-            int groupHeight = this.GroupImageSize.Height + this._groupPadding.Vertical;
+            // The same header height as in CalculateBounds, so tiles start below their header. With
+            // the default 24-pixel group image size, group padding and item margin of 2 top and
+            // bottom, each header above adds 32 pixels here.
+            int groupHeight = this.GroupImageSize.Height + this._groupPadding.Vertical + ItemMargin.Vertical;
             int maxColumn = this.MaxColumn;
             int colSpan = item.ColSpan;
 
@@ -1881,9 +1885,9 @@ namespace Torradex.Winform.Contorls.Layout
                 int width = item.Bounds.Width - ItemImageSize.Width - _itemPadding.Horizontal - _subAreaPadding.Horizontal;
                 if (!_accordantImageSize)
                 {
-                    // When images are not made uniform, the measuring width is the item's own
-                    // image width. An item without an image gets 0.
-                    width = GetItemImageSize(item).Width;
+                    // When images are not made uniform, the item's own image width is taken off
+                    // instead. An item without an image keeps the whole padded width.
+                    width = item.Bounds.Width - GetItemImageSize(item).Width - _itemPadding.Horizontal - _subAreaPadding.Horizontal;
                 }
 
                 //子区域宽度不足，表示弹出
