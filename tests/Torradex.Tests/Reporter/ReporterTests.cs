@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Torradex.Tests.Reporter
 {
+    [Collection("WinForms")]
     public class ReporterTests
     {
         static string Template(string layout)
