@@ -16,7 +16,20 @@ namespace DevExpress.LookAndFeel
             get { return _default; }
         }
 
-        public string SkinName { get; set; } = "Default";
+        private string _skinName = "Default";
+
+        /// <summary>Raised when the skin changes.</summary>
+        public event System.EventHandler StyleChanged;
+
+        public string SkinName
+        {
+            get { return _skinName; }
+            set
+            {
+                _skinName = value;
+                if (StyleChanged != null) StyleChanged(this, System.EventArgs.Empty);
+            }
+        }
     }
 }
 

@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
@@ -29,16 +30,30 @@ namespace DevExpress.XtraEditors
     public delegate void GroupCaptionCustomDrawEventHandler(object sender, GroupCaptionCustomDrawEventArgs e);
 
     /// <summary>A panel with a caption strip (image and text) above its client area.</summary>
-    public class GroupControl : Panel, ISupportInitialize
+    public class GroupControl : PanelControl
     {
         private const int CaptionHeight = 23;
         private Image _captionImage;
+        private bool _showCaption = true;
 
         public GroupControl()
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
+            BorderStyle = BorderStyles.NoBorder;
             Padding = new Padding(2, CaptionHeight, 2, 2);
             BackColor = SystemColors.Window;
+        }
+
+        /// <summary>Whether the caption strip is shown; without it the client area starts at the top.</summary>
+        public bool ShowCaption
+        {
+            get { return _showCaption; }
+            set
+            {
+                _showCaption = value;
+                Padding = new Padding(2, value ? CaptionHeight : 2, 2, 2);
+                Invalidate();
+            }
         }
 
         /// <summary>Raised while the caption is painted, after its background and before its image and text.</summary>
@@ -57,13 +72,14 @@ namespace DevExpress.XtraEditors
             set { base.Text = value; Invalidate(); }
         }
 
-        public void BeginInit() { }
-
-        public void EndInit() { }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            if (!_showCaption)
+            {
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);
+                return;
+            }
             Rectangle caption = new Rectangle(0, 0, Width, CaptionHeight);
             using (Brush brush = new SolidBrush(SystemColors.Control))
                 e.Graphics.FillRectangle(brush, caption);
