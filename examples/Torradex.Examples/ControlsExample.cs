@@ -5,6 +5,8 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Torradex.Winform.Contorls.Chart;
+using Torradex.Winform.Contorls.Components;
+using Torradex.Winform.Contorls.Editor;
 using Torradex.Winform.Contorls.Layout;
 using Torradex.Winform.Contorls.Loader;
 using Torradex.Winform.Contorls.Navigation;
@@ -30,6 +32,8 @@ namespace Torradex.Examples
             AddTab(tabs, "DragListView", DragListViewExample);
             AddTab(tabs, "Navigator", NavigatorExample);
             AddTab(tabs, "LoadPanel", LoadPanelExample);
+            AddTab(tabs, "AutoComplete", AutoCompleteExample);
+            AddTab(tabs, "LabelEdit", LabelEditExample);
 
             if (args.Length > 1)
             {
@@ -144,6 +148,36 @@ namespace Torradex.Examples
             };
             panel.HandleCreated += (s, e) => panel.GetDataAsync("source-1");
             return panel;
+        }
+
+        static Control AutoCompleteExample()
+        {
+            UserControl host = new UserControl();
+            TextBox box = new TextBox { Location = new Point(20, 20), Width = 260 };
+            host.Controls.Add(box);
+            string[] cities = { "Beijing", "Berlin", "Bern", "Boston", "Brasilia", "Madrid", "Manila", "Moscow", "Paris", "Prague" };
+            // The container is set before the edit control, which puts the popup into it.
+            AutoComplete auto = new AutoComplete { ContainerControl = host, EditControl = box, HeaderText = "Cities", FooterText = "Enter picks, Esc closes" };
+            auto.Query += (s, e) => e.DataSource = Array.FindAll(cities, c => c.ToLower().StartsWith(e.Text));
+            auto.ItemSelected += (s, e) =>
+            {
+                Console.WriteLine("auto complete: picked " + e.Text);
+                box.Text = e.Text;
+                auto.Hide();
+            };
+            return host;
+        }
+
+        static Control LabelEditExample()
+        {
+            Panel host = new Panel();
+            LabelEdit name = new LabelEdit { Location = new Point(20, 20), Width = 260, Text = "Click to rename", HotTrackOnHover = true };
+            name.Validating += (s, e) => Console.WriteLine("label edit: " + name.Text);
+            LabelEdit locked = new LabelEdit { Location = new Point(20, 60), Width = 260, Text = "Read-only caption", HotTrackOnHover = true, ReadOnly = true };
+            host.Controls.Add(name);
+            host.Controls.Add(locked);
+            host.Controls.Add(new TextBox { Location = new Point(20, 100), Width = 260 });
+            return host;
         }
 
         /// <summary>A loading panel that lists what its LoadData handler returns.</summary>

@@ -987,7 +987,7 @@ settings.isGrouped = true;
             this.RefreshData(false);
         }
 
-        public void RefreshData(bool isDelay)
+        public override void RefreshData(bool isDelay)
         {
             if (isDelay)
             {
@@ -1202,7 +1202,7 @@ settings.isGrouped = true;
                 }
                 else
                 {
-                    _lsComments.Sort();
+                    _lsComments.Sort(new CommentVo());
                 }
 
                 return _lsComments;

@@ -2,7 +2,6 @@ using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraLayout.Customization;
 using DevExpress.XtraLayout;
 using System.ComponentModel.Design;
-using Torradex.Winform.Contorls.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -353,8 +352,15 @@ namespace Torradex.Winform.Contorls.Components
                             {
                                 backgroundWorker1.RunWorkerAsync(text);
                             }
-                            // The timer is left running here. The completion handler stops it, and
-                            // a later tick with unchanged text stops it too.
+                            else
+                            {
+                                // Text typed while a query runs is not handled yet: a later tick
+                                // queries it once that query is done.
+                                _lastInputText = null;
+                            }
+                            // The timer is left running here. The completion handler stops it
+                            // unless text is still waiting, and a later tick with unchanged text
+                            // stops it too.
                             return;
                         }
                     }
@@ -397,15 +403,26 @@ namespace Torradex.Winform.Contorls.Components
                 if (autoCompleteControl1.ItemsCount > 0)
                 {
                     Show();
-                    timer1.Stop();
+                    StopUnlessWaiting();
                     return;
                 }
             }
             autoCompleteControl1.Hide();
-            timer1.Stop();
+            StopUnlessWaiting();
 
         }
         private System.ComponentModel.BackgroundWorker backgroundWorker1;
+
+        /// <summary>
+        /// Stops the timer unless text typed during the query still waits for its own query.
+        /// </summary>
+        private void StopUnlessWaiting()
+        {
+            if (_editControl == null || _editControl.Text == _lastInputText)
+            {
+                timer1.Stop();
+            }
+        }
     }
     /// <summary>
     /// AutoComplete Query event arguments

@@ -479,7 +479,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                         string tempFile = Path.Combine(Path.GetTempPath(), Path.GetTempFileName() + ".jpg");
                         img.Save(tempFile, ImageFormat.Jpeg);
                         IHTMLDocument2 doc2 = (IHTMLDocument2)webBrowserBody.Document.DomDocument;
-                        IHTMLTxtRange range = doc2.selection.createRange();
+                        IHTMLTxtRange range = (IHTMLTxtRange)doc2.selection.createRange();
                         // The path is written with forward slashes to form a file URL at the
                         // caret, replacing any selection.
                         range.pasteHTML("<img src=\"file:///" + tempFile.Replace(@"\", "/") + "\" />");
