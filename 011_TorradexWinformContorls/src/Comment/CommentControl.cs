@@ -987,6 +987,10 @@ settings.isGrouped = true;
             this.RefreshData(false);
         }
 
+        /// <summary>
+        /// Also runs for calls made through the base type: true waits (timer1) until the page has loaded, false
+        /// refreshes at once on a worker.
+        /// </summary>
         public override void RefreshData(bool isDelay)
         {
             if (isDelay)
@@ -1202,6 +1206,7 @@ settings.isGrouped = true;
                 }
                 else
                 {
+                    // CommentVo is the comparer: oldest first.
                     _lsComments.Sort(new CommentVo());
                 }
 
