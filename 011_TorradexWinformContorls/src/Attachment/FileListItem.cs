@@ -396,7 +396,7 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             if (txtName.IsModified)
             {
-                List<char> chIllegalesFileName = Path.GetInvalidFileNameChars().ToList<char>();
+                List<char> chIllegalesFileName = new List<char>(Path.GetInvalidFileNameChars());
 
                 // Cancelling keeps the focus in the text box until the name is valid.
                 if (string.IsNullOrEmpty(txtName.Text) || chIllegalesFileName.Exists((item) => { return txtName.Text.IndexOf(item) >= 0; }))

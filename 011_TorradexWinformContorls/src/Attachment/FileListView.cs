@@ -423,10 +423,10 @@ namespace Torradex.Winform.Contorls.Attachment
             if (item == null)
                 return;
 
-            // The index check is greater than 0, so an item whose thumbnail sits at index 0 never
-            // has it removed here. Removing an image shifts the indexes of every image after it,
-            // so other items may then point at the wrong thumbnail.
-            if (item.ImageIndex > 0 && imageListThumbnail.Images.Count > item.ImageIndex)
+            // Only in thumbnail view does the index point into the thumbnail list; elsewhere it is an
+            // icon of the shared system list. Removing an image shifts the indexes of every image
+            // after it, so other items may then point at the wrong thumbnail.
+            if (_view == FileListViewMode.Thumbnail && item.ImageIndex >= 0 && imageListThumbnail.Images.Count > item.ImageIndex)
             {
                 //删除对应的缩略图
                 imageListThumbnail.Images.RemoveAt(item.ImageIndex);
@@ -487,9 +487,10 @@ namespace Torradex.Winform.Contorls.Attachment
         /// <param name="obj"></param>
         public void EditItem(ListViewItem item, object obj)
         {
-            // The old path has to be read before the loop, because the loop writes the new name
-            // into item.Tag through SetValue.
-            string oldFileName = GetFileName(item);
+            // The bound object may already hold the new name (a rename writes it through
+            // GetEditItemObject, the properties dialog into the same object), so the old path is
+            // the one the item still shows.
+            string oldFileName = Path.Combine(Path.GetDirectoryName(GetFileName(item)), item.Text);
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
@@ -516,11 +517,12 @@ namespace Torradex.Winform.Contorls.Attachment
                 else
                 {
                     string key = "subItem_" + tempProperty.Name;
-                    // Columns are keyed by the plain property name, as in CreateColumns, while
-                    // this looks up the "subItem_" key.
-                    if (this.Columns.ContainsKey(key))
+                    // Columns are keyed by the plain property name, as in CreateColumns; cells by
+                    // the "subItem_" key.
+                    if (this.Columns.ContainsKey(tempProperty.Name) && item.SubItems.ContainsKey(key))
                     {
-                        item.SubItems[key].Text = value.ToString();
+                        item.SubItems[key].Text = tempProperty.Name == _fileSizeField && value != null
+                            ? Util.FileHelper.FormatFileSize(Convert.ToInt64(value)) : Convert.ToString(value);
                     }
                 }
             }
@@ -678,7 +680,9 @@ namespace Torradex.Winform.Contorls.Attachment
                 imageListThumbnail.Images.RemoveAt(i);
             }
             Items.Clear();
-            bindingSourceFiles.Clear();
+            // Unbinds without clearing: a DataTable, view or array source can't be cleared, and a
+            // list belongs to the host.
+            bindingSourceFiles.DataSource = null;
             LargeImageList = SystemIcons.LargeImageList;
             // The backing field is reset directly, without the View setter, so base.View and
             // OnViewChanged are left untouched.

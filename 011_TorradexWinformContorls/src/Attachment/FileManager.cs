@@ -1880,7 +1880,8 @@ namespace Torradex.Winform.Contorls.Attachment
                 object current = lsvFiles.GetEditItemObject(item, e.Label);
 
                 AttachmentFileEditEventArgs args = new AttachmentFileEditEventArgs(current, SourceId, Arguments);
-                EditFile(this, args);
+                if (EditFile != null)
+                    EditFile(this, args);
 
                 lsvFiles.EditItem(item, args.Current);
             }
@@ -2128,6 +2129,9 @@ namespace Torradex.Winform.Contorls.Attachment
                     ListViewItem nextItem = item.FindNearestItem(SearchDirectionHint.Left);
                     if (nextItem != null)
                     {
+                        // Focused first: the preview shows the focused item when the selection
+                        // change refreshes it.
+                        nextItem.Focused = true;
                         nextItem.Selected = true;
                     }
                 }
@@ -2152,6 +2156,9 @@ namespace Torradex.Winform.Contorls.Attachment
                     ListViewItem nextItem = item.FindNearestItem(SearchDirectionHint.Right);
                     if (nextItem != null)
                     {
+                        // Focused first: the preview shows the focused item when the selection
+                        // change refreshes it.
+                        nextItem.Focused = true;
                         nextItem.Selected = true;
                     }
                 }
