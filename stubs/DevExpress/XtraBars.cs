@@ -154,11 +154,6 @@ namespace DevExpress.XtraBars
         {
             if (ItemClick != null) ItemClick(this, new ItemClickEventArgs(this, link));
         }
-
-        public void PerformClick()
-        {
-            OnClick(Links.Count > 0 ? Links[0] : null);
-        }
     }
 
     /// <summary>A button; as a drop-down button its arrow opens its popup menu.</summary>

@@ -36,7 +36,7 @@ namespace Torradex.Winform.Contorls.Attachment
             ClientSize = new Size(380, 240);
 
             pnlItems = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
-            Panel pnlBottom = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            Panel pnlBottom = new Panel { Dock = DockStyle.Bottom, Size = new Size(ClientSize.Width, 36) };
             lblStatus = new Label { AutoSize = false, Location = new Point(8, 10), Size = new Size(270, 18) };
             btnCancel = new Button { Text = "取消", Location = new Point(295, 6), Size = new Size(75, 24), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             btnCancel.Click += btnCancel_Click;

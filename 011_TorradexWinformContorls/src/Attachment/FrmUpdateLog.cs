@@ -27,7 +27,7 @@ namespace Torradex.Winform.Contorls.Attachment
             bindingSource = new BindingSource(dataSource, null);
             lsvVersions = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, MultiSelect = false, HideSelection = false };
             lsvVersions.DoubleClick += (s, e) => Download();
-            Panel pnlBottom = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            Panel pnlBottom = new Panel { Dock = DockStyle.Bottom, Size = new Size(ClientSize.Width, 36) };
             btnDownload = new Button { Text = "下载", Size = new Size(75, 24), Location = new Point(ClientSize.Width - 168, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             btnDownload.Click += (s, e) => Download();
             Button btnClose = new Button { Text = "关闭", DialogResult = DialogResult.Cancel, Size = new Size(75, 24), Location = new Point(ClientSize.Width - 85, 6), Anchor = AnchorStyles.Top | AnchorStyles.Right };
