@@ -1,0 +1,323 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Torradex.Winform.Contorls.Attachment;
+using Xunit;
+
+namespace Torradex.Tests.Attachment
+{
+    /// <summary>A stored file as a host keeps it.</summary>
+    public class Doc
+    {
+        public string Id { get; set; }
+        public string FileName { get; set; }
+        public long FileSize { get; set; }
+        public string Note { get; set; }
+    }
+
+    [Collection("WinForms")]
+    public class FileManagerTests : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "fm-tests-" + Guid.NewGuid().ToString("N"));
+        readonly List<Doc> _files = new List<Doc>();
+        readonly List<Doc> _recycled = new List<Doc>();
+        readonly FileManager _manager;
+        readonly FileListView _list;
+        readonly Form _form;
+        int _loads;
+
+        public FileManagerTests()
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            _manager = new FileManager { CurrentDirectory = Path.Combine(_dir, "local"), FileSizeField = "FileSize" };
+            _list = (FileListView)Field(_manager, "lsvFiles");
+            foreach (string name in new[] { "a.txt", "b.pdf" })
+            {
+                string path = Path.Combine(_manager.CurrentDirectory, name);
+                File.WriteAllText(path, "content of " + name);
+                _files.Add(new Doc { Id = name, FileName = path, FileSize = 12 });
+            }
+            _manager.LoadData += (s, e) => { _loads++; e.DataSource = new object[] { _recycled, _files }; };
+            _form = new Form { Width = 600, Height = 400 };
+            _manager.Dock = DockStyle.Fill;
+            _form.Controls.Add(_manager);
+            _form.Show();
+            _manager.GetData("docs");
+        }
+
+        public void Dispose()
+        {
+            _form.Close();
+            Directory.Delete(_dir, true);
+        }
+
+        static object Field(object target, string name) { return target.GetType().GetField(name, Any).GetValue(target); }
+
+        static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo method = target.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length
+                && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
+            return method.Invoke(target, args);
+        }
+
+        /// <summary>Clicks a toolbar or menu item of the manager, as its ToolStrip item does.</summary>
+        void Click(string item) { Call(Field(_manager, item), "OnClick", new object[] { null }); }
+
+        void Select(params string[] names)
+        {
+            foreach (ListViewItem item in _list.Items) item.Selected = names.Contains(item.Text);
+        }
+
+        ListViewItem Item(string text) { return _list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == text); }
+
+        static object Task(string key, string fileName, object tag, long size)
+        {
+            Type type = typeof(FileManager).Assembly.GetType("Torradex.Winform.Contorls.Attachment.LoadTaskItem");
+            return Activator.CreateInstance(type, Any, null, new object[] { key, fileName, tag, size }, null);
+        }
+
+        static IList Tasks(params object[] tasks)
+        {
+            IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(tasks[0].GetType()));
+            foreach (object task in tasks) list.Add(task);
+            return list;
+        }
+
+        /// <summary>Acts on the dialog of the given class once it is shown (its modal loop keeps this timer going).</summary>
+        static void WhenShown(string dialog, Action<Form> act)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            Stopwatch watch = Stopwatch.StartNew();
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == dialog && f.Visible);
+                if (form == null && watch.ElapsedMilliseconds < 10000) return;
+                timer.Stop();
+                if (form != null) act(form);
+            };
+            timer.Start();
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child)) yield return grandChild;
+            }
+        }
+
+        [Fact]
+        public void GetDataListsTheFilesInEveryView()
+        {
+            Assert.Equal(new[] { "a.txt", "b.pdf", "回收站" }, _list.Items.Cast<ListViewItem>().Select(i => i.Text));
+            string[] views = { "barItemDetails", "barItemList", "barItemTile", "barItemThumbnail", "barItemIcon" };
+            foreach (string view in views)
+            {
+                Click(view);
+                Assert.Equal(((DevExpress.XtraBars.BarItem)Field(_manager, view)).Tag, _list.View);
+                Assert.Equal(3, _list.Items.Count);
+            }
+            Assert.Equal("12 B", Item("a.txt").SubItems["subItem_FileSize"].Text);
+            Click("barItemSlide");
+            Assert.Equal(FileListViewMode.Thumbnail, _list.View);
+            Assert.True(((Control)Field(_manager, "imagePreview1")).Visible);
+        }
+
+        [Fact]
+        public void SlideViewStepsThroughTheFilesAndOnlyThumbnailsAreDroppedOnUpdate()
+        {
+            ImageList thumbnails = (ImageList)Field(_list, "imageListThumbnail");
+            Click("barItemSlide");
+            int count = thumbnails.Images.Count;
+            Click("barItemIcon");
+            _list.UpdateItem(new Doc { Id = "b.pdf", FileName = _files[1].FileName, FileSize = 20 }, Item("b.pdf"));
+            Assert.Equal(count, thumbnails.Images.Count);
+
+            Click("barItemSlide");
+            Control preview = (Control)Field(_manager, "imagePreview1");
+            Item("a.txt").Focused = true;
+            Select("a.txt");
+            Assert.Equal(_files[0].FileName, preview.Tag);
+            Call(_manager, "imagePreview1_Forward", preview, EventArgs.Empty);
+            Assert.Equal(_files[1].FileName, preview.Tag);
+        }
+
+        [Fact]
+        public void UploadHandsTheHostEachFileAndListsTheResults()
+        {
+            string source = Path.Combine(_dir, "up.txt");
+            File.WriteAllText(source, new string('u', 10000));
+            string received = null;
+            _manager.UploadFile += (s, e) =>
+            {
+                received = new StreamReader(e.Stream).ReadToEnd();
+                e.Current = new Doc { Id = "up", FileName = Path.Combine(_manager.CurrentDirectory, "up.txt"), FileSize = received.Length };
+            };
+            Call(_manager, "ExecUpload", new object[] { new[] { source } });
+            Assert.Equal(new string('u', 10000), received);
+            Assert.NotNull(Item("up.txt"));
+            Assert.True(File.Exists(Path.Combine(_manager.CurrentDirectory, "up.txt")));
+        }
+
+        [Fact]
+        public void DownloadWritesTheHostsStreamAndRefreshLoadsAgain()
+        {
+            string target = Path.Combine(_dir, "down.txt");
+            _manager.DownloadFile += (s, e) => e.Stream = new MemoryStream(new byte[] { 1, 2, 3 });
+            Call(_manager, "ExecDownload", Tasks(Task("a.txt", target, _files[0], 3)), false);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(target));
+
+            Click("barbtnRefresh");
+            Assert.Equal(2, _loads);
+        }
+
+        [Fact]
+        public void DeleteMovesFilesToTheRecycleBinAndItsDialogRestoresThem()
+        {
+            _manager.DeleteFile += (s, e) => { };
+            Select("a.txt");
+            Click("barbtnDelete");
+            Assert.Null(Item("a.txt"));
+            Assert.False(File.Exists(Path.Combine(_manager.CurrentDirectory, "a.txt")));
+            Assert.Equal(new[] { "a.txt" }, _recycled.Select(d => d.Id));
+
+            List<string> restored = new List<string>();
+            _manager.RecoveryFile += (s, e) => restored.AddRange(e.FileNames.Select(Path.GetFileName));
+            WhenShown("FrmRecycles", dialog =>
+            {
+                ListView recycleList = All(dialog).OfType<FileListView>().Single();
+                recycleList.Items[0].Selected = true;
+                All(dialog).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().First(i => i.Text == "恢复").PerformClick();
+                Assert.Empty(recycleList.Items);
+                dialog.Close();
+            });
+            Call(_manager, "OpenFileRecycles");
+            Assert.Equal(new[] { "a.txt" }, restored);
+            Assert.NotNull(Item("a.txt"));
+            Assert.Empty(_recycled);
+        }
+
+        [Fact]
+        public void CancelledMovesKeepTheFilesAndCopiesGoToTheHostsFolder()
+        {
+            _manager.MoveFile += (s, e) => e.Cancel = true;
+            _manager.CopyFile += (s, e) => e.NewDirectory = _dir;
+            Select("a.txt", "b.pdf");
+            Click("barbtnMove");
+            Assert.NotNull(Item("a.txt"));
+            Assert.NotNull(Item("b.pdf"));
+
+            Click("barbtnCopy");
+            Assert.Equal("content of a.txt", File.ReadAllText(Path.Combine(_dir, "a.txt")));
+            Assert.True(File.Exists(Path.Combine(_dir, "b.pdf")));
+        }
+
+        [Fact]
+        public void RenamingInPlaceRenamesTheLocalCopyEvenWithoutAnEditHandler()
+        {
+            ListViewItem item = Item("a.txt");
+            Call(_list, "OnAfterLabelEdit", new LabelEditEventArgs(item.Index, "c.txt"));
+            Assert.Equal(Path.Combine(_manager.CurrentDirectory, "c.txt"), _files[0].FileName);
+            Assert.True(File.Exists(_files[0].FileName));
+            Assert.False(File.Exists(Path.Combine(_manager.CurrentDirectory, "a.txt")));
+        }
+
+        [Fact]
+        public void PropertiesDialogHandsItsEditsToTheHostOnlyOnOk()
+        {
+            Click("barItemDetails");
+            List<string> edited = new List<string>();
+            _manager.EditFile += (s, e) => edited.Add(((Doc)e.Current).Note);
+            Action<DialogResult> edit = result => WhenShown("FrmProperties", dialog =>
+            {
+                object shown = All(dialog).OfType<PropertyGrid>().Single().SelectedObject;
+                System.ComponentModel.TypeDescriptor.GetProperties(shown)["Note"].SetValue(shown, "signed");
+                dialog.DialogResult = result;
+            });
+            Select("a.txt");
+            edit(DialogResult.Cancel);
+            Click("barbtnProperty");
+            Assert.Empty(edited);
+            Assert.Null(_files[0].Note);
+
+            edit(DialogResult.OK);
+            Click("barbtnProperty");
+            Assert.Equal(new[] { "signed" }, edited);
+            Assert.Equal("signed", Item("a.txt").SubItems["subItem_Note"].Text);
+        }
+
+        [Fact]
+        public void UpdateLogDialogListsTheHostsVersions()
+        {
+            _manager.UpdateFields = new UpdateLogFields { VersionCodeField = "Note" };
+            _manager.LoadUpdateLog += (s, e) => e.DataSource = new List<Doc> { new Doc { Id = "a1", FileName = "/v/a.txt", Note = "1" }, new Doc { Id = "a2", FileName = "/v/a.txt", Note = "2" } };
+            int rows = 0;
+            WhenShown("FrmUpdateLog", dialog => { rows = All(dialog).OfType<ListView>().Single().Items.Count; dialog.Close(); });
+            Call(_manager, "ViewUpdateLog", Item("a.txt"));
+            Assert.Equal(2, rows);
+        }
+
+        [Fact]
+        public void ReadOnlyRefusesRenamesAndHidesTheChangingCommands()
+        {
+            _manager.ReadOnly = true;
+            LabelEditEventArgs args = new LabelEditEventArgs(Item("a.txt").Index);
+            Call(_list, "OnBeforeLabelEdit", args);
+            Assert.True(args.CancelEdit);
+            ToolStrip bar = All(_manager).OfType<ToolStrip>().First();
+            Assert.False(bar.Items.Cast<ToolStripItem>().First(i => i.Text == "上传").Available);
+            Assert.False(bar.Items.Cast<ToolStripItem>().First(i => i.Text == "删除").Available);
+        }
+
+        [Fact]
+        public void FileListViewBindsATableAndKeepsItsItemsInStep()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Id");
+            table.Columns.Add("FileName");
+            table.Columns.Add("FileSize", typeof(long));
+            table.Rows.Add("1", "/docs/a.txt", 2048L);
+            table.Rows.Add("2", "blank.txt", 0L);
+            FileListView list = new FileListView { FileSizeField = "FileSize", View = FileListViewMode.Details };
+            Form form = new Form();
+            form.Controls.Add(list);
+            form.Show();
+            list.DataSource = table;
+
+            Assert.True(list.IsValidFile(list.FindItemByFileName("/docs/a.txt")));
+            Assert.False(list.IsValidFile(list.FindItemByFileName("blank.txt")));
+            DataRowView row = table.DefaultView[0];
+            ListViewItem item = list.FindItemByFileName("/docs/a.txt");
+            Assert.Equal("2.00 KB", item.SubItems["subItem_FileSize"].Text);
+
+            table.Rows.Add("3", "/docs/c.txt", 10L);
+            Assert.Equal(1, list.AppendItem(table.DefaultView[2]).Index);
+
+            row["FileName"] = "/docs/b.txt";
+            row["FileSize"] = 4096L;
+            list.EditItem(item, row);
+            Assert.Equal(new[] { "b.txt", "4.00 KB" }, new[] { item.Text, item.SubItems["subItem_FileSize"].Text });
+
+            list.Items[0].Selected = true;
+            list.RemoveItems(list.SelectedItems);
+            Assert.Null(list.FindItemByFileName("/docs/b.txt"));
+            Exception error = null;
+            ThreadExceptionEventHandler handler = (s, e) => error = e.Exception;
+            Application.ThreadException += handler;
+            form.Close();
+            Application.DoEvents();
+            Application.ThreadException -= handler;
+            Assert.Null(error);
+            Assert.Equal(2, table.Rows.Count);
+        }
+    }
+}
