@@ -256,6 +256,31 @@ namespace Torradex.Tests.Attachment
         }
 
         [Fact]
+        public void ReplacingUploadsTheChosenFileUnderTheSameKeyAndUpdatesTheItem()
+        {
+            string source = Path.Combine(_dir, "a2.txt");
+            File.WriteAllText(source, "version 2");
+            string key = null;
+            _manager.UploadFile += (s, e) =>
+            {
+                key = e.FileKey;
+                e.Current = new Doc { Id = e.FileKey, FileName = Path.Combine(_manager.CurrentDirectory, "a2.txt"), FileSize = 9 };
+            };
+            Select("a.txt");
+            WhenShown("DialogForm", dialog =>
+            {
+                // The open-file dialog: its second list box holds the typed file name.
+                All(dialog).OfType<ComboBox>().Where(c => c.Visible).OrderBy(c => c.Top).ElementAt(1).Text = source;
+                All(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            });
+            Click("barbtnUpdate");
+            Assert.Equal("a.txt", key);
+            Assert.Null(Item("a.txt"));
+            Assert.Equal("version 2", File.ReadAllText(Path.Combine(_manager.CurrentDirectory, "a2.txt")));
+            Assert.Equal(3, _list.Items.Count);
+        }
+
+        [Fact]
         public void UpdateLogDialogListsTheHostsVersions()
         {
             _manager.UpdateFields = new UpdateLogFields { VersionCodeField = "Note" };
