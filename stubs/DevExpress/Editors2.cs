@@ -386,6 +386,7 @@ namespace DevExpress.XtraEditors
         public ImageListBoxControl()
         {
             DrawMode = DrawMode.OwnerDrawFixed;
+            IntegralHeight = false;
         }
 
         public new event ListBoxDrawItemEventHandler DrawItem;
