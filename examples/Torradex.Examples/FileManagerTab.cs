@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -46,6 +47,18 @@ namespace Torradex.Examples
             files.Add(add("notes.txt", "Meeting notes\n"));
             files.Add(add("report.pdf", "%PDF-1.4 placeholder\n"));
             files.Add(add("budget.xls", "placeholder workbook\n"));
+            // A picture kept only in the store: thumbnail and slide views download it in the background.
+            AttachmentRecord photo = add("photo.png", string.Empty);
+            using (Bitmap bitmap = new Bitmap(320, 200))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.SkyBlue);
+                g.FillEllipse(Brushes.Gold, 220, 30, 60, 60);
+                g.FillRectangle(Brushes.ForestGreen, 0, 140, 320, 60);
+                bitmap.Save(Path.Combine(store, photo.Id), System.Drawing.Imaging.ImageFormat.Png);
+            }
+            photo.FileSize = new FileInfo(Path.Combine(store, photo.Id)).Length;
+            files.Add(photo);
 
             manager.FileKeyField = "Id";
             manager.FileNameField = "FileName";
