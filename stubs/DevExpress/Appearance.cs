@@ -35,8 +35,6 @@ namespace DevExpress.Utils
         private WordWrap _wordWrap;
         private Trimming _trimming;
 
-        public TextOptions() { }
-
         public TextOptions(AppearanceObject appearance)
         {
             if (appearance == null) return;

@@ -34,7 +34,6 @@ namespace DevExpress.XtraBars.Docking
         public bool AllowDockLeft { get; set; }
         public bool AllowDockRight { get; set; }
         public bool AllowDockTop { get; set; }
-        public bool AllowDockBottom { get; set; }
         public bool AllowFloating { get; set; }
         public bool FloatOnDblClick { get; set; }
         public bool ShowCloseButton { get; set; }
@@ -50,8 +49,6 @@ namespace DevExpress.XtraBars.Docking
             RootPanels = new List<DockPanel>();
             TopZIndexControls = new List<string>();
         }
-
-        public DockManager(IContainer container) : this() { container.Add(this); }
 
         public BarAndDockingController Controller { get; set; }
         public DockingOptions DockingOptions { get; private set; }

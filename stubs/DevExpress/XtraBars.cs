@@ -395,8 +395,6 @@ namespace DevExpress.XtraBars
             RepositoryItems = new List<RepositoryItem>();
         }
 
-        public BarManager(IContainer container) : this() { container.Add(this); }
-
         public bool AllowCustomization { get; set; }
         public bool AllowMoveBarOnToolbar { get; set; }
         public bool AllowQuickCustomization { get; set; }
@@ -448,8 +446,6 @@ namespace DevExpress.XtraBars
         {
             LinksPersistInfo = new LinksPersistInfo();
         }
-
-        public PopupMenu(IContainer container) : this() { container.Add(this); }
 
         /// <summary>Raised before the menu opens; links may be hidden here, or the opening cancelled.</summary>
         public event CancelEventHandler BeforePopup;
@@ -516,10 +512,6 @@ namespace DevExpress.XtraBars
     /// <summary>Paint settings shared by bars and dock panels.</summary>
     public class BarAndDockingController : Component, ISupportInitialize
     {
-        public BarAndDockingController() { }
-
-        public BarAndDockingController(IContainer container) : this() { container.Add(this); }
-
         public string PaintStyleName { get; set; }
 
         public void BeginInit() { }
