@@ -34,6 +34,7 @@ namespace Torradex.Examples
             AddTab(tabs, "LoadPanel", LoadPanelExample);
             AddTab(tabs, "AutoComplete", AutoCompleteExample);
             AddTab(tabs, "LabelEdit", LabelEditExample);
+            AddTab(tabs, "FileManager", FileManagerExample);
 
             if (args.Length > 1)
             {

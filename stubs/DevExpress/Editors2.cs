@@ -386,6 +386,7 @@ namespace DevExpress.XtraEditors
         public ImageListBoxControl()
         {
             DrawMode = DrawMode.OwnerDrawFixed;
+            IntegralHeight = false;
         }
 
         public new event ListBoxDrawItemEventHandler DrawItem;
@@ -495,16 +496,6 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return MessageBox.Show(text, caption, buttons, icon);
-        }
-
-        public static DialogResult Show(string text, string caption)
-        {
-            return MessageBox.Show(text, caption);
-        }
-
-        public static DialogResult Show(string text)
-        {
-            return MessageBox.Show(text);
         }
     }
 }

@@ -10,8 +10,6 @@ namespace Torradex.Winform.Contorls.Properties
     /// </summary>
     internal static partial class Resources
     {
-        internal static Bitmap imgRefresh { get { return Blank(16, 16, Color.MediumSeaGreen); } }
-        internal static Bitmap imgCopy { get { return Blank(16, 16, Color.CadetBlue); } }
         internal static Bitmap imgCut { get { return Blank(16, 16, Color.LightSlateGray); } }
         internal static Bitmap imgPaste { get { return Blank(16, 16, Color.Tan); } }
         internal static Bitmap imgBold { get { return Blank(16, 16, Color.DimGray); } }
