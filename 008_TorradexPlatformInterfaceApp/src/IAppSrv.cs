@@ -15,10 +15,7 @@ namespace Torradex.Platform.Interface.App
         public String Name { get; set; }
         [DataMember]
         public String Sname { get; set; }
-        /// <summary>
-        /// Without [DataMember] this property is left out of the contract, so it never crosses the
-        /// wire and arrives null.
-        /// </summary>
+        [DataMember]
         public String Address { get; set; }
         [DataMember]
         public String Representor { get; set; }
