@@ -43,13 +43,13 @@ namespace Servers
 
         /// <summary>
         /// The binding for an address: net.tcp without security, or basic HTTP, streamed with no practical
-        /// size limit so that downloads fit.
+        /// size limit so that downloads fit. Exact host names keep the listener on 127.0.0.1 alone.
         /// </summary>
         public static Binding Binding(string address)
         {
             if (address.StartsWith("net.tcp:"))
-                return new NetTcpBinding(SecurityMode.None);
-            return new BasicHttpBinding { TransferMode = TransferMode.Streamed, MaxReceivedMessageSize = int.MaxValue };
+                return new NetTcpBinding(SecurityMode.None) { HostNameComparisonMode = HostNameComparisonMode.Exact };
+            return new BasicHttpBinding { TransferMode = TransferMode.Streamed, MaxReceivedMessageSize = int.MaxValue, HostNameComparisonMode = HostNameComparisonMode.Exact };
         }
 
         /// <summary>A port that is free on 127.0.0.1 now.</summary>
