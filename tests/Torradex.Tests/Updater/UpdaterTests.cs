@@ -13,7 +13,9 @@ namespace Torradex.Tests.Updater
 {
     /// <summary>
     /// The updater's network check, download, unpack and start, against the stand-in download server.
+    /// They run with the other window tests, alone: under load the check's 100 ms ping can miss.
     /// </summary>
+    [Collection("WinForms")]
     public class UpdaterTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "upd-" + Guid.NewGuid().ToString("N"));
