@@ -14,6 +14,14 @@ namespace ESPlus.Rapid
         public FileTransferingEvents FileReceivingEvents { get; } = new FileTransferingEvents();
         public FileTransferingEvents FileSendingEvents { get; } = new FileTransferingEvents();
 
+        /// <summary>Files go through the hub the engine logged on to, so the outter is ready once it is connected.</summary>
+        public bool Initialized { get { return Connected; } }
+
+        /// <summary>The hub knows the user from the log-on: there is nothing more to set up.</summary>
+        public void Initialize(string currentUserID)
+        {
+        }
+
         public void BeginSendFile(string accepterID, string fileOrDirPath, string comment, out string projectID)
         {
             BeginSendFile(accepterID, fileOrDirPath, comment, null, out projectID);

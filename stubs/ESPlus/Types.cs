@@ -180,6 +180,8 @@ namespace ESPlus.Application.FileTransfering.Passive
         event CbGeneric<TransferingProject, bool> FileResponseReceived;
         FileTransferingEvents FileReceivingEvents { get; }
         FileTransferingEvents FileSendingEvents { get; }
+        bool Initialized { get; }
+        void Initialize(string currentUserID);
         void BeginReceiveFile(string projectID, string savePath);
         void BeginSendFile(string accepterID, string fileOrDirPath, string comment, out string projectID);
         void BeginSendFile(string accepterID, string fileOrDirPath, string comment, SendingFileParas paras, out string projectID);

@@ -151,16 +151,14 @@ namespace Torradex.Platform.ImImpl.Outter
 
         #endregion
 
-        /// <summary>
-        /// The library outter is ready when passed in, so there is nothing to initialize.
-        /// </summary>
         bool IImFileOutter.Initialized
         {
-            get { return true; }
+            get { return _fileOutter.Initialized; }
         }
 
         void IImFileOutter.Initialize(string currentUserID)
         {
+            _fileOutter.Initialize(currentUserID);
         }
 
         ImFileTransferingEvents IImFileOutter.FileReceivingEvents

@@ -201,6 +201,8 @@ namespace Torradex.Tests.Im
             string source = Path.GetTempFileName(), target = Path.GetTempFileName();
             File.WriteAllBytes(source, data);
             IImFileOutter sender = alice.FileOuter, accepter = bob.FileOuter;
+            sender.Initialize("alice");
+            Assert.True(sender.Initialized);
             string offered = null, sendProgress = null, receiveProgress = null;
             ManualResetEvent accepted = new ManualResetEvent(false), sent = new ManualResetEvent(false), received = new ManualResetEvent(false);
             accepter.FileRequestReceived += (id, from, name, size, resumed, comment) =>
