@@ -106,6 +106,38 @@ namespace Torradex.Tests.Attachment
             timer.Start();
         }
 
+        /// <summary>
+        /// Answers Mono's open-file dialog with <paramref name="path"/>: its folder first, then the file. The folder the
+        /// dialog remembers may be gone, and then it says so in a message box, which is closed. A dialog still open
+        /// after 10 s is cancelled, so the test fails instead of waiting.
+        /// </summary>
+        static void ChooseFile(string path)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            Stopwatch watch = Stopwatch.StartNew();
+            int step = 0;
+            timer.Tick += (s, e) =>
+            {
+                Form[] shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                Form box = shown.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                Form dialog = shown.FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (box != null)
+                    box.Close();
+                else if (dialog == null || watch.ElapsedMilliseconds > 10000)
+                {
+                    if (dialog != null) dialog.Close();
+                    if (dialog != null || step > 0 || watch.ElapsedMilliseconds > 10000) timer.Stop();
+                }
+                else
+                {
+                    // The dialog's second list box holds the typed file name.
+                    All(dialog).OfType<ComboBox>().Where(c => c.Visible).OrderBy(c => c.Top).ElementAt(1).Text = step++ % 2 == 0 ? Path.GetDirectoryName(path) : path;
+                    All(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
         static IEnumerable<Control> All(Control parent)
         {
             foreach (Control child in parent.Controls)
@@ -267,12 +299,7 @@ namespace Torradex.Tests.Attachment
                 e.Current = new Doc { Id = e.FileKey, FileName = Path.Combine(_manager.CurrentDirectory, "a2.txt"), FileSize = 9 };
             };
             Select("a.txt");
-            WhenShown("DialogForm", dialog =>
-            {
-                // The open-file dialog: its second list box holds the typed file name.
-                All(dialog).OfType<ComboBox>().Where(c => c.Visible).OrderBy(c => c.Top).ElementAt(1).Text = source;
-                All(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
-            });
+            ChooseFile(source);
             Click("barbtnUpdate");
             Assert.Equal("a.txt", key);
             Assert.Null(Item("a.txt"));
