@@ -124,11 +124,13 @@ namespace Torradex.Tests.Updater
         }
 
         [Fact]
-        public void StartWithOneServerUnpacksTheMonitorAndFailsWhenItIsDown()
+        public void StartWithOneServerUnpacksTheMonitorAndFailsWhenItIsDownOrLacksIt()
         {
             string output;
             Assert.Equal(1, Start(false, out output, Url()));
             Assert.Contains("no update server answers", output);
+            Assert.Equal(1, Start(true, out output, Url()));
+            Assert.Contains("update failed: ", output);
             Zip(Path.Combine(served, "ImMonitor.zip"), "ImMonitor.exe", "lib/x.dll");
             Assert.Equal(0, Start(true, out output, Url()));
             Assert.Contains("server: " + Url(), output);

@@ -16,6 +16,7 @@ namespace TorraDex.Platform.UpdateLib
         [STAThread]
         static int Main(string[] args)
         {
+            log4net.Config.BasicConfigurator.Configure();
             IndexForm form = new IndexForm(new List<string>(args));
             if (form.ShowDialog() != DialogResult.Yes)
             {
@@ -29,8 +30,16 @@ namespace TorraDex.Platform.UpdateLib
             DownFileHelper helper = new DownFileHelper();
             helper.DownProcessChanged += (name, size, kb) => Console.WriteLine("{0}: {1} KB", name, kb);
             helper.DownProcessComplete += name => Console.WriteLine("downloaded " + name);
-            helper.DownFile(url, Constants.MONITOR_ZIP, 0, Constants.MONITOR_SUBDIC);
-            ZipHelper.UnZipFile(Path.Combine(Constants.MONITOR_SUBDIC, Constants.MONITOR_ZIP), Constants.MONITOR_SUBDIC);
+            try
+            {
+                helper.DownFile(url, Constants.MONITOR_ZIP, 0, Constants.MONITOR_SUBDIC);
+                ZipHelper.UnZipFile(Path.Combine(Constants.MONITOR_SUBDIC, Constants.MONITOR_ZIP), Constants.MONITOR_SUBDIC);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("update failed: " + e.Message);
+                return 1;
+            }
             Console.WriteLine("unpacked into " + Path.GetFullPath(Constants.MONITOR_SUBDIC));
             return 0;
         }
