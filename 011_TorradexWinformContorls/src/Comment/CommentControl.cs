@@ -825,7 +825,7 @@ settings.isGrouped = true;
         {
             if (IsBase64Object)
             {
-                Regex reg = new Regex(@"(<img\s+[^>]*src=)(""|')data:([^\2>]+)\2([^>]*>)", RegexOptions.IgnoreCase);
+                Regex reg = new Regex(@"(<img\s+[^>]*src=)(""|')data:([^""'>]+)\2([^>]*>)", RegexOptions.IgnoreCase);
                 content = reg.Replace(content, delegate(Match item)
                 {
                     string str = item.Groups[3].Value;
@@ -1012,7 +1012,7 @@ settings.isGrouped = true;
             {
                 string newHtml = html;
 
-                Regex reg = new Regex(@"(<img\s+[^>]*src=(""|'))([^\2>]+)(\2[^>]*>)", RegexOptions.IgnoreCase);
+                Regex reg = new Regex(@"(<img\s+[^>]*src=(""|'))([^""'>]+)(\2[^>]*>)", RegexOptions.IgnoreCase);
                 newHtml = reg.Replace(newHtml, delegate(Match item)
                 {
                     if (item.Groups[3].Value.StartsWith("mhtml:") || item.Groups[3].Value.StartsWith("base64:"))

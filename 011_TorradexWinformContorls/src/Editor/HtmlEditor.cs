@@ -14,6 +14,7 @@ using System.IO;
 using Torradex.Winform.Contorls.Util;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Web;
 
 namespace Torradex.Winform.Contorls.Editor
 {
@@ -558,7 +559,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                         return item.Value;
                     }
                     string contentType = string.Empty;
-                    string base64content = ImageBase64.ImageToBase64String(item.Groups[3].Value, out contentType);
+                    string base64content = ImageBase64.ImageToBase64String(HttpUtility.UrlDecode(item.Groups[3].Value.Replace("file:///", "")), out contentType);
                     string imgString = item.Groups[1].Value //前缀 <img '
                                        + string.Format("data:{0};base64,{1}", contentType, base64content)
                                        + item.Groups[4].Value; //结尾 '>

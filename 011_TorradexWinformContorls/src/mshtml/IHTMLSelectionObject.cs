@@ -10,11 +10,11 @@ namespace mshtml
     [Guid("3050F25A-98B5-11CF-BB82-00AA00BDCE0B")]
     [TypeIdentifier]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLSelectionObject
     {
         /// <summary>
-        /// Member order and DispId values must match the COM interface, so reordering or
-        /// renumbering breaks the binding.
+        /// DispId values must match the COM interface, so renumbering breaks the binding.
         /// </summary>
         [DispId(1001)]
         [return: MarshalAs(UnmanagedType.IDispatch)]

@@ -10,6 +10,7 @@ namespace mshtml
     [Guid("3050F2E3-98B5-11CF-BB82-00AA00BDCE0B")]
     [TypeIdentifier]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLStyleSheet
     {
         string cssText

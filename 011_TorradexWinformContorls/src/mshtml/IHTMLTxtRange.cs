@@ -8,6 +8,7 @@ namespace mshtml
     [Guid("3050F220-98B5-11cf-bb82-00aa00bdce0b")]
     [ComImport]
     [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLTxtRange
     {
         // 嵌入html。
