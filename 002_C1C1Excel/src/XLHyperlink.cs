@@ -111,7 +111,7 @@ namespace C1.C1Excel
 				else if (IsEqualGuid(guidStr, _guidLinkUrl))
 				{
 					int n = br.ReadInt32();
-					_link = ReadText(br, n/2, true);
+					_link = ReadText(br, n/2, false).Split('\0')[0];
 				}
 			}
 

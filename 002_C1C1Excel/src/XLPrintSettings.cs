@@ -293,6 +293,7 @@ namespace C1.C1Excel
 			{
 				this.SetFlag(XLPrintFlags.Portrait, !value);
 				this.SetFlag(XLPrintFlags.DefaultOrientation, false);
+				this.SetFlag(XLPrintFlags.UnInitialized, false);
 			}
 		}
 		/// <summary>Gets or sets a value indicating whether to convert all colors to black.</summary>

@@ -256,7 +256,7 @@ namespace C1.C1Excel
         // check whter this is a worksheet or a chart
         internal bool IsWorkSheet
         {
-            get { return _options == 0; }
+            get { return (_options & 0xff00) == 0; }
         }
         // load sheet from a stream
         internal void Load(System.IO.Stream stream)

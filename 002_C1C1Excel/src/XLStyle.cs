@@ -738,6 +738,7 @@ namespace C1.C1Excel
         {
             // Null or empty input is returned unchanged, so null stays null.
             if (fmt == null || fmt.Length == 0) return fmt;
+            if (string.Compare(fmt, "General", true) == 0) return string.Empty;
 
             // handle currency
             fmt = _rxCurrency.Replace(fmt, "'$1'");

@@ -182,6 +182,75 @@ namespace Torradex.Tests.Excel
             Assert.Equal(6.0, loaded[1, 0].Value);
         }
 
+        // a book NPOI writes, loaded and saved back, then read with NPOI again
+        HSSFWorkbook RoundTrip(HSSFWorkbook written, Action<C1XLBook> check)
+        {
+            string file = Path.Combine(_dir, "npoi.xls");
+            using (FileStream fs = File.Create(file))
+                written.Write(fs);
+            C1XLBook book = NewBook();
+            book.Load(file);
+            check(book);
+            book.Save(file);
+            using (FileStream fs = File.OpenRead(file))
+                return new HSSFWorkbook(fs);
+        }
+
+        [Fact]
+        public void AHiddenSheetSurvivesLoadAndSave()
+        {
+            HSSFWorkbook written = new HSSFWorkbook();
+            foreach (string name in new[] { "Sales", "Notes", "Hidden" })
+                written.CreateSheet(name).CreateRow(0).CreateCell(0).SetCellValue(name);
+            written.SetSheetHidden(2, SheetState.Hidden);
+
+            HSSFWorkbook read = RoundTrip(written, book => Assert.Equal("Hidden", book.Sheets[2][0, 0].Value));
+            Assert.Equal(3, read.NumberOfSheets);
+            Assert.True(read.IsSheetHidden(2));
+        }
+
+        [Fact]
+        public void AUrlLinkWithTrailingMonikerDataLoadsClean()
+        {
+            HSSFWorkbook written = new HSSFWorkbook();
+            ICell cell = written.CreateSheet("Links").CreateRow(0).CreateCell(0);
+            cell.SetCellValue("page");
+            cell.Hyperlink = new HSSFHyperlink(HyperlinkType.Url) { Address = "http://example.com/page.html" };
+
+            RoundTrip(written, book => Assert.Equal("http://example.com/page.html", book.Sheets[0][0, 0].Hyperlink));
+        }
+
+        [Fact]
+        public void LandscapeAloneIsValidForNpoisReader()
+        {
+            C1XLBook book = NewBook();
+            book.Sheets[0].PrintSettings.Landscape = true;
+            string file = Path.Combine(_dir, "landscape.xls");
+            book.Save(file);
+
+            using (FileStream fs = File.OpenRead(file))
+            {
+                IPrintSetup setup = new HSSFWorkbook(fs).GetSheetAt(0).PrintSetup;
+                // NPOI names the SETUP bit 0x0004 "not initialised" ValidSettings: it must be clear
+                Assert.False(setup.ValidSettings);
+                Assert.True(setup.Landscape);
+            }
+        }
+
+        [Fact]
+        public void AGeneralNumberStaysANumber()
+        {
+            C1XLBook book = NewBook();
+            book.Sheets[0][0, 0].Value = 42;
+            book.Sheets[0][0, 0].Style = new XLStyle(book) { Format = "General" };
+            string file = Path.Combine(_dir, "general.xls");
+            book.Save(file);
+
+            book.Load(file);
+            Assert.Equal(42.0, book.Sheets[0][0, 0].Value);
+            Assert.Equal("", XLStyle.FormatXLToDotNet("GENERAL"));
+        }
+
         [Fact]
         public void LargeStringTablesSpanContinueRecordsAndPassIndex65535()
         {
