@@ -884,7 +884,7 @@ namespace Torradex.Winform.Contorls.Chart
         private void RebuildViewItems()
         {
             flowListView1.Items.Clear();
-            foreach (var item in _items)
+            foreach (var item in _items.OrderBy(p => p.GridLocation.Y).ThenBy(p => p.GridLocation.X))
             {
                 ListViewItem lvItem = new ListViewItem(item.Text);
                 lvItem.Tag = item;
@@ -892,6 +892,10 @@ namespace Torradex.Winform.Contorls.Chart
                 lvItem.ToolTipText = item.ToolTipText;
                 flowListView1.Items.Add(lvItem);
                 item.ViewItem = lvItem;
+                // Mono's ListView ignores AutoArrange = false and lays the items out in the order
+                // they are added (row by row, as sorted above); setting Position there moves them
+                // between its slots, and throws once the chart is shown, so it is left alone.
+                if (Type.GetType("Mono.Runtime") != null) continue;
 
                 // The position comes from lvItem.Bounds, which is only available after the
                 // item is added to the list view, so this step has to follow Items.Add.

@@ -70,6 +70,31 @@ namespace Torradex.Tests.Controls
         }
 
         [Fact]
+        public void AShownChartShowsEveryTileInItsOwnPlaceAndLoadsIntoIt()
+        {
+            FlowChart chart = new FlowChart();
+            FlowModule module = new FlowModule { Id = "m" };
+            for (int i = 0; i < 4; i++)
+                chart.AddItem(new FlowItem { Id = "i" + (3 - i), Text = "T", GridLocation = new Point(3 - i, 0) }, module);
+            string file = Path.GetTempFileName();
+            chart.Save(file);
+            using (UiHost.Show(chart))
+            {
+                ListView list = (ListView)chart.Controls[0];
+                for (int pass = 0; pass < 2; pass++)
+                {
+                    // Every item is a list item, left to right in grid order, each in a place of its own.
+                    Assert.Equal(chart.Items.Select(p => p.ViewItem).OrderBy(i => i.Index), list.Items.Cast<ListViewItem>());
+                    Assert.Equal(new[] { "i0", "i1", "i2", "i3" }, chart.Items.OrderBy(p => p.ViewItem.Bounds.X).Select(p => p.Id));
+                    Assert.Equal(4, chart.Items.Select(p => p.ViewItem.Bounds.X).Distinct().Count());
+                    chart.ClearGraphics();
+                    chart.Load(file);
+                }
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ArrowsAreRightAngledLinesFromOneSideIntoTheOther()
         {
             using (Bitmap bitmap = new Bitmap(300, 300))
