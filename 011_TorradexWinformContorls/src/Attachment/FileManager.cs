@@ -1861,14 +1861,17 @@ namespace Torradex.Winform.Contorls.Attachment
         /// </summary>
         private void lsvFiles_AfterLabelEdit(object sender, LabelEditEventArgs e)
         {
-            if (!e.CancelEdit && !string.IsNullOrEmpty(e.Label) && !string.IsNullOrEmpty(SourceId))
+            // Mono's label editor in icon view is multi-line, so Enter leaves a line break at the
+            // end of the label.
+            string label = e.Label?.TrimEnd('\r', '\n');
+            if (!e.CancelEdit && !string.IsNullOrEmpty(label) && !string.IsNullOrEmpty(SourceId))
             {
                 ListViewItem item = lsvFiles.Items[e.Item];
                 string filePath = lsvFiles.GetFileName(item);
 
                 // Extensions are compared case-insensitively. Example: "a.PDF" renamed to "b.pdf"
                 // raises no prompt.
-                if (Path.GetExtension(filePath.ToLower()) != Path.GetExtension(e.Label.ToLower()))
+                if (Path.GetExtension(filePath.ToLower()) != Path.GetExtension(label.ToLower()))
                 {
                     if (XtraMessageBox.Show("如果改变文件扩展名，可能会导致文件不可用？\r\n\r\n确定要更改吗", "提示",
                                    MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.OK)
@@ -1877,13 +1880,16 @@ namespace Torradex.Winform.Contorls.Attachment
                         return;
                     }
                 }
-                object current = lsvFiles.GetEditItemObject(item, e.Label);
+                object current = lsvFiles.GetEditItemObject(item, label);
 
                 AttachmentFileEditEventArgs args = new AttachmentFileEditEventArgs(current, SourceId, Arguments);
                 if (EditFile != null)
                     EditFile(this, args);
 
                 lsvFiles.EditItem(item, args.Current);
+                // The item shows the new name already; the label with its line break is not put
+                // back over it.
+                e.CancelEdit = label != e.Label;
             }
         }
 

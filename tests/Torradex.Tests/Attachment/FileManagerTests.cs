@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Torradex.Tests.Controls;
 using Torradex.Winform.Contorls.Attachment;
 using Xunit;
 
@@ -261,6 +262,19 @@ namespace Torradex.Tests.Attachment
             Assert.Equal(Path.Combine(_manager.CurrentDirectory, "c.txt"), _files[0].FileName);
             Assert.True(File.Exists(_files[0].FileName));
             Assert.False(File.Exists(Path.Combine(_manager.CurrentDirectory, "a.txt")));
+        }
+
+        [Fact]
+        public void RenamingInMonosIconViewEditorLeavesOutItsLineBreak()
+        {
+            // Mono's editor in icon view is multi-line: Enter leaves a line break at the end of the label.
+            Item("a.txt").BeginEdit();
+            TextBox editor = (TextBox)_manager.ActiveControl;
+            editor.Text = "c.txt\n";
+            WhenShown("MessageBoxForm", box => box.Close());
+            UiHost.Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Assert.True(File.Exists(Path.Combine(_manager.CurrentDirectory, "c.txt")));
+            Assert.NotNull(Item("c.txt"));
         }
 
         [Fact]
