@@ -1895,6 +1895,9 @@ namespace Torradex.Winform.Contorls.Attachment
 
         private void lsvFiles_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // A second click on a selected item starts its label edit; Mono's ListView can end the
+            // program when BeforeLabelEdit refuses it, so the edit is offered only where it is allowed.
+            lsvFiles.LabelEdit = lsvFiles.SelectedItems.Count == 1 && !_readOnly && lsvFiles.IsValidFile(lsvFiles.SelectedItems[0]);
             if (imagePreview1.Visible && lsvFiles.SelectedItems.Count == 1)
             {
                 PreviewCurrentImage();

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -275,6 +276,25 @@ namespace Torradex.Tests.Attachment
             UiHost.Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
             Assert.True(File.Exists(Path.Combine(_manager.CurrentDirectory, "c.txt")));
             Assert.NotNull(Item("c.txt"));
+        }
+
+        [Fact]
+        public void ASecondClickOnAnItemThatRefusesRenamingStartsNoEdit()
+        {
+            // The window that takes the clicks on Mono's items holds its label editor.
+            Item("b.pdf").BeginEdit();
+            Control items = _manager.ActiveControl.Parent;
+            UiHost.Raise(_manager.ActiveControl, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+            _manager.ReadOnly = true;
+            ListViewItem item = Item("a.txt");
+            Point middle = new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
+            UiHost.Raise(items, "OnMouseDown", UiHost.Click(middle));
+            UiHost.Raise(items, "OnMouseUp", UiHost.Click(middle));
+            // The button is let go while the label edit that BeforeLabelEdit refuses is ended.
+            items.BeginInvoke(new Action(() => UiHost.Raise(items, "OnMouseUp", UiHost.Click(middle))));
+            UiHost.Raise(items, "OnMouseDown", UiHost.Click(middle));
+            UiHost.Pump(100);
+            Assert.True(item.Selected);
         }
 
         [Fact]
