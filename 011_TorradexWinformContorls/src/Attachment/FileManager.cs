@@ -1069,6 +1069,7 @@ namespace Torradex.Winform.Contorls.Attachment
                             File.Copy(taskItem.FileName, Path.Combine(CurrentDirectory, Path.GetFileName(taskItem.FileName)), true);
                         }
                         lsvFiles.AppendItem(result);
+                        imagePreview1.ItemsLength = lsvFiles.Items.Count;
                     };
                 taskItems.Add(taskItem);
             }

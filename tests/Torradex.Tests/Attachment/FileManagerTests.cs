@@ -298,6 +298,17 @@ namespace Torradex.Tests.Attachment
         }
 
         [Fact]
+        public void SlideCountTakesInUploadedFiles()
+        {
+            string source = Path.Combine(_dir, "up.txt");
+            File.WriteAllText(source, "u");
+            _manager.UploadFile += (s, e) => e.Current = new Doc { Id = "up", FileName = Path.Combine(_manager.CurrentDirectory, "up.txt"), FileSize = 1 };
+            Click("barItemSlide");
+            Call(_manager, "ExecUpload", new object[] { new[] { source } });
+            Assert.Equal(4, ((ImagePreview)Field(_manager, "imagePreview1")).ItemsLength);
+        }
+
+        [Fact]
         public void PropertiesDialogHandsItsEditsToTheHostOnlyOnOk()
         {
             Click("barItemDetails");
