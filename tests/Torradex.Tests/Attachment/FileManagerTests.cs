@@ -3,11 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Torradex.Tests.Controls;
 using Torradex.Winform.Contorls.Attachment;
 using Xunit;
 
@@ -261,6 +263,49 @@ namespace Torradex.Tests.Attachment
             Assert.Equal(Path.Combine(_manager.CurrentDirectory, "c.txt"), _files[0].FileName);
             Assert.True(File.Exists(_files[0].FileName));
             Assert.False(File.Exists(Path.Combine(_manager.CurrentDirectory, "a.txt")));
+        }
+
+        [Fact]
+        public void RenamingInMonosIconViewEditorLeavesOutItsLineBreak()
+        {
+            // Mono's editor in icon view is multi-line: Enter leaves a line break at the end of the label.
+            Item("a.txt").BeginEdit();
+            TextBox editor = (TextBox)_manager.ActiveControl;
+            editor.Text = "c.txt\n";
+            WhenShown("MessageBoxForm", box => box.Close());
+            UiHost.Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Assert.True(File.Exists(Path.Combine(_manager.CurrentDirectory, "c.txt")));
+            Assert.NotNull(Item("c.txt"));
+        }
+
+        [Fact]
+        public void ASecondClickOnAnItemThatRefusesRenamingStartsNoEdit()
+        {
+            // The window that takes the clicks on Mono's items holds its label editor.
+            Item("b.pdf").BeginEdit();
+            Control items = _manager.ActiveControl.Parent;
+            UiHost.Raise(_manager.ActiveControl, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+            _manager.ReadOnly = true;
+            ListViewItem item = Item("a.txt");
+            Point middle = new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
+            UiHost.Raise(items, "OnMouseDown", UiHost.Click(middle));
+            UiHost.Raise(items, "OnMouseUp", UiHost.Click(middle));
+            // The button is let go while the label edit that BeforeLabelEdit refuses is ended.
+            items.BeginInvoke(new Action(() => UiHost.Raise(items, "OnMouseUp", UiHost.Click(middle))));
+            UiHost.Raise(items, "OnMouseDown", UiHost.Click(middle));
+            UiHost.Pump(100);
+            Assert.True(item.Selected);
+        }
+
+        [Fact]
+        public void SlideCountTakesInUploadedFiles()
+        {
+            string source = Path.Combine(_dir, "up.txt");
+            File.WriteAllText(source, "u");
+            _manager.UploadFile += (s, e) => e.Current = new Doc { Id = "up", FileName = Path.Combine(_manager.CurrentDirectory, "up.txt"), FileSize = 1 };
+            Click("barItemSlide");
+            Call(_manager, "ExecUpload", new object[] { new[] { source } });
+            Assert.Equal(4, ((ImagePreview)Field(_manager, "imagePreview1")).ItemsLength);
         }
 
         [Fact]
