@@ -52,14 +52,14 @@ namespace Torradex.Platform.Interface.WcfExtensions
         /// <summary>
         /// Shared by all threads and keyed by base address, unlike the per-thread TokenId.
         /// </summary>
-        static Hashtable hbTokenId = new Hashtable();
+        static Hashtable hbTokenId = Hashtable.Synchronized(new Hashtable());
         //根据 网址{RemoteAddress} 返回 Token
         public static string GetTokenId(string remoteAddress)
         {
             // Lookup is an exact, case-sensitive string match. An unknown address yields an empty
             // string rather than null, so a header is still built.
             if (hbTokenId.Contains(remoteAddress))
-                return hbTokenId[remoteAddress].ToString();
+                return Convert.ToString(hbTokenId[remoteAddress]);
             else
                 return "";
         }

@@ -49,7 +49,7 @@ namespace Torradex.Platform.ImImpl.Utils
                                 val = System.Convert.ToInt16(val);
                             }
                             // Int16? is matched by full name, since its Name would be Nullable`1.
-                            if (nProp.PropertyType.FullName == typeof(Int16?).FullName)
+                            if (val != null && nProp.PropertyType.FullName == typeof(Int16?).FullName)
                             {
                                 val = System.Convert.ToInt16(val);
                             }

@@ -57,6 +57,7 @@ namespace TorraDex.Platform.UpdateLib
                 {
                     var servier = new ClientDownSrvClient("BasicHttpBinding_IClientDownSrv", url);
                     servier.BeatHart();
+                    servier.Close();
                     e.Result = ip;
                 }
                 else
@@ -77,6 +78,7 @@ namespace TorraDex.Platform.UpdateLib
                       {
                           var servier = new ClientDownSrvClient("BasicHttpBinding_IClientDownSrv", url);
                           servier.BeatHart();
+                          servier.Close();
                           e.Result = ip;
                           break;
                       }  

@@ -58,7 +58,7 @@ namespace TorraDex.Platform.UpdateLib.Helper
                                 block = s.Read(data, 0, data.Length);
                                 if (block > 0)
                                 {
-                                    streamWriter.Write(data, 0, data.Length);
+                                    streamWriter.Write(data, 0, (int)block);
                                 }
                                 else
                                     break;
