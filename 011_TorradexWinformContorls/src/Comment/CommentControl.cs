@@ -834,7 +834,7 @@ settings.isGrouped = true;
                     string base64Code = vars[2].Trim();
 
                     string fileName = string.Format("{0}.{1}", ImageBase64.GenerateMD5(base64Code), imgExt);
-                    string fullName = System.IO.Path.Combine(CommentImageDirectory, fileName);
+                    string fullName = System.IO.Path.GetFullPath(System.IO.Path.Combine(CommentImageDirectory, fileName));
                     ImageBase64.Base64StringToFile(fullName, base64Code);
 
                     return string.Format("{0}\"file:///{1}\" onload=\"autoResize(this);\" {2}", item.Groups[1].Value,
@@ -959,8 +959,11 @@ settings.isGrouped = true;
                     }
 
                     comment.QuoteId = this.htmlEditor1.Tag as string ?? string.Empty;
-                    Regex reg1 = new Regex(@"<script>.*?</script>", RegexOptions.IgnoreCase);
+                    Regex reg1 = new Regex(@"<script\b[^>]*>.*?</script\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     content = reg1.Replace(content, " ");
+                    //去除标签中的事件属性及脚本链接
+                    content = Regex.Replace(content, @"(?<=<[^>]*)\s+on\w+\s*=\s*(""[^""]*""|'[^']*'|[^\s>]+)", "", RegexOptions.IgnoreCase);
+                    content = Regex.Replace(content, @"(?<=<[^>]*)(?:java|vb)script\s*:", "", RegexOptions.IgnoreCase);
                     comment.Content = content;
                     args.Comment = comment;
 
@@ -1144,7 +1147,7 @@ settings.isGrouped = true;
         {
             get
             {
-                if (!DesignMode)
+                if (!DesignMode && !string.IsNullOrEmpty(this._commentImageDirectory))
                 {
                     if (!System.IO.Directory.Exists(this._commentImageDirectory))
                     {

@@ -5,6 +5,7 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Runtime.Serialization;
 using System.IO;
+using System.Globalization;
 
 namespace Torradex.Winform.Contorls.Comment
 {
@@ -14,7 +15,7 @@ namespace Torradex.Winform.Contorls.Comment
 
         /// <summary>
         /// Only DataMember members go into the JSON, so GroupName and QuoteId are left out, while
-        /// the internal CreateTime is written.
+        /// the internal CreateTime is written, and DateTime with it.
         /// </summary>
         [DataMember]
         public string Id { get; set; }
@@ -47,16 +48,16 @@ namespace Torradex.Winform.Contorls.Comment
                 if (_dateTime.Year == DateTime.Now.Year)
                 {
                     
-                    return _dateTime.ToString("MM-dd HH:mm");
+                    return _dateTime.ToString("MM-dd HH:mm", CultureInfo.InvariantCulture);
                 }
 
-                    return _dateTime.ToString("yy-MM-dd HH:mm");
+                    return _dateTime.ToString("yy-MM-dd HH:mm", CultureInfo.InvariantCulture);
             }
             set
             {
-                // Throws on null or unparsable text. The short form holds no seconds, so a time
-                // read back through here keeps only minutes.
-                _dateTime = DateTime.Parse(value);
+                // Reads the two forms the getter writes, whatever the culture; throws on null or other
+                // text. The short form holds no year or seconds: DateTime, written after it, restores them.
+                _dateTime = DateTime.ParseExact(value, new string[] { "MM-dd HH:mm", "yy-MM-dd HH:mm" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
             }
         }
 
@@ -70,6 +71,7 @@ namespace Torradex.Winform.Contorls.Comment
         /// <summary>
         /// 评论创建时间
         /// </summary>
+        [DataMember]
         public DateTime DateTime
         {
             get

@@ -47,11 +47,11 @@ namespace Torradex.Winform.Contorls.Util
         /// <summary>
         /// 备用高亮颜色。
         /// </summary>
-        HighligthAlternate,
+        HighlightAlternate,
         /// <summary>
         /// 高亮文本色。
         /// </summary>
-        HighligthText,
+        HighlightText,
         /// <summary>
         /// 信息背景色。
         /// </summary>

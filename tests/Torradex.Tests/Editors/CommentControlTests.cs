@@ -1,8 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Torradex.Winform.Contorls.Comment;
+using Torradex.Winform.Contorls.Util;
 using Xunit;
 
 namespace Torradex.Tests.Editors
@@ -11,7 +13,7 @@ namespace Torradex.Tests.Editors
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "cc-" + Guid.NewGuid().ToString("N"));
 
-        public void Dispose() { Directory.Delete(_dir, true); }
+        public void Dispose() { if (Directory.Exists(_dir)) Directory.Delete(_dir, true); }
 
         static string Call(CommentControl control, string name, string html)
         {
@@ -35,6 +37,30 @@ namespace Torradex.Tests.Editors
             string sent = Call(control, "GetBase64ImageHtml", shown);
             Assert.StartsWith("<img alt=\"双击查看\" src=\"data:image/png;base64,", sent);
             Assert.EndsWith("\" onload=\"autoResize(this);\"  width=\"10\">", sent);
+        }
+
+        [Fact]
+        public void PicturesWithoutAnImageDirectoryGoToTheWorkingFolder()
+        {
+            CommentControl control = (CommentControl)FormatterServices.GetUninitializedObject(typeof(CommentControl));
+            GC.SuppressFinalize(control);
+            control.IsBase64Object = true;
+            control.CommentImageDirectory = "";
+
+            string shown = Call(control, "FormatContent", "<img src=\"data:image/png;base64,AAED\">");
+            string file = Path.Combine(Environment.CurrentDirectory, ImageBase64.GenerateMD5("AAED") + ".png");
+            try
+            {
+                Assert.Equal(new byte[] { 0, 1, 3 }, File.ReadAllBytes(file));
+                Assert.Contains("src=\"file:///" + file + "\"", shown);
+            }
+            finally { File.Delete(file); }
+        }
+
+        [Fact]
+        public void HighlightColorsAreLookedUpByTheSkinsNames()
+        {
+            Assert.Equal(SystemColors.HighlightText, UserSkin.GetSystemColor(UserSkinColors.HighlightText));
         }
     }
 }
