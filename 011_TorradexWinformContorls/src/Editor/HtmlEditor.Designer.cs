@@ -28,6 +28,7 @@ namespace Torradex.Winform.Contorls.Editor
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.barManager1 = new DevExpress.XtraBars.BarManager();
             this.barTool = new DevExpress.XtraBars.Bar();
             this.barEditFont = new DevExpress.XtraBars.BarEditItem();
@@ -57,6 +58,8 @@ namespace Torradex.Winform.Contorls.Editor
             this.barbtnPaste = new DevExpress.XtraBars.BarButtonItem();
             this.webBrowserBody = new System.Windows.Forms.WebBrowser();
             this.popupMenu1 = new DevExpress.XtraBars.PopupMenu();
+            this.components.Add(this.barManager1);
+            this.components.Add(this.popupMenu1);
             ((System.ComponentModel.ISupportInitialize)(this.barManager1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.repositoryItemFont)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.repositoryItemFontSize)).BeginInit();

@@ -290,7 +290,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
         private void barEditFontSize_EditValueChanged(object sender, EventArgs e)
         {
             if (Updating) return;
-            webBrowserBody.Document.ExecCommand("FontSize", false, SetFontSize((int)barEditFontSize.EditValue));
+            webBrowserBody.Document.ExecCommand("FontSize", false, SetFontSize(Convert.ToInt32(barEditFontSize.EditValue)));
         }
 
         private void barEditForeColor_EditValueChanged(object sender, EventArgs e)
@@ -554,7 +554,8 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                     // These sources are left unchanged; every other source is replaced by a data
                     // URI built from the image it points to.
                     if (item.Groups[3].Value.StartsWith("mhtml:")
-                        || item.Groups[3].Value.StartsWith("base64:"))
+                        || item.Groups[3].Value.StartsWith("base64:")
+                        || item.Groups[3].Value.StartsWith("data:"))
                     {
                         return item.Value;
                     }

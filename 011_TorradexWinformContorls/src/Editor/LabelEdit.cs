@@ -302,6 +302,14 @@ namespace Torradex.Winform.Contorls.Editor
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            // The skin event is application-wide and would keep this control alive.
+            if (disposing)
+                DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= new EventHandler(Default_StyleChanged);
+            base.Dispose(disposing);
+        }
+
         // Private Methods
 
         private void EditModeChanged(bool setFocus)
@@ -473,8 +481,8 @@ namespace Torradex.Winform.Contorls.Editor
         /// <param name="useColor"></param>
         private void SetEditBackColor(bool useColor)
         {
-            // True forces the stored default color; false resets the editor's appearance so the
-            // skin decides.
+            // True forces the stored default color; false drops it so the skin decides, keeping the
+            // alignment, fore color and font options.
             if (useColor)
             {
                 this._edit.Properties.Appearance.Options.UseBackColor = true;
@@ -482,7 +490,8 @@ namespace Torradex.Winform.Contorls.Editor
             }
             else
             {
-                this._edit.Properties.Appearance.Reset();
+                this._edit.Properties.Appearance.Options.UseBackColor = false;
+                this._edit.Properties.Appearance.BackColor = Color.Empty;
             }
         }
 

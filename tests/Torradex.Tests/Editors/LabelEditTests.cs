@@ -1,5 +1,10 @@
+using System;
 using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Torradex.Tests.Controls;
@@ -67,6 +72,35 @@ namespace Torradex.Tests.Editors
                 UiHost.Pump(100);
                 Assert.Equal(TextEditStyles.Standard, editor.Properties.TextEditStyle);
             }
+        }
+
+        [Fact]
+        public void EditingKeepsTheAlignment()
+        {
+            LabelEdit label = new LabelEdit { Text = "Total", HotTrackOnHover = true, TextAlign = HorizontalAlignment.Right };
+            Panel panel = new Panel();
+            panel.Controls.Add(label);
+            using (UiHost.Show(panel))
+            {
+                ButtonEdit editor = (ButtonEdit)label.Controls[0];
+                editor.Focus();
+                UiHost.Pump(100);
+                Assert.Equal(TextEditStyles.Standard, editor.Properties.TextEditStyle);
+                Assert.Equal(HorzAlignment.Far, editor.Properties.Appearance.TextOptions.HAlignment);
+            }
+        }
+
+        [Fact]
+        public void ADisposedLabelNoLongerFollowsSkinChanges()
+        {
+            LabelEdit label = new LabelEdit { Text = "Gone" };
+            Panel panel = new Panel();
+            panel.Controls.Add(label);
+            UiHost.Show(panel).Dispose();
+            Assert.True(label.IsDisposed);
+
+            Delegate handlers = (Delegate)typeof(UserLookAndFeel).GetField("StyleChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UserLookAndFeel.Default);
+            Assert.DoesNotContain(label, (handlers == null ? new Delegate[0] : handlers.GetInvocationList()).Select(d => d.Target));
         }
     }
 }
