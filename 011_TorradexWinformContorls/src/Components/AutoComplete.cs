@@ -79,8 +79,8 @@ namespace Torradex.Winform.Contorls.Components
             set
             {
                 // Detaches from the previous edit control first so its handlers are not left
-                // attached twice.
-                if (_editControl != null)
+                // attached twice; the same control again keeps them.
+                if (_editControl != null && value != _editControl)
                 {
                     _editControl.DoubleClick -= EditControl_DoubleClick;
                     _editControl.PreviewKeyDown -= EditControl_PreviewKeyDown;
@@ -272,7 +272,8 @@ namespace Torradex.Winform.Contorls.Components
         {
             // The popup stays open while the mouse is over it, so clicking an item is not
             // cancelled by the edit control losing focus first.
-            if (autoCompleteControl1.Visible && !autoCompleteControl1.Bounds.Contains(autoCompleteControl1.Parent.PointToClient(Cursor.Position)))
+            // Without a container the popup is not on screen at all and is simply hidden.
+            if (autoCompleteControl1.Visible && (autoCompleteControl1.Parent == null || !autoCompleteControl1.Bounds.Contains(autoCompleteControl1.Parent.PointToClient(Cursor.Position))))
             {
                 autoCompleteControl1.Hide();
             }
