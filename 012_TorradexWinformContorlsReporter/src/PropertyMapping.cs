@@ -906,8 +906,8 @@ namespace Torradex.Winform.Contorls.Reporter
 
         /// <summary>
         /// Maps XRCrossBandLine, a line that runs from StartBand down to EndBand. LineStyle names
-        /// DevExpress.XtraCharts.DashStyle in full for the same ambiguity reason as the plain line
-        /// entry. Each end point is listed three ways, as PointF, PointFloat and Point, and all
+        /// System.Drawing.Drawing2D.DashStyle, the type the line uses, in full for the same ambiguity
+        /// reason as the plain line entry. Each end point is listed three ways, as PointF, PointFloat and Point, and all
         /// three describe the same coordinates.
         /// </summary>
         [EnumMapping(DisplayName = "", MappingType = typeof(XRCrossBandLine))]
@@ -917,7 +917,7 @@ namespace Torradex.Winform.Contorls.Reporter
             /// 获取或设置跨带线的样式
             /// </summary>
             [EnumMapping(DisplayName = "线样式", Description = "")]
-            public DevExpress.XtraCharts.DashStyle LineStyle { get; set; }
+            public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
 
             /// <summary>
             /// 获取或设置带控制显示的起始点

@@ -180,13 +180,13 @@ namespace Torradex.Winform.Contorls.Reporter
 
                 byte[] bytes = new byte[stream.Length];
                 stream.Read(bytes, 0, bytes.Length);
+                stream.Seek(0, SeekOrigin.Begin);
 
-                // The stream is disposed when this method returns, so handlers must read it during
-                // the call.
+                // Handed over at its start. The stream is disposed when this method returns, so
+                // handlers must read it during the call.
                 args.Stream = stream;
-                // Encoding.Default is the system ANSI code page, so the text depends on the
-                // machine's regional settings.
-                args.TemplateContent = Encoding.Default.GetString(bytes);
+                // The layout is written as UTF-8.
+                args.TemplateContent = Encoding.UTF8.GetString(bytes);
                 this.SaveHander(this, args);
                 designForm.IsCustomizeSave = false;
             }

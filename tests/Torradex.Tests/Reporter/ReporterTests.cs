@@ -46,9 +46,9 @@ namespace Torradex.Tests.Reporter
             designer.CalculatedFields.Add(field);
             object data = new object();
             SaveReportEventArgs saved = null;
-            string content = null;
+            string content = null, read = null;
             long length = -1;
-            designer.OnSave += (s, e) => { saved = e; content = e.TemplateContent; length = e.Stream.Length; };
+            designer.OnSave += (s, e) => { saved = e; content = e.TemplateContent; length = e.Stream.Length; read = new StreamReader(e.Stream).ReadToEnd(); };
             bool[] flags = null;
             WhenShown<DesignForm>(f =>
             {
@@ -67,6 +67,7 @@ namespace Torradex.Tests.Reporter
             Assert.Same(report, saved.Report);
             Assert.Equal("<Report>报表</Report>", content);
             Assert.Equal(System.Text.Encoding.UTF8.GetByteCount(content), length);
+            Assert.Equal(content, read);
         }
 
         [Fact]
