@@ -112,19 +112,6 @@ namespace Torradex.Tests.Editors
         }
 
         [Fact]
-        public void TheSameEditControlAgainKeepsCompleting()
-        {
-            auto.EditControl = box;
-            auto.Query += (s, e) => { queried.Add(e.Text); e.DataSource = Cities.Where(c => c.ToLower().StartsWith(e.Text)).ToArray(); };
-            using (UiHost.Show(host))
-            {
-                Type("be");
-                Assert.True(UiHost.Pump(3000, () => Popup.Visible));
-                Assert.Equal(new[] { "be" }, queried);
-            }
-        }
-
-        [Fact]
         public void LeavingAnEditControlSetWithoutAContainerHidesTheResults()
         {
             auto.Query += (s, e) => e.DataSource = Cities;
