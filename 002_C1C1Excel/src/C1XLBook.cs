@@ -635,14 +635,15 @@ namespace C1.C1Excel
 
 		private int GetExistingStyleIndex(XLStyle style)
 		{
-			// implicit style is the most common
+			// implicit style is the most common: the default cell XF 15
 			if (style == null) 
-				return 0;
+				return 15;
 
 			for (int i = 0; i < _styles.Count; i++)
 			{
-				// Matching goes by XLStyle.Equals, so equal styles share one XF.
-				if (style.Equals(_styles[i])) 
+				// Matching goes by XLStyle.Equals, so equal styles share one XF; a cell never
+				// takes a style XF (built-in bit set).
+				if (!((XLStyle)_styles[i]).IsBuiltIn && style.Equals(_styles[i])) 
 					return i;
 			}
 

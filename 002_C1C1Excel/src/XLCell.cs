@@ -107,10 +107,10 @@ namespace C1.C1Excel
 
 			// get effective style
 			int effectiveStyleIndex = c._ixfe;
-			// Index 0 means no cell style, so the row's style is used, then the column's.
-			if (effectiveStyleIndex == 0) 
+			// Index 15 means no cell style, so the row's style is used, then the column's.
+			if (effectiveStyleIndex == 15) 
 				effectiveStyleIndex = sheet.Rows[rowIndex]._ixfe;
-			if (effectiveStyleIndex == 0) 
+			if (effectiveStyleIndex == 15) 
 				effectiveStyleIndex = sheet.Columns[colIndex]._ixfe;
 
 			// check for DBNull or empty

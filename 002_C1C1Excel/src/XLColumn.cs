@@ -38,15 +38,16 @@ namespace C1.C1Excel
         /// </summary>
         public int Width
         {
+            // until the column is in a sheet, _width holds the value as given
             get 
             {
                 return ((_width >= 0) && (Book != null)) 
                     ? (int)Math.Round(_width * Book.TwipsPerChar / 256.0F, 0)
-                    : -1;
+                    : _width;
             }
             set 
             {
-                _width = (value < 0 || Book == null) ? -1 : (int)Math.Round(value * 256.0F / Book.TwipsPerChar, 0);
+                _width = (value < 0) ? -1 : (Book == null) ? value : (int)Math.Round(value * 256.0F / Book.TwipsPerChar, 0);
             }
         }
 

@@ -159,8 +159,10 @@ namespace C1.C1Excel
                 if ((tmp != null) && (index < tmp.Count))
                     tmp.Insert(index, null);
 			}
-			// Add it
+			// Add it; a width set before the column had a book is converted now
+			bool loose = col.Book == null;
 			col._sheet = _sheet;
+			if (loose) col.Width = col._width;
 			_list.Insert(index, col);
 			return col;
 		}

@@ -105,8 +105,11 @@ namespace C1.C1Excel
 					}
 					else 
 					{
-						_link = Encoding.ASCII.GetString(buf);
+						_link = Encoding.Default.GetString(buf).Split('\0')[0];
 					}
+					// the up-level count stands for leading "..\" steps
+					for (int i = 0; i < a; i++)
+						_link = @"..\" + _link;
 				}
 				else if (IsEqualGuid(guidStr, _guidLinkUrl))
 				{
@@ -210,16 +213,16 @@ namespace C1.C1Excel
 					}
 
 					bw.Write((short)up);
-					byte[] buf = Encoding.Default.GetBytes(link);
+					byte[] buf = Encoding.Default.GetBytes(link2);
 					bw.Write((int)(buf.Length + 1));
 					bw.Write(buf);
 					bw.Write((byte)0);
 					bw.Write(new byte[]{ 0xFF, 0xFF, 0xAD, 0xDE });
 					for (int i = 0; i < 20; i++) bw.Write((byte)0);
-					bw.Write(6 + 2 * link.Length);
-					bw.Write(2 * link.Length);
+					bw.Write(6 + 2 * link2.Length);
+					bw.Write(2 * link2.Length);
 					bw.Write((short)3);
-					WriteText(bw, link, false);
+					WriteText(bw, link2, false);
 				}
 			}
 

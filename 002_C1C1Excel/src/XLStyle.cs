@@ -617,10 +617,10 @@ namespace C1.C1Excel
 
             if (fmt == null || fmt.Length == 0)
             {
-                // An empty format for a DateTime becomes the short date pattern "d". For anything
-                // else it stays empty.
+                // An empty format for a DateTime becomes the standard short date letter "d", which
+                // is translated below. For anything else it stays empty.
                 if (dataType != typeof(DateTime)) return string.Empty;
-                return "d";
+                fmt = "d";
             }
             // Date/time handling applies only when the type is unknown, object or DateTime. With
             // other types, D, F and G are read as numeric specifiers.
@@ -759,8 +759,8 @@ namespace C1.C1Excel
             // followed it is left in place.
             fmt = ReplaceUnquoted(fmt, "_", string.Empty);
             fmt = ReplaceUnquoted(fmt, "@", string.Empty);
-            // Excel's "e" year code becomes "yyyy", in any case.
-            fmt = ReplaceUnquoted(fmt, "e", "yyyy", true);
+            // Excel's "e" year code becomes "yyyy"; an uppercase "E" is the exponent marker.
+            fmt = ReplaceUnquoted(fmt, "e", "yyyy");
 
             // handle date/time formats
             string lcfmt = fmt.ToLower();

@@ -6,7 +6,9 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Linq;
 using C1.C1Excel;
+using NPOI.HSSF.Record;
 using NPOI.HSSF.UserModel;
+using NPOI.POIFS.FileSystem;
 using NPOI.SS.UserModel;
 using Xunit;
 
@@ -252,6 +254,78 @@ namespace Torradex.Tests.Excel
         }
 
         [Fact]
+        public void CellsRowsAndColumnsWithoutAStyleUseTheDefaultCellFormat()
+        {
+            C1XLBook book = NewBook();
+            XLSheet sheet = book.Sheets[0];
+            sheet[0, 0].Value = "plain";
+            sheet[0, 1].Value = 2.5;
+            sheet[0, 2].Value = "default look";
+            sheet[0, 2].Style = new XLStyle(book);
+            sheet.Rows[0].Height = 400;
+            sheet.Columns[1].Width = 3000;
+            string file = Path.Combine(_dir, "plain.xls");
+            book.Save(file);
+            // loaded cells carry the file's default format as a style; saved back they keep it
+            book.Load(file);
+            book.Save(file);
+
+            using (FileStream fs = File.OpenRead(file))
+            {
+                HSSFWorkbook read = new HSSFWorkbook(fs);
+                HSSFRow row = (HSSFRow)read.GetSheetAt(0).GetRow(0);
+                Assert.Equal(new short[] { 15, 15, 15, 15 }, new[] { row.GetCell(0).CellStyle.Index, row.GetCell(1).CellStyle.Index,
+                    row.GetCell(2).CellStyle.Index, row.RowRecord.XFIndex });
+                Assert.Equal(ExtendedFormatRecord.XF_CELL, read.Workbook.GetExFormatAt(15).XFType);
+                Assert.Null(read.GetSheetAt(0).GetColumnStyle(1));
+            }
+        }
+
+        [Fact]
+        public void FileLinksKeepTheirParentStepsAndLoadWithoutATrailingZero()
+        {
+            // NPOI stores a file link's path in 8-bit form only, with its steps and no up-level count
+            HSSFWorkbook written = new HSSFWorkbook();
+            ICell cell = written.CreateSheet("Links").CreateRow(0).CreateCell(0);
+            cell.SetCellValue("book");
+            cell.Hyperlink = new HSSFHyperlink(HyperlinkType.File) { Address = @"..\data\book.xls" };
+
+            string file = Path.Combine(_dir, "npoi.xls");
+            RoundTrip(written, book =>
+            {
+                Assert.Equal(@"..\data\book.xls", book.Sheets[0][0, 0].Hyperlink);
+                book.Sheets[0][1, 0].Hyperlink = "../../up/other.xls";
+            });
+
+            // the stored path leaves out the steps that the up-level count stands for
+            using (FileStream fs = File.OpenRead(file))
+            {
+                HyperlinkRecord[] links = RecordFactory.CreateRecords(new POIFSFileSystem(fs).CreateDocumentInputStream("Workbook"))
+                    .OfType<HyperlinkRecord>().ToArray();
+                Assert.Equal(new object[] { 1, @"data\book.xls", 2, @"up\other.xls" },
+                    new object[] { links[0].FileOptions, links[0].Address, links[1].FileOptions, links[1].Address });
+            }
+            C1XLBook loaded = NewBook();
+            loaded.Load(file);
+            Assert.Equal(@"..\..\up\other.xls", loaded.Sheets[0][1, 0].Hyperlink);
+        }
+
+        [Fact]
+        public void AWidthSetBeforeTheColumnJoinsASheetIsKept()
+        {
+            C1XLBook book = NewBook();
+            XLColumn column = new XLColumn { Width = 3000 };
+            book.Sheets[0].Columns.Add(column);
+            book.Sheets[0][0, 0].Value = 1;
+            Assert.InRange(column.Width, 2990, 3010);
+            string file = Path.Combine(_dir, "width.xls");
+            book.Save(file);
+
+            book.Load(file);
+            Assert.InRange(book.Sheets[0].Columns[0].Width, 2990, 3010);
+        }
+
+        [Fact]
         public void LargeStringTablesSpanContinueRecordsAndPassIndex65535()
         {
             // over 65536 shared strings, 8-bit and 16-bit, whose chars cross CONTINUE records
@@ -315,6 +389,10 @@ namespace Torradex.Tests.Excel
             Assert.Equal("yyyy-MM-dd", XLStyle.FormatXLToDotNet("yyyy-mm-dd"));
             Assert.Equal("HH:mm:ss", XLStyle.FormatXLToDotNet("hh:mm:ss"));
             Assert.Equal("h:mm tt", XLStyle.FormatXLToDotNet("h:mm AM/PM"));
+            Assert.Equal("0.00E+00", XLStyle.FormatXLToDotNet("0.00E+00"));
+            // no format for a date is the short date, in Excel's letters
+            Assert.Equal(XLStyle.FormatDotNetToXL("d", typeof(DateTime)), XLStyle.FormatDotNetToXL("", typeof(DateTime)));
+            Assert.NotEqual("d", XLStyle.FormatDotNetToXL(null, typeof(DateTime)));
         }
     }
 }
