@@ -33,8 +33,8 @@ namespace C1.C1Excel
 
         public override int IndexOf(object value)
         {
-            int index = (int)_ht[value];
-            return index;
+            object index = _ht[value];
+            return index == null ? -1 : (int)index;
         }
         #endregion
 

@@ -129,7 +129,7 @@ namespace C1.C1Excel
 		/// <returns>The column that was removed.</returns>
         public XLColumn RemoveAt(int index)
         {
-            return Remove(this[index]);
+            return Remove((XLColumn)_list[index]);
         }
 		/// <summary>
 		/// Insert a column at the given index. 

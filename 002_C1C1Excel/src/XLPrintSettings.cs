@@ -414,25 +414,25 @@ namespace C1.C1Excel
 				bw.Write((short)1);
 				bw.Close();
 			}
-			if (this.MarginLeft > 0)
+			if (this.MarginLeft >= 0)
 			{
 				bw.Open(BiffCode.LEFTMARGIN);
 				bw.Write(this.MarginLeft);
 				bw.Close();
 			}
-			if (this.MarginRight > 0)
+			if (this.MarginRight >= 0)
 			{
 				bw.Open(BiffCode.RIGHTMARGIN);
 				bw.Write(this.MarginRight);
 				bw.Close();
 			}
-			if (this.MarginTop > 0)
+			if (this.MarginTop >= 0)
 			{
 				bw.Open(BiffCode.TOPMARGIN);
 				bw.Write(this.MarginTop);
 				bw.Close();
 			}
-			if (this.MarginBottom > 0)
+			if (this.MarginBottom >= 0)
 			{
 				bw.Open(BiffCode.BOTTOMMARGIN);
 				bw.Write(this.MarginBottom);

@@ -85,7 +85,7 @@ namespace C1.C1Excel
 		/// <returns>The <see cref="XLRow"/> that was removed.</returns>
 		public XLRow RemoveAt(int index)
 		{
-			return Remove(this[index]);
+			return Remove((XLRow)_list[index]);
 		}
 		/// <summary>Inserts a row into the <see cref="XLRowCollection"/> at the specified index.</summary>
 		/// <param name="index">The zero-based index at which <see cref="XLRow"/> should be inserted.</param>

@@ -32,9 +32,9 @@ namespace C1.C1Excel
                 string fmt = Format;
                 // reuse format if it's already defined, keep max key
                 short keyMax = 0;
-                // keyMax ends up as the last key enumerated, not necessarily the largest, because
-                // Hashtable order is unspecified. The search stops at the first format string that
-                // matches.
+                // keyMax ends up as the last key enumerated. _formats is a ListDictionary that
+                // StartSave refills in ascending order, so that is the largest. The search stops at
+                // the first format string that matches.
                 foreach (short key in _book._formats.Keys)
                 {
                     keyMax = key;
