@@ -129,7 +129,7 @@ namespace C1.C1Excel
 		/// <returns>The column that was removed.</returns>
         public XLColumn RemoveAt(int index)
         {
-            return Remove(this[index]);
+            return Remove((XLColumn)_list[index]);
         }
 		/// <summary>
 		/// Insert a column at the given index. 
@@ -159,8 +159,10 @@ namespace C1.C1Excel
                 if ((tmp != null) && (index < tmp.Count))
                     tmp.Insert(index, null);
 			}
-			// Add it
+			// Add it; a width set before the column had a book is converted now
+			bool loose = col.Book == null;
 			col._sheet = _sheet;
+			if (loose) col.Width = col._width;
 			_list.Insert(index, col);
 			return col;
 		}

@@ -32,9 +32,9 @@ namespace C1.C1Excel
                 string fmt = Format;
                 // reuse format if it's already defined, keep max key
                 short keyMax = 0;
-                // keyMax ends up as the last key enumerated, not necessarily the largest, because
-                // Hashtable order is unspecified. The search stops at the first format string that
-                // matches.
+                // keyMax ends up as the last key enumerated. _formats is a ListDictionary that
+                // StartSave refills in ascending order, so that is the largest. The search stops at
+                // the first format string that matches.
                 foreach (short key in _book._formats.Keys)
                 {
                     keyMax = key;
@@ -617,10 +617,10 @@ namespace C1.C1Excel
 
             if (fmt == null || fmt.Length == 0)
             {
-                // An empty format for a DateTime becomes the short date pattern "d". For anything
-                // else it stays empty.
+                // An empty format for a DateTime becomes the standard short date letter "d", which
+                // is translated below. For anything else it stays empty.
                 if (dataType != typeof(DateTime)) return string.Empty;
-                return "d";
+                fmt = "d";
             }
             // Date/time handling applies only when the type is unknown, object or DateTime. With
             // other types, D, F and G are read as numeric specifiers.
@@ -759,8 +759,8 @@ namespace C1.C1Excel
             // followed it is left in place.
             fmt = ReplaceUnquoted(fmt, "_", string.Empty);
             fmt = ReplaceUnquoted(fmt, "@", string.Empty);
-            // Excel's "e" year code becomes "yyyy", in any case.
-            fmt = ReplaceUnquoted(fmt, "e", "yyyy", true);
+            // Excel's "e" year code becomes "yyyy"; an uppercase "E" is the exponent marker.
+            fmt = ReplaceUnquoted(fmt, "e", "yyyy");
 
             // handle date/time formats
             string lcfmt = fmt.ToLower();
