@@ -401,14 +401,16 @@ namespace Torradex.Winform.Contorls.Chart
         public void RedrawItems(FlowItem[] flowItems, bool redrawItemlines)
         {
             // The index range grows over every given item and, if asked, over items under their
-            // lines' points, and then that whole range is redrawn in one call.
+            // lines' points, and then that whole range is redrawn in one call; nothing is redrawn
+            // if no range was found.
             int minIndex = int.MaxValue;
             int maxIndex = -1;
             foreach (FlowItem flowItem in flowItems)
             {
-                // Assumes every given item has a list view item; an item not found makes item null
-                // here.
+                // An item without a list view item (the chart not created yet, or not its item)
+                // is skipped.
                 ListViewItem item = flowListView1.FindItem(i => i.Id == flowItem.Id);
+                if (item == null) continue;
                 if (item.Index < minIndex)
                 {
                     minIndex = item.Index;
@@ -442,7 +444,10 @@ namespace Torradex.Winform.Contorls.Chart
                 }
             }
 
-            flowListView1.RedrawItems(minIndex, maxIndex, false);
+            if (maxIndex >= 0)
+            {
+                flowListView1.RedrawItems(minIndex, maxIndex, false);
+            }
         }
         /// <summary>
         /// 重绘所有项

@@ -412,11 +412,12 @@ namespace Torradex.Winform.Contorls.Chart
 					, e.Bounds.Bottom - 14
 					, size.Width
 					, size.Height);
+			// The text colour is handed to the text drawing, so painting sets no ForeColor: a
+			// changed ForeColor would invalidate the list and paint it again without end.
+			Color textColor;
 			if (e.Item.Selected)
 			{
-				// ForeColor is changed here because e.DrawText uses the control's ForeColor. Each
-				// draw therefore alters the control's property.
-				this.ForeColor = SystemColors.HighlightText;
+				textColor = SystemColors.HighlightText;
 
 				using (SolidBrush brush = new SolidBrush(this._colorSelectedBrush))
 				{
@@ -433,9 +434,9 @@ namespace Torradex.Winform.Contorls.Chart
 			}
 			else
 			{
-				this.ForeColor = SystemColors.WindowText;
+				textColor = SystemColors.WindowText;
 			}
-			e.DrawText(TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.PathEllipsis);
+			TextRenderer.DrawText(e.Graphics, e.Item.Text, e.Item.Font, e.Bounds, textColor, TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.PathEllipsis);
 		}
 
 		/// <summary>
@@ -474,7 +475,7 @@ namespace Torradex.Winform.Contorls.Chart
 			}
 			// Arrows are drawn after the native paint so that they appear on top of the items.
 			base.WndProc(ref m);
-			uint __pos = (uint)m.WParam.ToInt32();
+			uint __pos = (uint)m.WParam.ToInt64();
 			switch (m.Msg)
 			{
 				case 0x0F://绘制当前ListView

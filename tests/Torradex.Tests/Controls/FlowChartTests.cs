@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Torradex.Winform.Contorls.Chart;
 using Torradex.Winform.Contorls.Util;
@@ -92,6 +93,47 @@ namespace Torradex.Tests.Controls
                 }
             }
             File.Delete(file);
+        }
+
+        [Fact]
+        public void RedrawingAnItemWithoutATileYetOrNotInTheChartDoesNothing()
+        {
+            FlowChart chart = new FlowChart();
+            FlowItem item = new FlowItem { Id = "a", Text = "A", GridLocation = new Point(0, 0) };
+            chart.AddItem(item);
+            Assert.Null(Record.Exception(() => chart.RedrawItem(item)));
+            using (UiHost.Show(chart))
+            {
+                Assert.Null(Record.Exception(() => chart.RedrawItem(new FlowItem { Id = "x" }, true)));
+                Assert.Null(Record.Exception(() => chart.RedrawItems(new[] { item, new FlowItem { Id = "y" } })));
+            }
+        }
+
+        [Fact]
+        public void ItemTextOnASelectedTileBesideAnUnselectedOneIsPaintedOnceAndTheChartSettles()
+        {
+            FlowChart chart = new FlowChart();
+            FlowItem a = new FlowItem { Id = "a", Text = "A", GridLocation = new Point(0, 0) };
+            chart.AddItem(a);
+            chart.AddItem(new FlowItem { Id = "b", Text = "B", GridLocation = new Point(1, 0) });
+            ListView list = (ListView)chart.Controls[0];
+            list.GetType().GetProperty("ShowItemText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, true);
+            list.ForeColor = Color.DarkBlue;
+            using (UiHost.Show(chart))
+            {
+                a.ViewItem.Selected = true;
+                a.ViewItem.Focused = true;
+                list.Invalidate();
+                int draws = 0;
+                list.DrawItem += (s, e) => draws++;
+                Assert.True(UiHost.Pump(2000, () => draws > 0));
+                UiHost.Pump(300);
+                draws = 0;
+                UiHost.Pump(500);
+                Assert.Equal(0, draws);
+                // Painting leaves the list's own colour alone: changing it would repaint the list again.
+                Assert.Equal(Color.DarkBlue, list.ForeColor);
+            }
         }
 
         [Fact]
