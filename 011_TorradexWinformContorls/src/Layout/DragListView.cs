@@ -137,8 +137,8 @@ namespace Torradex.Winform.Contorls.Layout
 
             Point pd = this.PointToClient(new Point(drgevent.X, drgevent.Y));
             // The mark goes after the nearest item when the pointer is right of its middle; -1
-            // hides the mark.
-            int ND = InsertionMark.NearestIndex(pd);
+            // hides the mark, and with AllowDragSort off there is no mark, so a drop sorts nothing.
+            int ND = this.AllowDragSort ? InsertionMark.NearestIndex(pd) : -1;
             if (ND > -1)
             {
                 Rectangle rc = GetItemRect(ND);
@@ -176,9 +176,10 @@ namespace Torradex.Winform.Contorls.Layout
             if (this.InsertionMark != null && InsertionMark.Index >= 0)
             {
                 ListViewItem nearestItem = Items[InsertionMark.Index];
-                // Dropping onto itself does nothing; the early return also leaves _draggingItem
-                // set.
-                if (nearestItem == null || nearestItem == _draggingItem)
+                // Dropping onto itself, or dropping data that is not a list item (text or files
+                // from another application), does nothing; the early return also leaves
+                // _draggingItem set.
+                if (nearestItem == null || _draggingItem == null || nearestItem == _draggingItem)
                     return;
 
                 List<ListViewItem> items = Items.ToList<ListViewItem>();
