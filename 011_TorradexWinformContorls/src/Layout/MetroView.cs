@@ -1313,10 +1313,11 @@ namespace Torradex.Winform.Contorls.Layout
 
             bool afterItem;
             MetroViewItem nearestItem = GetNearestItem(pointInPic, out afterItem);
-            // With no target, or with a target in another group while DragOnlyInGroup is set, the
+            // With no target, with data that is not a tile (such as files from another
+            // application), or with a target in another group while DragOnlyInGroup is set, the
             // drop is refused. The effect is stored so painting shows the insertion mark only for
             // an accepted drop.
-            if (nearestItem == null || (_dragOnlyInGroup && item.Group != nearestItem.Group))
+            if (nearestItem == null || item == null || (_dragOnlyInGroup && item.Group != nearestItem.Group))
             {
                 e.Effect = DragDropEffects.None;
             }
@@ -2054,7 +2055,7 @@ namespace Torradex.Winform.Contorls.Layout
                     g.DrawString(item.Label, itemAppearance.Font, itemAppearance.GetForeBrush(), rectLabel, sf);
                 }
 
-                Rectangle subAreaRect = new Rectangle(imgRect.Right + _subAreaPadding.Left, itemRect.Y + _subAreaPadding.Top, itemRect.Width - _subAreaPadding.Horizontal - imgRect.Right, itemRect.Height - _subAreaPadding.Vertical);
+                Rectangle subAreaRect = new Rectangle(imgRect.Right + _subAreaPadding.Left, itemRect.Y + _subAreaPadding.Top, itemRect.Right - _subAreaPadding.Horizontal - imgRect.Right, itemRect.Height - _subAreaPadding.Vertical);
                 if (subAreaRect.Width > 0 && subAreaRect.Height > 0)
                 {
                     // SubAreaBounds is stored only when painting at the item's own position. The

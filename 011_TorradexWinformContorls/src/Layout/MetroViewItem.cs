@@ -19,7 +19,7 @@ namespace Torradex.Winform.Contorls.Layout
 
         private string _toolTipTitle;
 
-        private bool _enabled;
+        private bool _enabled = true;
 
         private object _image;
         /// <summary>
@@ -397,7 +397,6 @@ namespace Torradex.Winform.Contorls.Layout
             {
                 subItem.Item = this;
             }
-            if (Changed != null) { Changed(this, EventArgs.Empty); }
             ItemChanged();
         }
 

@@ -100,5 +100,56 @@ namespace Torradex.Tests.Controls
                 Assert.Equal(new[] { "T2", "T0", "T1" }, view.Items.Cast<MetroViewItem>().Select(p => p.Label));
             }
         }
+
+        [Fact]
+        public void FilesDraggedOverATileAreRefusedSoNoDropReordersTheTiles()
+        {
+            MetroView view = NewView(2, 2);
+            view.ShowPopup = false;
+            view.AllowDrop = true;
+            using (UiHost.Show(view))
+            {
+                Assert.True(UiHost.Pump(2000, () => !view.Items[3].Bounds.IsEmpty));
+                Control picture = view.Controls[0];
+                MetroViewItem target = view.Items[1];
+                Point screen = picture.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+                foreach (bool onlyInGroup in new[] { true, false })
+                {
+                    view.DragOnlyInGroup = onlyInGroup;
+                    // As the window does: the drop comes only when the drag over it was accepted.
+                    DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "/tmp/a.txt" }), 0, screen.X, screen.Y,
+                        DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy);
+                    UiHost.Raise(picture, "OnDragOver", e);
+                    if (e.Effect != DragDropEffects.None) UiHost.Raise(picture, "OnDragDrop", e);
+                    Assert.Equal(DragDropEffects.None, e.Effect);
+                    Assert.Equal(new[] { "T0", "T1", "T2", "T3" }, view.Items.Cast<MetroViewItem>().Select(p => p.Label));
+                }
+            }
+        }
+
+        [Fact]
+        public void AWideTileOffTheFirstColumnShowsItsSubItemsAndTakesTheirClicks()
+        {
+            MetroView view = NewView(0, 2);
+            view.ShowPopup = false;
+            foreach (MetroViewItem item in view.Items)
+                item.ColSpan = 2;
+            using (UiHost.Show(view))
+            {
+                MetroViewItem first = view.Items[0], second = view.Items[1];
+                Assert.True(UiHost.Pump(2000, () => !second.SubAreaBounds.IsEmpty));
+                Assert.True(second.Bounds.X > first.Bounds.Right);
+                Assert.Equal(new[] { first.SubAreaBounds.X - first.Bounds.X, first.SubAreaBounds.Width },
+                    new[] { second.SubAreaBounds.X - second.Bounds.X, second.SubAreaBounds.Width });
+
+                List<MetroViewSubItem> clicked = new List<MetroViewSubItem>();
+                view.SubItemClick += (s, e) => clicked.Add(e.SubItem);
+                Control picture = view.Controls[0];
+                Point sub = new Point(second.SubAreaBounds.X + view.SubAreaPadding.Left + 2, second.SubAreaBounds.Y + view.SubAreaPadding.Top + 2);
+                UiHost.Raise(picture, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, sub.X, sub.Y, 0));
+                UiHost.Raise(picture, "OnMouseClick", UiHost.Click(sub));
+                Assert.Equal(new[] { second.SubItems[0] }, clicked);
+            }
+        }
     }
 }
