@@ -207,6 +207,9 @@ namespace Torradex.Winform.Contorls.Navigation
             NavigatorGroup navigatorGroup;
             NavigatorItem headerItem;
             this.SuspendLayout();
+            // The groups of an earlier DataSource are removed first, so setting it again replaces
+            // them.
+            foreach (var oldGroup in this.Groups) oldGroup.Dispose();
 
             // Groups are added in reverse order because each is docked to the top, and a control
             // added later is docked above those added earlier. Adding them in reverse keeps the
@@ -238,8 +241,6 @@ namespace Torradex.Winform.Contorls.Navigation
                 navigatorGroup.GroupClick += new MouseEventHandler(navigatorGroup_GroupClick);
                 navigatorGroup.ItemClick += new EventHandler<NavigatorItemEventArgs>(navigatorGroup_ItemClick);
                 navigatorGroup.ActivedItemChanged += new EventHandler<NavigatorItemEventArgs>(navigatorGroup_ActivedItemChanged);
-                // Existing groups are never removed here, so setting DataSource again adds a
-                // second set of groups beside the first.
                 this.Controls.Add(navigatorGroup);
             }
 

@@ -51,5 +51,33 @@ namespace Torradex.Tests.Controls
                 Assert.True(groups[1].Height > groups[0].Height);
             }
         }
+
+        [Fact]
+        public void AssigningTheDataSourceAgainReplacesTheGroups()
+        {
+            NavigatorControl navigator = new NavigatorControl { Size = new Size(300, 400) };
+            navigator.DataSource = new List<NavigatorItem>
+            {
+                new NavigatorItem { CodeValue = "01", Caption = "Documents" },
+                new NavigatorItem { CodeValue = "0101", Caption = "Reports" },
+                new NavigatorItem { CodeValue = "02", Caption = "People" },
+            };
+            using (UiHost.Show(navigator, 300, 400))
+            {
+                navigator.DataSource = new List<NavigatorItem>
+                {
+                    new NavigatorItem { CodeValue = "01", Caption = "Documents" },
+                    new NavigatorItem { CodeValue = "0101", Caption = "Reports" },
+                    new NavigatorItem { CodeValue = "0102", Caption = "Letters" },
+                    new NavigatorItem { CodeValue = "02", Caption = "People" },
+                };
+                UiHost.Pump(100);
+                List<NavigatorGroup> groups = navigator.Groups.OrderBy(g => g.Top).ToList();
+                Assert.Equal(new[] { "Documents", "People" }, groups.Select(g => g.Caption));
+                Assert.Equal(new[] { "0101", "0102" }, groups[0].Items.Select(i => i.CodeValue));
+                Assert.Equal(new[] { groups[0] }, navigator.Groups.Where(g => g.IsActived));
+                Assert.Equal(400, groups.Sum(g => g.Height));
+            }
+        }
     }
 }
