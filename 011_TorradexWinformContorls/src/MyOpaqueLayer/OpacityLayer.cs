@@ -112,6 +112,8 @@ namespace MyOpaqueLayer
             float height = this.Size.Height;
             e.Graphics.DrawRectangle(whitePen, 0, 0, width, height);
             e.Graphics.FillRectangle(whiteBrush, 0, 0, width, height);
+            whitePen.Dispose();
+            whiteBrush.Dispose();
         }
 
         protected override CreateParams CreateParams
