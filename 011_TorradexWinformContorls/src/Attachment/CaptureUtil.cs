@@ -190,7 +190,8 @@ System.Type _systemDeviceEnumType;
 			IntPtr p = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(path);
 			// The path is passed as an ANSI string pointer in lParam, and the current frame is
 			// saved there as a DIB.
-			NativeMethods.SendMessage(hWndC, WM_CAP_SAVEDIB, new IntPtr(0),new IntPtr(p.ToInt32()));
+			NativeMethods.SendMessage(hWndC, WM_CAP_SAVEDIB, new IntPtr(0),p);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(p);
 		}
     #endregion
 
@@ -200,7 +201,8 @@ System.Type _systemDeviceEnumType;
 			IntPtr p = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(path);
 			// The capture file is set before WM_CAP_SEQUENCE starts recording into it; recording
 			// runs until StopKinescope.
-			NativeMethods.SendMessage(hWndC, WM_CAP_FILE_SET_CAPTURE_FILEA, new IntPtr(0),new IntPtr(p.ToInt32()));
+			NativeMethods.SendMessage(hWndC, WM_CAP_FILE_SET_CAPTURE_FILEA, new IntPtr(0),p);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(p);
 			NativeMethods.SendMessage(hWndC, WM_CAP_SEQUENCE, new IntPtr(0), new IntPtr(0));
 		}
 

@@ -193,10 +193,10 @@ namespace Torradex.Winform.Contorls.Util
 
                 return false;
             }
-            catch (IOException)
+            catch (IOException ex)
             {
-                // Any IOException, including a missing file or path, is reported as in use.
-                return true;
+                // An IOException is reported as in use, unless the file or path is missing.
+                return !(ex is FileNotFoundException || ex is DirectoryNotFoundException);
             }
             catch (UnauthorizedAccessException)
             {
