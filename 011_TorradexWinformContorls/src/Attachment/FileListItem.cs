@@ -399,7 +399,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 List<char> chIllegalesFileName = new List<char>(Path.GetInvalidFileNameChars());
 
                 // Cancelling keeps the focus in the text box until the name is valid.
-                if (string.IsNullOrEmpty(txtName.Text) || chIllegalesFileName.Exists((item) => { return txtName.Text.IndexOf(item) >= 0; }))
+                if (string.IsNullOrEmpty(txtName.Text.Trim()) || chIllegalesFileName.Exists((item) => { return txtName.Text.IndexOf(item) >= 0; }))
                 {
                     txtName.ErrorText = "文件名非法";
                     e.Cancel = true;
@@ -409,7 +409,8 @@ namespace Torradex.Winform.Contorls.Attachment
                 // The new name keeps the original directory and extension.
                 string newFileName = System.IO.Path.Combine(Path.GetDirectoryName(FileName), txtName.Text.Trim() + Path.GetExtension(FileName));
 
-                if (System.IO.File.Exists(newFileName))
+                // The file itself, under the same name or another letter case, is no duplicate.
+                if (System.IO.File.Exists(newFileName) && !string.Equals(newFileName, _fileName, StringComparison.OrdinalIgnoreCase))
                 {
                     txtName.ErrorText = "存在重名文件";
                     e.Cancel = true;
@@ -419,7 +420,17 @@ namespace Torradex.Winform.Contorls.Attachment
                 // When the file isn't on disk, only the shown name and path change.
                 if (File.Exists(_fileName))
                 {
-                    File.Move(_fileName, newFileName);
+                    try
+                    {
+                        File.Move(_fileName, newFileName);
+                    }
+                    catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                    {
+                        // A locked, read-only or barred file keeps its name, as an invalid one does.
+                        txtName.ErrorText = ex.Message;
+                        e.Cancel = true;
+                        return;
+                    }
                 }
 
                 // LoadFile also clears the size label and resets the progress bar to 0.

@@ -123,7 +123,8 @@ namespace Torradex.Winform.Contorls.Attachment
                 }
                 OnViewChanged(value);
 
-                if (flag)
+                // Before DataSource is bound there are no properties to make columns from.
+                if (flag && _propertyCollection != null)
                 {
                     CreateColumns();
                 }
@@ -197,8 +198,9 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             // 0x000F is WM_PAINT. The control paints itself natively and never raises the base
             // Paint event, so this method raises the shadowing Paint event with a Graphics taken
-            // from the window handle. The event runs before base.WndProc, so the native paint that
-            // follows can draw over anything the handler draws.
+            // from the window handle. The event runs after base.WndProc, so the handler draws over
+            // the native paint.
+            base.WndProc(ref m);
             if (m.Msg == 0x000F)
             {
                 Graphics g = Graphics.FromHwnd(this.Handle);
@@ -216,7 +218,6 @@ namespace Torradex.Winform.Contorls.Attachment
                     g.Dispose();
                 }
             }
-            base.WndProc(ref m);
         }
 
         #region 拖放功能
@@ -358,6 +359,12 @@ namespace Torradex.Winform.Contorls.Attachment
                         else
                         {
                             subItem = item.SubItems[tempName];
+                            // An item made in another view, e.g. tile view, may lack this cell.
+                            if (subItem == null)
+                            {
+                                subItem = item.SubItems.Add(string.Empty);
+                                subItem.Name = tempName;
+                            }
                         }
 
                         //文件大小
@@ -424,12 +431,19 @@ namespace Torradex.Winform.Contorls.Attachment
                 return;
 
             // Only in thumbnail view does the index point into the thumbnail list; elsewhere it is an
-            // icon of the shared system list. Removing an image shifts the indexes of every image
-            // after it, so other items may then point at the wrong thumbnail.
-            if (_view == FileListViewMode.Thumbnail && item.ImageIndex >= 0 && imageListThumbnail.Images.Count > item.ImageIndex)
+            // icon of the shared system list. Placeholder and recycle images are shared by other
+            // items and stay. Removing an image shifts the indexes of every image after it, so the
+            // items that show them are moved down with it.
+            if (_view == FileListViewMode.Thumbnail && IsValidFile(item) && item.ImageIndex >= 0 && imageListThumbnail.Images.Count > item.ImageIndex)
             {
                 //删除对应的缩略图
-                imageListThumbnail.Images.RemoveAt(item.ImageIndex);
+                int removedIndex = item.ImageIndex;
+                imageListThumbnail.Images.RemoveAt(removedIndex);
+                foreach (ListViewItem otherItem in Items)
+                {
+                    if (otherItem.ImageIndex > removedIndex)
+                        otherItem.ImageIndex--;
+                }
             }
 
             object value;

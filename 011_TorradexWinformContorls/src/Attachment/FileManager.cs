@@ -1591,14 +1591,14 @@ namespace Torradex.Winform.Contorls.Attachment
             if (frmCapture.ShowDialog() == DialogResult.OK)
             {
 
-                // When a single blank item is selected, only the first captured file replaces it
-                // and any further captures are ignored. Otherwise every capture is uploaded as a
-                // new file.
+                // When a single blank item is selected, or the capture was chosen from the Update
+                // menu, only the first captured file replaces the selected item and any further
+                // captures are ignored. Otherwise every capture is uploaded as a new file.
                 if (lsvFiles.SelectedItems.Count == 1)
                 {
                     ListViewItem item = lsvFiles.SelectedItems[0];
                     string fileName = lsvFiles.GetFileName(item);
-                    if (lsvFiles.IsBlankFile(fileName))
+                    if (lsvFiles.IsBlankFile(fileName) || popupMenuUpdate.ItemLinks.Contains(e.Link))
                     {
                         List<LoadTaskItem> taskItems = new List<LoadTaskItem>();
                         LoadTaskItem taskItem = new LoadTaskItem(frmCapture.FileNames[0]);

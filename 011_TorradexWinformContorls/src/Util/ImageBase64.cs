@@ -16,9 +16,8 @@ namespace Torradex.Winform.Contorls.Util
         {
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 
-            // ASCII encoding turns every non-ASCII character into the same byte, so strings that
-            // differ only there hash alike.
-            byte[] btmd5 = System.Text.Encoding.ASCII.GetBytes(str);
+            // UTF-8 keeps every character distinct and gives ASCII text its ASCII bytes.
+            byte[] btmd5 = System.Text.Encoding.UTF8.GetBytes(str);
             btmd5 = md5.ComputeHash(btmd5);
 
             string s = "";

@@ -333,7 +333,7 @@ namespace Torradex.Tests.Attachment
         }
 
         [Fact]
-        public void ReplacingUploadsTheChosenFileUnderTheSameKeyAndUpdatesTheItem()
+        public void ReplacingUploadsTheChosenFileOrCaptureUnderTheSameKeyAndUpdatesTheItem()
         {
             string source = Path.Combine(_dir, "a2.txt");
             File.WriteAllText(source, "version 2");
@@ -341,7 +341,7 @@ namespace Torradex.Tests.Attachment
             _manager.UploadFile += (s, e) =>
             {
                 key = e.FileKey;
-                e.Current = new Doc { Id = e.FileKey, FileName = Path.Combine(_manager.CurrentDirectory, "a2.txt"), FileSize = 9 };
+                e.Current = new Doc { Id = e.FileKey, FileName = Path.Combine(_manager.CurrentDirectory, Path.GetFileName(e.FileName)), FileSize = 9 };
             };
             Select("a.txt");
             ChooseFile(source);
@@ -349,6 +349,23 @@ namespace Torradex.Tests.Attachment
             Assert.Equal("a.txt", key);
             Assert.Null(Item("a.txt"));
             Assert.Equal("version 2", File.ReadAllText(Path.Combine(_manager.CurrentDirectory, "a2.txt")));
+            Assert.Equal(3, _list.Items.Count);
+
+            // A camera capture chosen from the Update menu. No camera here: the dialog is answered as if one
+            // picture had been taken.
+            string shot = Path.Combine(_dir, "shot.bmp");
+            File.WriteAllText(shot, "frame");
+            WhenShown("FrmCaptureDialog", dialog =>
+            {
+                ((List<string>)dialog.GetType().GetProperty("FileNames").GetValue(dialog)).Add(shot);
+                dialog.DialogResult = DialogResult.OK;
+            });
+            Select("b.pdf");
+            object capture = Field(_manager, "barbtnAddCapture");
+            Call(capture, "OnClick", ((DevExpress.XtraBars.PopupMenu)Field(_manager, "popupMenuUpdate")).ItemLinks.Single(l => l.Item == capture));
+            Assert.Equal("b.pdf", key);
+            Assert.Null(Item("b.pdf"));
+            Assert.Equal("frame", File.ReadAllText(Path.Combine(_manager.CurrentDirectory, "shot.bmp")));
             Assert.Equal(3, _list.Items.Count);
         }
 
@@ -373,6 +390,61 @@ namespace Torradex.Tests.Attachment
             ToolStrip bar = All(_manager).OfType<ToolStrip>().First();
             Assert.False(bar.Items.Cast<ToolStripItem>().First(i => i.Text == "上传").Available);
             Assert.False(bar.Items.Cast<ToolStripItem>().First(i => i.Text == "删除").Available);
+        }
+
+        [Fact]
+        public void ThumbnailViewKeepsEachItemsImageWhenOneIsUpdated()
+        {
+            ImageList thumbnails = (ImageList)Field(_list, "imageListThumbnail");
+            Click("barItemThumbnail");
+            ListViewItem blank = _list.AppendItem(new Doc { Id = "x", FileName = "x.txt" });
+            ListViewItem otherBlank = _list.AppendItem(new Doc { Id = "y", FileName = "y.txt" });
+            Func<ListViewItem, string> image = item => thumbnails.Images.Keys[item.ImageIndex];
+
+            _list.UpdateItem(new Doc { Id = "a.txt", FileName = _files[0].FileName, FileSize = 20 }, Item("a.txt"));
+            _list.UpdateItem(new Doc { Id = "x", FileName = Path.Combine(_manager.CurrentDirectory, "x.txt"), FileSize = 1 }, blank);
+            Assert.Equal(new[] { "a.txt", "b.pdf", "<blank>", "<recycleEmpty>", "x.txt" },
+                new[] { Item("a.txt"), Item("b.pdf"), otherBlank, Item("回收站"), blank }.Select(image));
+        }
+
+        [Fact]
+        public void FileListItemRenameTakesItsOwnNameAndKeepsTheEditorOnARefusedMove()
+        {
+            string path = Path.Combine(_manager.CurrentDirectory, "a.txt");
+            FileListItem row = new FileListItem(path);
+            Form form = UiHost.Show(row, 300, 40);
+            try
+            {
+                TextBox editor = (TextBox)Field(row, "txtName");
+                Func<string, bool> rename = name =>
+                {
+                    UiHost.Raise((Control)Field(row, "lblName"), "OnMouseDown", UiHost.Click(Point.Empty));
+                    editor.Text = name;
+                    editor.Modified = true;
+                    System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
+                    UiHost.Raise(editor, "OnValidating", args);
+                    return !args.Cancel;
+                };
+                Assert.True(rename("a"));
+                Assert.True(rename("A"));
+                Assert.Equal(new[] { "A.txt" }, Directory.GetFiles(_manager.CurrentDirectory, "*.txt").Select(Path.GetFileName));
+
+                // A name the file system refuses, as it refuses a locked or read-only file.
+                Assert.False(rename(new string('n', 300)));
+                Assert.True(editor.Visible);
+                Assert.True(File.Exists(Path.Combine(_manager.CurrentDirectory, "A.txt")));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ImageNamesFromNonAsciiTextDiffer()
+        {
+            Assert.NotEqual(Torradex.Winform.Contorls.Util.ImageBase64.GenerateMD5("图片"), Torradex.Winform.Contorls.Util.ImageBase64.GenerateMD5("照片"));
+            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Torradex.Winform.Contorls.Util.ImageBase64.GenerateMD5("abc"));
         }
 
         [Fact]
@@ -415,6 +487,57 @@ namespace Torradex.Tests.Attachment
             Application.ThreadException -= handler;
             Assert.Null(error);
             Assert.Equal(2, table.Rows.Count);
+        }
+
+        [Fact]
+        public void FileListViewSetToTileBeforeBindingGivesRefreshedItemsTheirNewCells()
+        {
+            FileListView list = new FileListView { FileSizeField = "FileSize", View = FileListViewMode.Tile };
+            Form form = new Form();
+            form.Controls.Add(list);
+            form.Show();
+            try
+            {
+                list.DataSource = new List<Doc> { new Doc { Id = "1", FileName = "/docs/a.txt", FileSize = 2048 } };
+                list.View = FileListViewMode.Details;
+                ListViewItem item = list.AppendItem(new Doc { Id = "1", FileName = "/docs/a.txt", FileSize = 4096, Note = "seen" });
+                Assert.Equal(new[] { "4.00 KB", "seen" }, new[] { item.SubItems["subItem_FileSize"].Text, item.SubItems["subItem_Note"].Text });
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        /// <summary>A file list that notes when it paints itself.</summary>
+        class PaintedList : FileListView
+        {
+            public readonly List<string> Painted = new List<string>();
+
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                Painted.Add("list");
+                base.OnPaint(e);
+            }
+        }
+
+        [Fact]
+        public void FileListViewPaintHandlersDrawOverTheListsOwnPainting()
+        {
+            PaintedList list = new PaintedList();
+            list.Paint += (s, e) => list.Painted.Add("handler");
+            Form form = UiHost.Show(list);
+            try
+            {
+                list.Painted.Clear();
+                list.Invalidate();
+                list.Update();
+                Assert.Equal(new[] { "list", "handler" }, list.Painted);
+            }
+            finally
+            {
+                form.Close();
+            }
         }
     }
 }
