@@ -552,7 +552,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                 html = reg.Replace(html, item =>
                 {
                     // These sources are left unchanged; every other source is replaced by a data
-                    // URI built from the image it points to.
+                    // URI built from the image file it points to, unless no such file can be read.
                     if (item.Groups[3].Value.StartsWith("mhtml:")
                         || item.Groups[3].Value.StartsWith("base64:")
                         || item.Groups[3].Value.StartsWith("data:"))
@@ -560,7 +560,9 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                         return item.Value;
                     }
                     string contentType = string.Empty;
-                    string base64content = ImageBase64.ImageToBase64String(HttpUtility.UrlDecode(item.Groups[3].Value.Replace("file:///", "")), out contentType);
+                    string fileName = HttpUtility.UrlDecode(item.Groups[3].Value.Replace("file:///", ""));
+                    string base64content = ImageBase64.ImageToBase64String(fileName, out contentType);
+                    if (base64content == fileName) return item.Value;
                     string imgString = item.Groups[1].Value //前缀 <img '
                                        + string.Format("data:{0};base64,{1}", contentType, base64content)
                                        + item.Groups[4].Value; //结尾 '>

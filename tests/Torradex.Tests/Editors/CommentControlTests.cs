@@ -37,6 +37,9 @@ namespace Torradex.Tests.Editors
             string sent = Call(control, "GetBase64ImageHtml", shown);
             Assert.StartsWith("<img alt=\"双击查看\" src=\"data:image/png;base64,", sent);
             Assert.EndsWith("\" onload=\"autoResize(this);\"  width=\"10\">", sent);
+
+            string web = "<img src=\"http://example.com/a.png\">";
+            Assert.Equal(web, Call(control, "GetBase64ImageHtml", web));
         }
 
         [Fact]
