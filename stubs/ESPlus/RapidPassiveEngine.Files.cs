@@ -1,5 +1,5 @@
 // Stand-in for the ESPlus client engine's file transfer: requests, answers and cancels go through the ServerHub,
-// which copies the file. Written from 006's calls only.
+// which copies the file. Written from ImImpl's calls only.
 using System.Collections.Generic;
 using ESBasic;
 using ESPlus.Application.FileTransfering;

@@ -1,5 +1,5 @@
 // Stand-in for the ESPlus client engine's P2P controller: a channel joins two engines of the same hub directly.
-// Written from 006's calls only.
+// Written from ImImpl's calls only.
 using System.Collections.Generic;
 using System.Threading;
 using ESBasic;

@@ -1,5 +1,5 @@
 // Stand-in for the ESPlus client engine: logs on to a ServerHub in this process by "ip:port" (no hub there is a refused
-// connection) and does the session, presence, group and custom-message work through it. Written from 006's calls only.
+// connection) and does the session, presence, group and custom-message work through it. Written from ImImpl's calls only.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -278,7 +278,7 @@ namespace ESPlus.Rapid
             Send(targetUserID, informationType, info);
         }
 
-        /// <summary>Over the P2P channel to targetUserID, or else as actionType says. flag: 006 passes true; the hub has no use for it.</summary>
+        /// <summary>Over the P2P channel to targetUserID, or else as actionType says. flag: ImImpl passes true; the hub has no use for it.</summary>
         public void SendByP2PChannel(string targetUserID, int informationType, byte[] info, ImActionTypeOnNoP2PChannel actionType, bool flag, ESFramework.ActionTypeOnChannelIsBusy actionTypeOnChannelIsBusy)
         {
             P2PChannelState channel = GetP2PChannelState(targetUserID);

@@ -1,6 +1,6 @@
 // Stand-in for the ESPlus server: an in-process hub that RapidPassiveEngine instances in the same process log on to
 // by "ip:port". It checks users, keeps who is online, friends and groups, relays messages, queries and broadcasts,
-// raises presence, kick-out and push-out, and copies files between engines. Written from 006's calls only.
+// raises presence, kick-out and push-out, and copies files between engines. Written from ImImpl's calls only.
 using System;
 using System.Collections.Generic;
 using System.IO;

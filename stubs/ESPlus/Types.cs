@@ -1,5 +1,5 @@
-// Stand-in for the ESBasic, ESFramework and ESPlus types that 006 ImImpl names: delegates, enums, entities and the
-// passive (client-side) outter interfaces. Written from 006's calls only; RapidPassiveEngine implements the interfaces.
+// Stand-in for the ESBasic, ESFramework and ESPlus types that ImImpl names: delegates, enums, entities and the
+// passive (client-side) outter interfaces. Written from ImImpl's calls only; RapidPassiveEngine implements the interfaces.
 using System.Collections.Generic;
 using System.Net;
 using ESBasic;

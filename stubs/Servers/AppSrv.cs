@@ -1,4 +1,4 @@
-// Stand-in for the app server (008 IAppSrv and IAppClientOpSrv), which is not in the tree: hands out soft
+// Stand-in for the app server (IAppSrv and IAppClientOpSrv), which is not in the tree: hands out soft
 // registrations and keeps what the clients report, in memory.
 using System;
 using System.Collections.Generic;

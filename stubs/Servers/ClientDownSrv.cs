@@ -1,4 +1,4 @@
-// Stand-in for the update download server (008 IClientDownSrv), which is not in the tree: streams files from a folder.
+// Stand-in for the update download server (IClientDownSrv), which is not in the tree: streams files from a folder.
 using System;
 using System.IO;
 using System.ServiceModel;

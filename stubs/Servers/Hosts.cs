@@ -15,7 +15,7 @@ namespace Servers
     {
         /// <summary>
         /// Opens the named stand-in service on the port. All but the download server take the token header
-        /// (003), so their callers must send it.
+        /// (WcfExtensions), so their callers must send it.
         /// </summary>
         public static ServiceHost Open(string service, int port, string folder = null)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the app client's side of 008's ILoginCallBack (the client program is not in the tree): keeps the token.
+// Stand-in for the app client's side of ILoginCallBack (the client program is not in the tree): keeps the token.
 using System.Threading;
 using Torradex.Platform.Interface.App;
 

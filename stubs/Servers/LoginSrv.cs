@@ -1,4 +1,4 @@
-// Stand-in for the log-in service that answers through 008's ILoginCallBack, which is not in the tree: its contract
+// Stand-in for the log-in service that answers through ILoginCallBack, which is not in the tree: its contract
 // names ILoginCallBack as the callback, and each log-in gets a new token, kept in memory and sent back one-way.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the IM main program's command service (007 IMainExeSrv), which is not in the tree: keeps the
+// Stand-in for the IM main program's command service (IMainExeSrv), which is not in the tree: keeps the
 // commands the monitor sends, in order.
 using System.Collections.Generic;
 using System.ServiceModel;

@@ -1,4 +1,4 @@
-// Stand-in for the IM monitor service's registration (007 IMonitorRegSrv), which is not in the tree: keeps the
+// Stand-in for the IM monitor service's registration (IMonitorRegSrv), which is not in the tree: keeps the
 // registered main-exe users in memory.
 using System.Collections.Generic;
 using System.ServiceModel;

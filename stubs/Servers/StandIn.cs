@@ -6,7 +6,7 @@ namespace Servers
 {
     public abstract class StandIn
     {
-        /// <summary>The token (003 AppContext.TokenId) that the last call carried.</summary>
+        /// <summary>The token (WcfExtensions' AppContext.TokenId) that the last call carried.</summary>
         public string LastTokenId { get; private set; }
 
         protected void Trace(string format, params object[] args)

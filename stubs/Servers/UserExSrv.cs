@@ -1,4 +1,4 @@
-// Stand-in for the user centre service (001 IUserExSrv), which is not in the tree: keeps registered users in memory.
+// Stand-in for the user centre service (IUserExSrv), which is not in the tree: keeps registered users in memory.
 using System.Collections.Generic;
 using System.ServiceModel;
 using Pal.BendGlassCal.CenterUserSrv;
