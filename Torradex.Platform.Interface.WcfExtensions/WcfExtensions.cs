@@ -87,14 +87,14 @@ namespace Torradex.Platform.Interface.WcfExtensions
 
         public object BeforeSendRequest(ref Message request, IClientChannel channel)
         {
-            String myURI = channel.RemoteAddress.ToString();
-            int index = myURI.LastIndexOf("/");
-            string myURI1 = myURI.Substring(0, index + 1);
+            String remoteAddress = channel.RemoteAddress.ToString();
+            int index = remoteAddress.LastIndexOf("/");
+            string baseAddress = remoteAddress.Substring(0, index + 1);
 
             MessageHeader header = MessageHeader.CreateHeader(
                 AppContext.ContextHeaderLocalName,
                 AppContext.ContextHeaderNamespace,
-                AppContext.GetTokenId(myURI1));
+                AppContext.GetTokenId(baseAddress));
             // The header is added to every request, even when no token is stored for the address.
             request.Headers.Add(header);
             // No correlation state is needed because AfterReceiveReply does nothing.
