@@ -341,17 +341,17 @@ namespace Torradex.Winform.Contorls.Components
                     {
                         // Cache keys and the text passed to Query are lower-cased, so "Abc" and
                         // "abc" share one cache entry and one query.
-                        string text = _lastInputText.ToLower();
-                        if (_cache.ContainsKey(text))
+                        string queryText = _lastInputText.ToLower();
+                        if (_cache.ContainsKey(queryText))
                         {
-                            autoCompleteControl1.DataSource = _cache[text];
+                            autoCompleteControl1.DataSource = _cache[queryText];
                             Show();
                         }
                         else if (Query != null)
                         {
                             if (!backgroundWorker1.IsBusy)
                             {
-                                backgroundWorker1.RunWorkerAsync(text);
+                                backgroundWorker1.RunWorkerAsync(queryText);
                             }
                             else
                             {

@@ -135,11 +135,11 @@ namespace Torradex.Winform.Contorls.Components
                 {
                     e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, e.Bounds);
                 }
-                DevExpress.Utils.TextOptions text = new DevExpress.Utils.TextOptions(e.Appearance);
+                DevExpress.Utils.TextOptions textOptions = new DevExpress.Utils.TextOptions(e.Appearance);
                 // Long text is cut at a character and ends with an ellipsis instead of wrapping or
                 // overflowing the 20-pixel row.
-                text.Trimming = Trimming.EllipsisCharacter;
-                DevExpress.Utils.Text.StringPainter.Default.DrawString(e.Cache, e.Appearance, display, e.Bounds, text);
+                textOptions.Trimming = Trimming.EllipsisCharacter;
+                DevExpress.Utils.Text.StringPainter.Default.DrawString(e.Cache, e.Appearance, display, e.Bounds, textOptions);
                 e.Handled = true;
             }
         }
@@ -152,24 +152,24 @@ namespace Torradex.Winform.Contorls.Components
         {
             if (ItemSelected != null && imglbxDatas.SelectedItem != null)
             {
-                AutoCompleteItemEventArgs even = new AutoCompleteItemEventArgs();
+                AutoCompleteItemEventArgs args = new AutoCompleteItemEventArgs();
                 // Text is the row's display string, Value comes from ValueMember, and Current is
                 // the bound item itself.
-                even.Text = imglbxDatas.GetItemText(imglbxDatas.SelectedIndex); //获取显示值
-                even.Value = imglbxDatas.SelectedValue;  //获得VALUE
-                even.Current = imglbxDatas.SelectedItem; //获取Item
-                ItemSelected(this, even);
+                args.Text = imglbxDatas.GetItemText(imglbxDatas.SelectedIndex); //获取显示值
+                args.Value = imglbxDatas.SelectedValue;  //获得VALUE
+                args.Current = imglbxDatas.SelectedItem; //获取Item
+                ItemSelected(this, args);
             }
         }
         internal void OnDoubleClick()
         {
             if (ItemDoubleClick != null && imglbxDatas.SelectedItem != null)
             {
-                AutoCompleteItemEventArgs even = new AutoCompleteItemEventArgs();
-                even.Text = imglbxDatas.GetItemText(imglbxDatas.SelectedIndex);
-                even.Value = imglbxDatas.SelectedValue;
-                even.Current = imglbxDatas.SelectedItem;
-                ItemDoubleClick(this, even);
+                AutoCompleteItemEventArgs args = new AutoCompleteItemEventArgs();
+                args.Text = imglbxDatas.GetItemText(imglbxDatas.SelectedIndex);
+                args.Value = imglbxDatas.SelectedValue;
+                args.Current = imglbxDatas.SelectedItem;
+                ItemDoubleClick(this, args);
             }
         }
 
