@@ -28,12 +28,12 @@ namespace Torradex.Winform.Contorls.Util
             }
         }
 
-        private static string[] _docExtensions = new string[] { ".txt", ".rtf", ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx", ".xml", ".chm" };
-        private static string[] _imgExtensions = new string[] { ".png", ".gif", ".jpg", ".bmp", ".jpeg", ".tif", ".tiff" };
-        private static string[] _adoExtensions = new string[] { ".wav", ".mp3", ".mid", ".ape", ".acc", ".mmf", ".amr", ".mv", ".wma" };
-        private static string[] _vdoExtensions = new string[] { ".avi", ".mpeg", ".rm", ".rmvb", ".mtv", ".mov", ".3gp", ".amv", ".mp4", ".dmv", ".asf", ".wmv" };
+        private static string[] _documentExtensions = new string[] { ".txt", ".rtf", ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx", ".xml", ".chm" };
+        private static string[] _imageExtensions = new string[] { ".png", ".gif", ".jpg", ".bmp", ".jpeg", ".tif", ".tiff" };
+        private static string[] _audioExtensions = new string[] { ".wav", ".mp3", ".mid", ".ape", ".acc", ".mmf", ".amr", ".mv", ".wma" };
+        private static string[] _videoExtensions = new string[] { ".avi", ".mpeg", ".rm", ".rmvb", ".mtv", ".mov", ".3gp", ".amv", ".mp4", ".dmv", ".asf", ".wmv" };
         private static string[] _webExtensions = new string[] { ".htm", ".html", ".mht" };
-        private static string[] _comExtensions = new string[] { ".zip", ".rar", ".7z", ".cab" };
+        private static string[] _compressionExtensions = new string[] { ".zip", ".rar", ".7z", ".cab" };
         private static string[] _exeExtensions = new string[] { ".exe", ".msi", ".hta" };
 
         /// <summary>
@@ -48,12 +48,12 @@ namespace Torradex.Winform.Contorls.Util
         static FileHelper()
         {
             _dictFileType = new Dictionary<FileTypeEnum, string[]>();
-            _dictFileType.Add(FileTypeEnum.Document, _docExtensions);
-            _dictFileType.Add(FileTypeEnum.Image, _imgExtensions);
-            _dictFileType.Add(FileTypeEnum.Audio, _adoExtensions);
-            _dictFileType.Add(FileTypeEnum.Video, _vdoExtensions);
+            _dictFileType.Add(FileTypeEnum.Document, _documentExtensions);
+            _dictFileType.Add(FileTypeEnum.Image, _imageExtensions);
+            _dictFileType.Add(FileTypeEnum.Audio, _audioExtensions);
+            _dictFileType.Add(FileTypeEnum.Video, _videoExtensions);
             _dictFileType.Add(FileTypeEnum.Webpage, _webExtensions);
-            _dictFileType.Add(FileTypeEnum.Compression, _comExtensions);
+            _dictFileType.Add(FileTypeEnum.Compression, _compressionExtensions);
             _dictFileType.Add(FileTypeEnum.Executable, _exeExtensions);
         }
 
@@ -72,13 +72,13 @@ namespace Torradex.Winform.Contorls.Util
 
                 // Returns the first type whose list holds the extension; a name with no extension
                 // yields "" and falls through to Unknown.
-                foreach (FileTypeEnum item in _dictFileType.Keys)
+                foreach (FileTypeEnum fileType in _dictFileType.Keys)
                 {
                     //当数组元素包含该扩展名时
-                    if (_dictFileType[item].Contains(fileExtension))
+                    if (_dictFileType[fileType].Contains(fileExtension))
                     {
                         //返回匹配到的文件类型
-                        return item;
+                        return fileType;
                     }
                 }
             }
@@ -137,10 +137,10 @@ namespace Torradex.Winform.Contorls.Util
             if (!string.IsNullOrEmpty(fileName) && File.Exists(fileName))
             {
                 //创建进程
-                Process open = new Process();
-                open.StartInfo.UseShellExecute = true;
-                open.StartInfo.FileName = @"file:///" + fileName;
-                open.Start();
+                Process process = new Process();
+                process.StartInfo.UseShellExecute = true;
+                process.StartInfo.FileName = @"file:///" + fileName;
+                process.Start();
             }
             else
             {
