@@ -7,7 +7,7 @@ namespace Torradex.Winform.Contorls.Util
     {
         internal static List<T> ToList<T>(this ICollection source)
         {
-            var value = new List<T>();
+            var list = new List<T>();
             // A null source throws here; an empty source gives an empty list.
             var enumerator = source.GetEnumerator();
             while (enumerator.MoveNext())
@@ -16,10 +16,10 @@ namespace Torradex.Winform.Contorls.Util
                 // null.
                 if (enumerator.Current is T)
                 {
-                    value.Add((T)enumerator.Current);
+                    list.Add((T)enumerator.Current);
                 }
             }
-            return value;
+            return list;
         }
     }
 }

@@ -212,8 +212,8 @@ namespace Torradex.Winform.Contorls.Util
                         string tag = m.Groups[2].Value.ToLower();
                         bool close = m.Groups[1].Value == "/";
                         if (tag == "br") { x = rect.X; y += lineHeight; continue; }
-                        FontStyle flag = tag == "b" ? FontStyle.Bold : tag == "i" ? FontStyle.Italic : FontStyle.Underline;
-                        style = close ? style & ~flag : style | flag;
+                        FontStyle tagStyle = tag == "b" ? FontStyle.Bold : tag == "i" ? FontStyle.Italic : FontStyle.Underline;
+                        style = close ? style & ~tagStyle : style | tagStyle;
                         continue;
                     }
                     string word = m.Value;

@@ -10,24 +10,24 @@ namespace Torradex.Winform.Contorls.Util
         /// <summary>
         /// 生成 MD5 码
         /// </summary>
-        /// <param name="str">需要生成的字符串</param>
+        /// <param name="input">需要生成的字符串</param>
         /// <returns></returns>
-        public static string GenerateMD5(string str)
+        public static string GenerateMD5(string input)
         {
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 
             // UTF-8 keeps every character distinct and gives ASCII text its ASCII bytes.
-            byte[] btmd5 = System.Text.Encoding.UTF8.GetBytes(str);
-            btmd5 = md5.ComputeHash(btmd5);
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(input);
+            bytes = md5.ComputeHash(bytes);
 
-            string s = "";
-            foreach (byte sv in btmd5)
+            string hex = "";
+            foreach (byte b in bytes)
             {
                 // Two lowercase hex digits per byte, giving a 32-character string for the 16-byte
                 // MD5 hash.
-                s = s + sv.ToString("x2");
+                hex = hex + b.ToString("x2");
             }
-            return s;
+            return hex;
         }
         /// <summary>
         /// 将 base64 字符串转保存成文件

@@ -22,8 +22,8 @@ namespace Torradex.Winform.Contorls.Util
             {
                 // Reads the skin of the current default look and feel on every call, so a theme
                 // change is reflected without caching.
-                var CommonSkin = SkinManager.Default.Skins[UserLookAndFeel.Default.SkinName].CommonSkin;
-                return CommonSkin.GetElements().ToList();
+                var commonSkin = SkinManager.Default.Skins[UserLookAndFeel.Default.SkinName].CommonSkin;
+                return commonSkin.GetElements().ToList();
             }
         }
 
@@ -34,8 +34,8 @@ namespace Torradex.Winform.Contorls.Util
         /// <returns></returns>
         public static List<SkinElement> GetElements(SkinProductId productId)
         {
-            var SkinElements = SkinManager.Default.Skins[DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName].GetSkin(productId);
-            return SkinElements.GetElements().ToList();
+            var productSkin = SkinManager.Default.Skins[DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName].GetSkin(productId);
+            return productSkin.GetElements().ToList();
         }
         /// <summary>
         /// 获取系统颜色
@@ -44,8 +44,8 @@ namespace Torradex.Winform.Contorls.Util
         /// <returns></returns>
         public static Color GetSystemColor(string colorName)
         {
-            var CommonSkin = SkinManager.Default.Skins[UserLookAndFeel.Default.SkinName].CommonSkin;
-            return CommonSkin.Colors.GetColor(colorName);
+            var commonSkin = SkinManager.Default.Skins[UserLookAndFeel.Default.SkinName].CommonSkin;
+            return commonSkin.Colors.GetColor(colorName);
         }
 
         /// <summary>
@@ -55,12 +55,12 @@ namespace Torradex.Winform.Contorls.Util
         /// <returns></returns>
         public static Color GetSystemColor(Color color)
         {
-            var CommonSkin = SkinManager.Default.Skins[UserLookAndFeel.Default.SkinName];
+            var skin = SkinManager.Default.Skins[UserLookAndFeel.Default.SkinName];
             // The skin may be missing for the current name; the input color is then returned
             // unchanged.
-            if (CommonSkin != null)
+            if (skin != null)
             {
-                return CommonSkin.CommonSkin.GetSystemColor(color);
+                return skin.CommonSkin.GetSystemColor(color);
             }
             else
                 return color;
@@ -70,31 +70,31 @@ namespace Torradex.Winform.Contorls.Util
         /// <summary>
         /// 获取系统皮肤的正确性,警告,异常,信息颜色等
         /// </summary>
-        /// <param name="userSkinColors">选择颜色类型</param>
+        /// <param name="skinColor">选择颜色类型</param>
         /// <returns></returns>
-        public static Color GetSystemColor(UserSkinColors userSkinColors)
+        public static Color GetSystemColor(UserSkinColors skinColor)
         {
-            var UserLookAndFeel = DevExpress.LookAndFeel.UserLookAndFeel.Default;
-            var CommonSkin = SkinManager.Default.Skins[UserLookAndFeel.SkinName];
-            if (CommonSkin != null)
+            var lookAndFeel = DevExpress.LookAndFeel.UserLookAndFeel.Default;
+            var skin = SkinManager.Default.Skins[lookAndFeel.SkinName];
+            if (skin != null)
             {
-                switch (userSkinColors)
+                switch (skinColor)
                 {
                     case UserSkinColors.Critical:
                         // The four status colors are resolved from the default look and feel
                         // rather than from the skin looked up above.
-                        return CommonColors.GetCriticalColor(UserLookAndFeel);
+                        return CommonColors.GetCriticalColor(lookAndFeel);
                     case UserSkinColors.Infomation:
-                        return CommonColors.GetInformationColor(UserLookAndFeel);
+                        return CommonColors.GetInformationColor(lookAndFeel);
                     case UserSkinColors.Querstion:
-                        return CommonColors.GetQuestionColor(UserLookAndFeel);
+                        return CommonColors.GetQuestionColor(lookAndFeel);
                     case UserSkinColors.Warning:
-                        return CommonColors.GetWarningColor(UserLookAndFeel);
+                        return CommonColors.GetWarningColor(lookAndFeel);
                     default:
                         // Members outside the four listed cases are looked up as a common skin
                         // color whose name is the enum member's name, so those names must match
                         // the skin's color names.
-                        return CommonColors.GetSystemColor(Enum.GetName(typeof(UserSkinColors), userSkinColors));
+                        return CommonColors.GetSystemColor(Enum.GetName(typeof(UserSkinColors), skinColor));
                 }
             }
             // Returned when the skin is not found: an empty Color, which differs from any named
