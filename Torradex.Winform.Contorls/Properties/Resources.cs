@@ -8,7 +8,7 @@ namespace Torradex.Winform.Contorls.Properties
 {
     /// <summary>
     /// The library's images. No picture files ship with it, so each image is a blank placeholder of the size its
-    /// caller draws, made in code; the issues that bring in other folders add their images in their own files.
+    /// caller draws, made in code; the images of other folders are added in files of their own.
     /// </summary>
     internal static partial class Resources
     {
