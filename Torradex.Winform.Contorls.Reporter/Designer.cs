@@ -45,7 +45,7 @@ namespace Torradex.Winform.Contorls.Reporter
         /// <summary>
         /// 保存报表
         /// </summary>
-        private SaveReportEventHander SaveHander;
+        private SaveReportEventHander _saveHandler;
         /// <summary>
         /// 计算公式
         /// </summary>
@@ -154,17 +154,17 @@ namespace Torradex.Winform.Contorls.Reporter
         {
             add
             {
-                this.SaveHander += value;
+                this._saveHandler += value;
             }
             remove
             {
-                this.SaveHander -= value;
+                this._saveHandler -= value;
             }
         }
         void designForm_OnSaveReport(object sender, SaveReportEventArgs e)
         {
             // With no subscriber the layout is not serialized at all.
-            if (this.SaveHander == null) return;
+            if (this._saveHandler == null) return;
 
             DesignForm designForm = sender as DesignForm;
             SaveReportEventArgs args = new SaveReportEventArgs(e.Report);
@@ -187,7 +187,7 @@ namespace Torradex.Winform.Contorls.Reporter
                 args.Stream = stream;
                 // The layout is written as UTF-8.
                 args.TemplateContent = Encoding.UTF8.GetString(bytes);
-                this.SaveHander(this, args);
+                this._saveHandler(this, args);
                 designForm.IsCustomizeSave = false;
             }
         }

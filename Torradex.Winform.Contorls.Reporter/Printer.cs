@@ -25,7 +25,7 @@ namespace Torradex.Winform.Contorls.Reporter
         /// <param name="dataSource">数据源</param>
         public Printer(string fullName, object dataSource)
         {
-            Cursor cacheCursor = Cursor.Current;
+            Cursor oldCursor = Cursor.Current;
             // The wait cursor is shown only while the template loads; the previous cursor is
             // restored afterwards.
             Cursor.Current = Cursors.WaitCursor;
@@ -36,7 +36,7 @@ namespace Torradex.Winform.Contorls.Reporter
             report.LoadLayout(fullName);
             report.DataSource = dataSource;
 
-            Cursor.Current = cacheCursor;
+            Cursor.Current = oldCursor;
         }
 
         /// <summary>

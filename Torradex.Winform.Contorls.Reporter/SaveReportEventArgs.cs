@@ -6,9 +6,9 @@ namespace Torradex.Winform.Contorls.Reporter
 {
 	public class SaveReportEventArgs:EventArgs
 	{
-		private XtraReport dr;
-		private Stream ds;
-		private string dt;
+		private XtraReport _report;
+		private Stream _stream;
+		private string _templateContent;
 
 		/// <summary>
 		/// Only Report is set here; Stream and TemplateContent stay null until someone assigns
@@ -23,11 +23,11 @@ namespace Torradex.Winform.Contorls.Reporter
 		{
 			get
 			{
-				return dr;
+				return _report;
 			}
 			set
 			{
-				dr = value;
+				_report = value;
 			}
 		}
 
@@ -35,11 +35,11 @@ namespace Torradex.Winform.Contorls.Reporter
 		{
 			get
 			{
-				return ds;
+				return _stream;
 			}
 			set
 			{
-				ds = value;
+				_stream = value;
 			}
 		}
 
@@ -47,11 +47,11 @@ namespace Torradex.Winform.Contorls.Reporter
 		{
 			get
 			{
-				return dt;
+				return _templateContent;
 			}
 			set
 			{
-				dt = value;
+				_templateContent = value;
 			}
 		}
 	}
