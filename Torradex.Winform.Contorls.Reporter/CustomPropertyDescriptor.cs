@@ -59,9 +59,9 @@ namespace Torradex.Winform.Contorls.Reporter
             }
         }
 
-        public void SetDisplayName(string dispalyName)
+        public void SetDisplayName(string displayName)
         {
-            _displayName = dispalyName;
+            _displayName = displayName;
         }
 
         public void SetCategory(string category)
@@ -119,18 +119,18 @@ namespace Torradex.Winform.Contorls.Reporter
         /// get a friendly name and description. If no mapping is found, the result is the plain
         /// TypeDescriptor list.
         /// </summary>
-        public static PropertyDescriptorCollection GetCustomProperties(object obj, Attribute[] attributes)
+        public static PropertyDescriptorCollection GetCustomProperties(object component, Attribute[] attributes)
         {
             Dictionary<string, string[]> dicProperties = new Dictionary<string, string[]>();
 
             Type propertyMappingType = typeof(PropertyMapping);
             Type[] propertyMappingTypes = propertyMappingType.GetNestedTypes();
 
-            foreach (var item in propertyMappingTypes)
+            foreach (var nestedType in propertyMappingTypes)
             {
                 // Only the first EnumMappingAttribute on the type is used, and its MappingType
                 // selects which component type the nested class describes.
-                object[] attrs = item.GetCustomAttributes(typeof(EnumMappingAttribute), true);
+                object[] attrs = nestedType.GetCustomAttributes(typeof(EnumMappingAttribute), true);
                 if (attrs != null && attrs.Length > 0)
                 {
                     EnumMappingAttribute enumMappingAttribute = attrs[0] as EnumMappingAttribute;
@@ -139,12 +139,12 @@ namespace Torradex.Winform.Contorls.Reporter
                         // The type must match exactly, so a subclass of the mapped type gets no
                         // mapping. Only the first matching nested type is read, because of the
                         // break below.
-                        if (enumMappingAttribute.MappingType == obj.GetType())
+                        if (enumMappingAttribute.MappingType == component.GetType())
                         {
-                            PropertyInfo[] propetyInfos = item.GetProperties();
-                            foreach (var propetyInfo in propetyInfos)
+                            PropertyInfo[] propertyInfos = nestedType.GetProperties();
+                            foreach (var propertyInfo in propertyInfos)
                             {
-                                object[] propertyInfoAttrs = propetyInfo.GetCustomAttributes(typeof(EnumMappingAttribute), true);
+                                object[] propertyInfoAttrs = propertyInfo.GetCustomAttributes(typeof(EnumMappingAttribute), true);
                                 if (propertyInfoAttrs != null && propertyInfoAttrs.Length > 0)
                                 {
                                     EnumMappingAttribute propertyInfoEnumMappingAttribute = propertyInfoAttrs[0] as EnumMappingAttribute;
@@ -157,7 +157,7 @@ namespace Torradex.Winform.Contorls.Reporter
                                         // Add throws if two mapped properties have the same name.
                                         // A null DisplayName or Description is kept here and falls
                                         // back to the base value later.
-                                        dicProperties.Add(propetyInfo.Name, nameAndDescription);
+                                        dicProperties.Add(propertyInfo.Name, nameAndDescription);
                                     }
                                 }
                             }
@@ -170,13 +170,13 @@ namespace Torradex.Winform.Contorls.Reporter
 
             // Properties are copied into an array so matched entries can be swapped in place.
             // Unmatched descriptors are returned unchanged, in their original order.
-            PropertyDescriptorCollection pdcOld = TypeDescriptor.GetProperties(obj, attributes);
-            PropertyDescriptor[] foos = new PropertyDescriptor[pdcOld.Count];
-            pdcOld.CopyTo(foos, 0);
+            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(component, attributes);
+            PropertyDescriptor[] descriptors = new PropertyDescriptor[properties.Count];
+            properties.CopyTo(descriptors, 0);
 
-            for (int i = 0; i < foos.Length; i++)
+            for (int i = 0; i < descriptors.Length; i++)
             {
-                PropertyDescriptor propDesc = foos[i];
+                PropertyDescriptor propDesc = descriptors[i];
 
                 // Underscores are stripped before lookup, so a property named "Text_" or "_Text"
                 // matches a mapping entry named "Text". The bracketed original name below only
@@ -185,21 +185,21 @@ namespace Torradex.Winform.Contorls.Reporter
 
                 if (dicProperties.ContainsKey(name))
                 {
-                    CustomPropertyDescriptor cpd = new CustomPropertyDescriptor(obj, propDesc);
+                    CustomPropertyDescriptor descriptor = new CustomPropertyDescriptor(component, propDesc);
 
                     // The label is the mapped name followed by the real property name in brackets,
                     // e.g. mapped name "Font Size" and property "FontSize_" give "Font
                     // Size(FontSize)".
-                    string dispalyName = string.Format("{0}({1})", dicProperties[name][0],propDesc.Name.TrimEnd('_'));
+                    string displayName = string.Format("{0}({1})", dicProperties[name][0],propDesc.Name.TrimEnd('_'));
 
-                    cpd.SetDisplayName(dispalyName);
-                    cpd.SetDescription(dicProperties[name][1]);
+                    descriptor.SetDisplayName(displayName);
+                    descriptor.SetDescription(dicProperties[name][1]);
 
-                    foos[i] = cpd;
+                    descriptors[i] = descriptor;
                 }
             }
 
-            return new PropertyDescriptorCollection(foos);
+            return new PropertyDescriptorCollection(descriptors);
         }
     }
 }
