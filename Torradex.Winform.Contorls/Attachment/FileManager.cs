@@ -981,8 +981,8 @@ namespace Torradex.Winform.Contorls.Attachment
                 if (bindingSourceUpdateLog.Count > 0)
                 {
                     FrmUpdateLog frm = new FrmUpdateLog(args.DataSource);
-                    frm.FileNameFields = list.FileNameField;
-                    frm.FileKeyFields = list.FileKeyField;
+                    frm.FileNameField = list.FileNameField;
+                    frm.FileKeyField = list.FileKeyField;
                     frm.FileSizeField = list.FileSizeField;
                     frm.UpdateFields = _updateFields;
                     frm.DownloadFile = (taskItem) =>
@@ -1017,11 +1017,11 @@ namespace Torradex.Winform.Contorls.Attachment
                     frm.CustomPropertyDescriptor += CustomPropertyDescriptor;
                 }
 
-                frm.FileNameFields = lsvFiles.FileNameField;
+                frm.FileNameField = lsvFiles.FileNameField;
 
-                frm.FileSizeFields = lsvFiles.FileSizeField;
+                frm.FileSizeField = lsvFiles.FileSizeField;
 
-                frm.FileDescriptionFields = _fileDescriptionField;
+                frm.FileDescriptionField = _fileDescriptionField;
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     // The extension prompt comes only after OK. Answering Cancel discards every

@@ -38,9 +38,9 @@ namespace Torradex.Winform.Contorls.Attachment
             CancelButton = btnClose;
         }
 
-        public string FileNameFields { get; set; }
+        public string FileNameField { get; set; }
 
-        public string FileKeyFields { get; set; }
+        public string FileKeyField { get; set; }
 
         public string FileSizeField { get; set; }
 
@@ -58,7 +58,7 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             base.OnLoad(e);
             UpdateLogFields fields = UpdateFields ?? new UpdateLogFields();
-            string[] columns = { fields.VersionCodeField, FileNameFields, FileSizeField, fields.ModifyUserField, fields.ModifyDateField };
+            string[] columns = { fields.VersionCodeField, FileNameField, FileSizeField, fields.ModifyUserField, fields.ModifyDateField };
             string[] captions = { "版本", "文件名", "大小", "修改人", "修改时间" };
             int[] widths = { 60, 200, 80, 80, 130 };
             for (int i = 0; i < captions.Length; i++)
@@ -75,7 +75,7 @@ namespace Torradex.Winform.Contorls.Attachment
                     object value = Read(properties, row, columns[i]);
                     string text = Convert.ToString(value);
                     long size;
-                    if (columns[i] == FileNameFields)
+                    if (columns[i] == FileNameField)
                         text = Path.GetFileName(text);
                     else if (columns[i] == FileSizeField && long.TryParse(text, out size))
                         text = FileHelper.FormatFileSize(size);
@@ -103,7 +103,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 return;
             object row = lsvVersions.SelectedItems[0].Tag;
             PropertyDescriptorCollection properties = bindingSource.GetItemProperties(null);
-            string fileName = Convert.ToString(Read(properties, row, FileNameFields));
+            string fileName = Convert.ToString(Read(properties, row, FileNameField));
             long size;
             if (!long.TryParse(Convert.ToString(Read(properties, row, FileSizeField)), out size))
                 size = long.MinValue;
@@ -113,7 +113,7 @@ namespace Torradex.Winform.Contorls.Attachment
             dlg.FileName = Path.GetFileName(fileName);
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
-                DownloadFile(new LoadTaskItem(Convert.ToString(Read(properties, row, FileKeyFields)), dlg.FileName, row, size));
+                DownloadFile(new LoadTaskItem(Convert.ToString(Read(properties, row, FileKeyField)), dlg.FileName, row, size));
             }
         }
     }
