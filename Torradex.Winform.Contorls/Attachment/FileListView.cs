@@ -97,10 +97,10 @@ namespace Torradex.Winform.Contorls.Attachment
             get { return _view; }
             set
             {
-                bool flag = false;
+                bool tileChanged = false;
                 if (_view == FileListViewMode.Tile || value == FileListViewMode.Tile)
                 {
-                    flag = true;
+                    tileChanged = true;
                 }
                 _view = value;
                 switch (value)
@@ -124,7 +124,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 OnViewChanged(value);
 
                 // Before DataSource is bound there are no properties to make columns from.
-                if (flag && _propertyCollection != null)
+                if (tileChanged && _propertyCollection != null)
                 {
                     CreateColumns();
                 }
@@ -606,7 +606,7 @@ namespace Torradex.Winform.Contorls.Attachment
         private void CreateColumns()
         {
             Columns.Clear();
-            string text;
+            string caption;
             // The file name column always goes to index 0, whatever its position among the
             // properties. Every other browsable property becomes a column, unless a
             // CustomPropertyDescriptor handler hides it.
@@ -616,28 +616,28 @@ namespace Torradex.Winform.Contorls.Attachment
                 {
                     if (tempProperty.Name != _fileNameField)
                     {
-                        text = string.IsNullOrEmpty(tempProperty.DisplayName) ? tempProperty.Name : tempProperty.DisplayName;
-                        bool flag = true;
+                        caption = string.IsNullOrEmpty(tempProperty.DisplayName) ? tempProperty.Name : tempProperty.DisplayName;
+                        bool visible = true;
                         if (CustomPropertyDescriptor != null)
                         {
                             CustomPropertyDescriptorEventArgs args = new CustomPropertyDescriptorEventArgs(tempProperty);
                             CustomPropertyDescriptor(this, args);
-                            flag = args.Visible;
+                            visible = args.Visible;
                         }
-                        if (flag)
+                        if (visible)
                         {
                             //在平铺视图中，仅显示名称和大小
                             if (_view == FileListViewMode.Tile)
                             {
                                 if (tempProperty.Name == _fileSizeField && !string.IsNullOrEmpty(_fileSizeField))
                                 {
-                                    Columns.Add(tempProperty.Name, text);
+                                    Columns.Add(tempProperty.Name, caption);
                                     break;
                                 }
                             }
                             else
                             {
-                                Columns.Add(tempProperty.Name, text);
+                                Columns.Add(tempProperty.Name, caption);
                             }
                         }
                     }
@@ -673,10 +673,10 @@ namespace Torradex.Winform.Contorls.Attachment
             _propertyCollection = this.bindingSourceFiles.CurrencyManager.GetItemProperties();
             CreateColumns();
 
-            System.Collections.IEnumerator ie = this.bindingSourceFiles.GetEnumerator();
-            while (ie.MoveNext())
+            System.Collections.IEnumerator enumerator = this.bindingSourceFiles.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                AppendItem(ie.Current);
+                AppendItem(enumerator.Current);
             }
 
             if (DataSourceChanged != null)
