@@ -293,9 +293,9 @@ namespace Torradex.Winform.Contorls.Attachment
         /// <summary>
         /// 追加一个文件项
         /// </summary>
-        /// <param name="obj">文件项对象</param>
+        /// <param name="dataItem">文件项对象</param>
         /// <returns>对应文件项的ListViewItem对象</returns>
-        public ListViewItem AppendItem(object obj)
+        public ListViewItem AppendItem(object dataItem)
         {
             // Throws unless the name field exists in the bound item properties.
             // _propertyCollection is set only by BindListView, so DataSource has to be assigned
@@ -305,7 +305,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 throw new InvalidDataException("数据源不包含“" + _fileNameField + "”字段");
             }
             bool isNewItem = false;
-            string fileName = (string)_propertyCollection[_fileNameField].GetValue(obj);
+            string fileName = (string)_propertyCollection[_fileNameField].GetValue(dataItem);
             // When duplicate names are allowed, every call creates a new item. Otherwise, an
             // existing item with the same full file name is refreshed in place, and no second item
             // is added.
@@ -319,12 +319,12 @@ namespace Torradex.Winform.Contorls.Attachment
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
-                value = tempProperty.GetValue(obj);
+                value = tempProperty.GetValue(dataItem);
                 if (tempProperty.Name == _fileNameField)
                 {
                     // The ListViewItem keeps the bound object as its Tag, and every later name,
                     // size or key lookup reads it back through the property descriptors.
-                    item.Tag = obj;
+                    item.Tag = dataItem;
                     item.Text = Path.GetFileName(fileName);
                     item.ImageIndex = GetImageIndex(fileName);
 
@@ -423,9 +423,9 @@ namespace Torradex.Winform.Contorls.Attachment
         /// <summary>
         /// 更新文件项数据
         /// </summary>
-        /// <param name="obj">更改后的数据对象</param>
+        /// <param name="dataItem">更改后的数据对象</param>
         /// <param name="item">需要更新的文件项</param>
-        public void UpdateItem(object obj, ListViewItem item)
+        public void UpdateItem(object dataItem, ListViewItem item)
         {
             if (item == null)
                 return;
@@ -449,16 +449,16 @@ namespace Torradex.Winform.Contorls.Attachment
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
-                value = tempProperty.GetValue(obj);
+                value = tempProperty.GetValue(dataItem);
                 // Copies each value into the item's current bound object before Tag is replaced by
-                // obj, so the old object and the new one end up with the same values.
+                // dataItem, so the old object and the new one end up with the same values.
                 tempProperty.SetValue(item.Tag, value);
                 if (tempProperty.Name == _fileNameField)
                 {
                     string fileName = (string)value;
                     item.Text = Path.GetFileName(fileName);
                     item.ImageIndex = GetImageIndex(fileName);
-                    item.Tag = obj;
+                    item.Tag = dataItem;
 
                     SetToolTipText(item);
                 }
@@ -498,8 +498,8 @@ namespace Torradex.Winform.Contorls.Attachment
         /// 修改文件项
         /// </summary>
         /// <param name="item"></param>
-        /// <param name="obj"></param>
-        public void EditItem(ListViewItem item, object obj)
+        /// <param name="dataItem"></param>
+        public void EditItem(ListViewItem item, object dataItem)
         {
             // The bound object may already hold the new name (a rename writes it through
             // GetEditItemObject, the properties dialog into the same object), so the old path is
@@ -508,14 +508,14 @@ namespace Torradex.Winform.Contorls.Attachment
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
-                value = tempProperty.GetValue(obj);
+                value = tempProperty.GetValue(dataItem);
                 tempProperty.SetValue(item.Tag, value);
                 if (tempProperty.Name == _fileNameField)
                 {
                     string newFileName = (string)value;
                     item.Text = Path.GetFileName(newFileName);
                     item.ImageIndex = GetImageIndex(newFileName);
-                    item.Tag = obj;
+                    item.Tag = dataItem;
 
                     SetToolTipText(item);
 
