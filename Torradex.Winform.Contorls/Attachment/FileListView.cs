@@ -765,8 +765,8 @@ namespace Torradex.Winform.Contorls.Attachment
                 {
                     switch (fileName)
                     {
-                        case "<recycleEmpty>":
-                        case "<recycle>":
+                        case AttachmentUtil.RecycleEmptyImageKey:
+                        case AttachmentUtil.RecycleImageKey:
                             return item;
                     }
                 }
@@ -836,8 +836,8 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             switch (fileName)
             {
-                case "<recycle>":
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleImageKey:
+                case AttachmentUtil.RecycleEmptyImageKey:
                     return false;
             }
             // A name with no directory part counts as blank. For example, "a.txt" is blank while
@@ -910,9 +910,9 @@ namespace Torradex.Winform.Contorls.Attachment
             string imgKey = string.Empty;
             switch (fileName)
             {
-                case "<recycle>":
+                case AttachmentUtil.RecycleImageKey:
                     {
-                        imgKey = "<recycle>";
+                        imgKey = AttachmentUtil.RecycleImageKey;
                         // The returned index assumes both shared lists stay parallel, because the
                         // small list's count is used for an image that was added to both.
                         if (!SystemIcons.SmallImageList.Images.ContainsKey(imgKey))
@@ -923,9 +923,9 @@ namespace Torradex.Winform.Contorls.Attachment
                         }
                         break;
                     }
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleEmptyImageKey:
                     {
-                        imgKey = "<recycleEmpty>";
+                        imgKey = AttachmentUtil.RecycleEmptyImageKey;
                         if (SystemIcons.SmallImageList.Images.ContainsKey(imgKey))
                         {
                             break;
@@ -937,7 +937,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 default:
                     if (IsBlankFile(fileName))
                     {
-                        imgKey = "<blank>";
+                        imgKey = AttachmentUtil.BlankImageKey;
                         if (!SystemIcons.SmallImageList.Images.ContainsKey(imgKey))
                         {
                             SystemIcons.SmallImageList.Images.Add(imgKey, Properties.Resources.imgNew);
@@ -965,9 +965,9 @@ namespace Torradex.Winform.Contorls.Attachment
             Image img;
             switch (fileName)
             {
-                case "<recycle>":
+                case AttachmentUtil.RecycleImageKey:
                     {
-                        imgKey = "<recycle>";
+                        imgKey = AttachmentUtil.RecycleImageKey;
                         if (!imageListThumbnail.Images.ContainsKey(imgKey))
                         {
                             imageListThumbnail.Images.Add(imgKey, Properties.Resources.imgRecycle_96);
@@ -975,9 +975,9 @@ namespace Torradex.Winform.Contorls.Attachment
                         }
                         return imageListThumbnail.Images.IndexOfKey(imgKey);
                     }
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleEmptyImageKey:
                     {
-                        imgKey = "<recycleEmpty>";
+                        imgKey = AttachmentUtil.RecycleEmptyImageKey;
                         if (imageListThumbnail.Images.ContainsKey(imgKey))
                         {
                             return imageListThumbnail.Images.IndexOfKey(imgKey);
@@ -988,7 +988,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 default:
                     if (IsBlankFile(fileName))
                     {
-                        imgKey = "<blank>";
+                        imgKey = AttachmentUtil.BlankImageKey;
                         if (imageListThumbnail.Images.ContainsKey(imgKey))
                         {
                             return imageListThumbnail.Images.IndexOfKey(imgKey);

@@ -916,8 +916,8 @@ namespace Torradex.Winform.Contorls.Attachment
             // instead of a file.
             switch (fileName)
             {
-                case "<recycle>":
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleImageKey:
+                case AttachmentUtil.RecycleEmptyImageKey:
                     OpenFileRecycles();
                     return;
             }
@@ -1322,8 +1322,8 @@ namespace Torradex.Winform.Contorls.Attachment
 
             switch (fileName)
             {
-                case "<recycle>":
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleImageKey:
+                case AttachmentUtil.RecycleEmptyImageKey:
                     imagePreview1.Image = null;
                     return;
             }
@@ -1813,10 +1813,10 @@ namespace Torradex.Winform.Contorls.Attachment
             // recycle source holds items.
             if (_useRecycle)
             {
-                string fileName = "<recycleEmpty>";
+                string fileName = AttachmentUtil.RecycleEmptyImageKey;
                 if (bindingSourceRecycle.Count > 0)
                 {
-                    fileName = "<recycle>";
+                    fileName = AttachmentUtil.RecycleImageKey;
                 }
 
                 ListViewItem item = lsvFiles.FindItemByFileName(fileName);
