@@ -880,14 +880,14 @@ namespace Torradex.Winform.Contorls.Attachment
             //有回收站
             if (args.DataSource is object[] && (args.DataSource as object[]).Length == 2)
             {
-                object[] objs = args.DataSource as object[];
+                object[] dataSources = args.DataSource as object[];
 
                 _useRecycle = true;
-                _recyclesDataSource = objs[0];
+                _recyclesDataSource = dataSources[0];
                 bindingSourceRecycle.DataSource = _recyclesDataSource;
                 // Set after _useRecycle and the recycle source, because the list's
                 // DataSourceChanged handler reads both to add or update the recycle-bin item.
-                lsvFiles.DataSource = objs[1];
+                lsvFiles.DataSource = dataSources[1];
             }
             else
             {
@@ -1089,7 +1089,7 @@ namespace Torradex.Winform.Contorls.Attachment
             {
                 FrmLoadingWindow frm = new FrmLoadingWindow(FileLoadType.Upload);
                 frm.AppendItems(taskItems);
-                frm.LoadFileMethod = (taskItem, bk, e) =>
+                frm.LoadFileMethod = (taskItem, worker, e) =>
                 {
                     if (UploadFile != null)
                     {
@@ -1099,7 +1099,7 @@ namespace Torradex.Winform.Contorls.Attachment
                         using (FileStream fs = File.OpenRead(args.FileName))
                         {
 
-                            bk.ReportProgress(0, new UserState(0, fs.Length));
+                            worker.ReportProgress(0, new UserState(0, fs.Length));
 
                             using (ProgressionStream stream = new ProgressionStream(fs))
                             {
@@ -1108,7 +1108,7 @@ namespace Torradex.Winform.Contorls.Attachment
                                 {
                                     // Cancelling does not throw. It flags e.Cancel and raises
                                     // AbortLoading, leaving the host to stop reading.
-                                    if (bk.CancellationPending)
+                                    if (worker.CancellationPending)
                                     {
                                         e.Cancel = true;
                                         if (AbortLoading != null)
@@ -1117,7 +1117,7 @@ namespace Torradex.Winform.Contorls.Attachment
                                         }
                                     }
                                     else
-                                        bk.ReportProgress((int)Math.Floor(byteTotalRead * 100.0 / length), new UserState(byteTotalRead, length));
+                                        worker.ReportProgress((int)Math.Floor(byteTotalRead * 100.0 / length), new UserState(byteTotalRead, length));
                                 };
                                 UploadFile(this, args);
                             }
@@ -1243,7 +1243,7 @@ namespace Torradex.Winform.Contorls.Attachment
                     frm.AppendItem(item);
                 }
 
-                frm.LoadFileMethod = (taskItem, bk,e) =>
+                frm.LoadFileMethod = (taskItem, worker,e) =>
                 {
                     if (DownloadFile != null)
                     {
@@ -1252,7 +1252,7 @@ namespace Torradex.Winform.Contorls.Attachment
                         // A null stream writes nothing, and the item passes without error.
                         if (args.Stream != null)
                         {
-                            bk.ReportProgress(0, new UserState(0, args.FileSize));
+                            worker.ReportProgress(0, new UserState(0, args.FileSize));
                             // File.Create truncates any existing file at the target path.
                             using (FileStream fs = File.Create(taskItem.FileName))
                             {
@@ -1262,7 +1262,7 @@ namespace Torradex.Winform.Contorls.Attachment
 
                                 while ((byteCountRead = args.Stream.Read(bytes, 0, bytes.Length)) > 0)
                                 {
-                                    if (bk.CancellationPending)
+                                    if (worker.CancellationPending)
                                     {
                                         e.Cancel = true;
                                         if (AbortLoading != null)
@@ -1279,7 +1279,7 @@ namespace Torradex.Winform.Contorls.Attachment
                                         // Computed in float from the host's FileSize. Example:
                                         // 3000 of 12000 bytes gives 25.
                                         int percent = (int)(byteTotalRead * 100.0f / args.FileSize);
-                                        bk.ReportProgress(percent, new UserState(byteTotalRead, args.FileSize));
+                                        worker.ReportProgress(percent, new UserState(byteTotalRead, args.FileSize));
                                         // Sleeping 5 ms per 4096-byte chunk caps throughput at
                                         // roughly 800 KB/s (4096 bytes / 5 ms), whatever the
                                         // source speed.
@@ -1291,7 +1291,7 @@ namespace Torradex.Winform.Contorls.Attachment
                                 // once DownloadFile returns.
                                 args.Stream.Close();
                             }
-                            bk.ReportProgress(100, new UserState(args.FileSize, args.FileSize));
+                            worker.ReportProgress(100, new UserState(args.FileSize, args.FileSize));
                         }
                     }
 
@@ -1425,7 +1425,7 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             string fileName = string.Empty;
             bool isRightClickItem = false;
-            bool isMutilSelect = lsvFiles.SelectedItems.Count > 1;
+            bool isMultiSelect = lsvFiles.SelectedItems.Count > 1;
 
             // The target is whatever lies under the mouse pointer when the menu opens.
             ListViewHitTestInfo info = lsvFiles.HitTest(lsvFiles.PointToClient(MousePosition));
@@ -1440,12 +1440,12 @@ namespace Torradex.Winform.Contorls.Attachment
 
             // Update and update log are hidden without UpdateFields or when several items are
             // selected. Their Never visibility then also skips them in the loop below.
-            bool showUpdateBar = _updateFields != null && !isMutilSelect;
+            bool showUpdateBar = _updateFields != null && !isMultiSelect;
             barbtnUpdate.Visibility = barbtnUpdateLog.Visibility = (showUpdateBar ? DevExpress.XtraBars.BarItemVisibility.Always : DevExpress.XtraBars.BarItemVisibility.Never);
 
             // A multi-selection containing any item that is not a valid file cancels the menu
             // entirely.
-            if (isMutilSelect)
+            if (isMultiSelect)
             {
                 foreach (ListViewItem item in lsvFiles.SelectedItems)
                 {
@@ -1457,26 +1457,26 @@ namespace Torradex.Winform.Contorls.Attachment
                 }
             }
 
-            foreach (LinkPersistInfo info2 in popupMenuView.LinksPersistInfo)
+            foreach (LinkPersistInfo linkInfo in popupMenuView.LinksPersistInfo)
             {
                 // Items hidden through Visibility (ReadOnly, update rules) stay hidden whatever
                 // the link rules below decide.
-                if (info2.Item.Visibility != DevExpress.XtraBars.BarItemVisibility.Never)
+                if (linkInfo.Item.Visibility != DevExpress.XtraBars.BarItemVisibility.Never)
                 {
-                    if (isMutilSelect)
+                    if (isMultiSelect)
                     {
                         // With several items selected, only the batch actions are offered.
-                        if (info2.Item == barbtnDownload
-                            || info2.Item == barbtnDelete
-                            || info2.Item == barbtnCopy
-                            || info2.Item == barbtnMove
+                        if (linkInfo.Item == barbtnDownload
+                            || linkInfo.Item == barbtnDelete
+                            || linkInfo.Item == barbtnCopy
+                            || linkInfo.Item == barbtnMove
                             )
                         {
-                            info2.Link.Visible = true;
+                            linkInfo.Link.Visible = true;
                         }
                         else
                         {
-                            info2.Link.Visible = false;
+                            linkInfo.Link.Visible = false;
                         }
                     }
                     else
@@ -1484,47 +1484,47 @@ namespace Torradex.Winform.Contorls.Attachment
                         //空白
                         if (isRightClickItem && lsvFiles.IsBlankFile(fileName))
                         {
-                            if (info2.Item == barbtnAdd)
+                            if (linkInfo.Item == barbtnAdd)
                             {
-                                info2.Link.Visible = true;
+                                linkInfo.Link.Visible = true;
                             }
                             else
                             {
-                                info2.Link.Visible = false;
+                                linkInfo.Link.Visible = false;
                             }
                         }
 
                         else if (isRightClickItem && !lsvFiles.IsValidFile(info.Item))
                         {
-                            if (info2.Item == barbtnOpen)
+                            if (linkInfo.Item == barbtnOpen)
                             {
-                                info2.Link.Visible = true;
+                                linkInfo.Link.Visible = true;
                             }
                             else
                             {
-                                info2.Link.Visible = false;
+                                linkInfo.Link.Visible = false;
                             }
                         }
                         else
                         {
                             // On a valid file the file actions show. On empty space the general
                             // ones (refresh, view, add) show instead.
-                            if (info2.Item == barbtnOpen
-                                   || info2.Item == barbtnDownload
-                                   || info2.Item == barbtnProperty
-                                   || info2.Item == barbtnReName
-                                   || info2.Item == barbtnDelete
-                                   || info2.Item == barbtnCopy
-                                   || info2.Item == barbtnMove
-                                   || info2.Item == barbtnUpdate
-                                   || info2.Item == barbtnUpdateLog
+                            if (linkInfo.Item == barbtnOpen
+                                   || linkInfo.Item == barbtnDownload
+                                   || linkInfo.Item == barbtnProperty
+                                   || linkInfo.Item == barbtnReName
+                                   || linkInfo.Item == barbtnDelete
+                                   || linkInfo.Item == barbtnCopy
+                                   || linkInfo.Item == barbtnMove
+                                   || linkInfo.Item == barbtnUpdate
+                                   || linkInfo.Item == barbtnUpdateLog
                                    )
                             {
-                                info2.Link.Visible = isRightClickItem;
+                                linkInfo.Link.Visible = isRightClickItem;
                             }
                             else
                             {
-                                info2.Link.Visible = !isRightClickItem;
+                                linkInfo.Link.Visible = !isRightClickItem;
                             }
                         }
                     }
@@ -2026,19 +2026,19 @@ namespace Torradex.Winform.Contorls.Attachment
             {
                 // Tags are collected before the event, so the handler cannot change which records
                 // move back.
-                List<object> items = new List<object>();
+                List<object> tags = new List<object>();
                 foreach (ListViewItem item in e.ItemCollection)
                 {
-                    items.Add(item.Tag);
+                    tags.Add(item.Tag);
                 }
 
                 RecoveryFile(this, e);
                 if (!e.Cancel)
                 {
-                    items.ForEach((obj) =>
+                    tags.ForEach((tag) =>
                         {
-                            lsvFiles.AppendItem(obj);
-                            bindingSourceRecycle.Remove(obj);
+                            lsvFiles.AppendItem(tag);
+                            bindingSourceRecycle.Remove(tag);
                         });
 
                     // Re-run so the recycle-bin entry switches between its full and empty states.
@@ -2129,9 +2129,9 @@ namespace Torradex.Winform.Contorls.Attachment
                 {
                     // Clearing first leaves exactly one selected item, which lets
                     // SelectedIndexChanged refresh the preview.
-                    foreach (ListViewItem sItem in lsvFiles.SelectedItems)
+                    foreach (ListViewItem selectedItem in lsvFiles.SelectedItems)
                     {
-                        sItem.Selected = false;
+                        selectedItem.Selected = false;
                     }
 
                     // Nearest by screen layout, not by index. At the edge the selection stays
@@ -2157,9 +2157,9 @@ namespace Torradex.Winform.Contorls.Attachment
                 if (item != null)
                 {
 
-                    foreach (ListViewItem sItem in lsvFiles.SelectedItems)
+                    foreach (ListViewItem selectedItem in lsvFiles.SelectedItems)
                     {
-                        sItem.Selected = false;
+                        selectedItem.Selected = false;
                     }
 
                     // Same as Backward, searching to the right.
