@@ -140,7 +140,7 @@ namespace Torradex.Winform.Contorls.Attachment
         {
         }
 
-        public FileListItem(string fileName, FileLoadType loadtype)
+        public FileListItem(string fileName, FileLoadType loadType)
         {
             // Double buffering is switched on before the child controls are built, to limit
             // flicker when the Paint handler changes BackColor.
@@ -149,7 +149,7 @@ namespace Torradex.Winform.Contorls.Attachment
             InitializeComponent();
             // ItemType must be set before LoadFile. Any value other than None also turns off
             // renaming for good.
-            this.ItemType = loadtype;
+            this.ItemType = loadType;
             LoadFile(fileName);
         }
 
@@ -284,14 +284,14 @@ namespace Torradex.Winform.Contorls.Attachment
                         }
                         else
                         {
-                            double secounds = DateTime.Now.Subtract(_lastTime).TotalSeconds;
+                            double seconds = DateTime.Now.Subtract(_lastTime).TotalSeconds;
                             // Updates happen at most about once a second. For example, going from
                             // 3,000,000 to 5,000,000 bytes over 2 seconds gives 1,000,000 bytes
                             // per second. The percent label changes only here, so it can lag
                             // behind the bar.
-                            if (secounds > 1)
+                            if (seconds > 1)
                             {
-                                lblSpeed.Text = FileHelper.FormatFileSize((loadSize - _lastSize) / secounds, true);
+                                lblSpeed.Text = FileHelper.FormatFileSize((loadSize - _lastSize) / seconds, true);
                                 lblPercent.Text = progressBarControl1.EditValue + "%";
                                 _lastTime = DateTime.Now;
                                 _lastSize = loadSize;
@@ -396,10 +396,10 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             if (txtName.IsModified)
             {
-                List<char> chIllegalesFileName = new List<char>(Path.GetInvalidFileNameChars());
+                List<char> invalidFileNameChars = new List<char>(Path.GetInvalidFileNameChars());
 
                 // Cancelling keeps the focus in the text box until the name is valid.
-                if (string.IsNullOrEmpty(txtName.Text.Trim()) || chIllegalesFileName.Exists((item) => { return txtName.Text.IndexOf(item) >= 0; }))
+                if (string.IsNullOrEmpty(txtName.Text.Trim()) || invalidFileNameChars.Exists((item) => { return txtName.Text.IndexOf(item) >= 0; }))
                 {
                     txtName.ErrorText = "文件名非法";
                     e.Cancel = true;
