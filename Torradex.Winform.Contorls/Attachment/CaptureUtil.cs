@@ -58,7 +58,7 @@ namespace Torradex.Winform.Contorls.Attachment
     private int mHeight;
     private int mLeft;
     private int mTop;
-    bool bStat = false;
+    bool mStarted = false;
 
 
     #region CaptureUtil
@@ -87,20 +87,20 @@ namespace Torradex.Winform.Contorls.Attachment
     {
       int hr;
       object systemDeviceEnum = null;
-      ICreateDevEnum _enumerator_ = null;
-      UCOMIEnumMoniker UcomiEnuMoniker = null;
-System.Type _systemDeviceEnumType;
+      ICreateDevEnum enumerator = null;
+      UCOMIEnumMoniker enumMoniker = null;
+System.Type systemDeviceEnumType;
       try
       {
-        _systemDeviceEnumType = System.Type.GetTypeFromCLSID(SystemDeviceEnum);
-        if(_systemDeviceEnumType == null)
+        systemDeviceEnumType = System.Type.GetTypeFromCLSID(SystemDeviceEnum);
+        if(systemDeviceEnumType == null)
           throw new NotImplementedException("找不到相关驱动");
 
-        systemDeviceEnum = System.Activator.CreateInstance(_systemDeviceEnumType);
-        _enumerator_ = (ICreateDevEnum)systemDeviceEnum;
+        systemDeviceEnum = System.Activator.CreateInstance(systemDeviceEnumType);
+        enumerator = (ICreateDevEnum)systemDeviceEnum;
 
         // Only an HRESULT of zero counts as a camera; any other code returns false.
-        hr = _enumerator_.CreateClassEnumerator(ref VideoInputDevice, out UcomiEnuMoniker, 0);
+        hr = enumerator.CreateClassEnumerator(ref VideoInputDevice, out enumMoniker, 0);
         if(hr == 0)
         {
           return(true);
@@ -113,10 +113,10 @@ System.Type _systemDeviceEnumType;
       finally
       {
         // The COM objects are released whether the check returns or throws.
-        _enumerator_ = null;
-        if(UcomiEnuMoniker != null)
-          Marshal.ReleaseComObject(UcomiEnuMoniker);
-        UcomiEnuMoniker = null;
+        enumerator = null;
+        if(enumMoniker != null)
+          Marshal.ReleaseComObject(enumMoniker);
+        enumMoniker = null;
         if(systemDeviceEnum != null)
           Marshal.ReleaseComObject(systemDeviceEnum);
         systemDeviceEnum = null;
@@ -133,7 +133,7 @@ System.Type _systemDeviceEnumType;
 
       // Makes at most five attempts with a 100 ms pause after each, so a failing start blocks for
       // about half a second.
-      while (!bStat && i < 5)
+      while (!mStarted && i < 5)
       {
         CreateCapture();
 
@@ -142,12 +142,12 @@ System.Type _systemDeviceEnumType;
         System.Threading.Thread.Sleep(100);
       }
 
-      return bStat;
+      return mStarted;
 		}
 
     private void CreateCapture()
     {
-			if(bStat==true)return;
+			if(mStarted==true)return;
       byte[] lpszName = new byte[100];
 			hWndC = capCreateCaptureWindowA(lpszName,WS_CHILD | WS_VISIBLE,
         mLeft,mTop,mWidth,mHeight,mControlPtr, 0);	
@@ -166,7 +166,7 @@ System.Type _systemDeviceEnumType;
 				NativeMethods.SendMessage(hWndC,WM_CAP_SET_PREVIEW,new IntPtr(1),new IntPtr(0));
 			
         // Set only when the window handle is nonzero, which ends the retry loop in Start.
-        bStat = true;
+        mStarted = true;
 			}
     }
 
@@ -178,7 +178,7 @@ System.Type _systemDeviceEnumType;
 		{
 			NativeMethods.SendMessage(hWndC,WM_CAP_DRIVER_DISCONNECT,new IntPtr(0),new IntPtr(0));
       // Clearing the flag lets a later Start create a new capture window.
-      bStat = false;
+      mStarted = false;
 		}
 
     #endregion
