@@ -73,14 +73,14 @@ namespace Torradex.Winform.Contorls.Attachment
                 for (int i = 0; i < columns.Length; i++)
                 {
                     object value = Read(properties, row, columns[i]);
-                    string text = Convert.ToString(value);
+                    string cellText = Convert.ToString(value);
                     long size;
                     if (columns[i] == FileNameField)
-                        text = Path.GetFileName(text);
-                    else if (columns[i] == FileSizeField && long.TryParse(text, out size))
-                        text = FileHelper.FormatFileSize(size);
-                    if (i == 0) item.Text = text;
-                    else item.SubItems.Add(text);
+                        cellText = Path.GetFileName(cellText);
+                    else if (columns[i] == FileSizeField && long.TryParse(cellText, out size))
+                        cellText = FileHelper.FormatFileSize(size);
+                    if (i == 0) item.Text = cellText;
+                    else item.SubItems.Add(cellText);
                 }
                 lsvVersions.Items.Add(item);
             }
