@@ -55,8 +55,7 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             if (_loadQueue.Count > 0)
             {
-                var result = _loadQueue.First();
-                return result;
+                return _loadQueue.First();
             }
             else
                 return null;
