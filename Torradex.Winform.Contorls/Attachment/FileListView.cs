@@ -97,10 +97,10 @@ namespace Torradex.Winform.Contorls.Attachment
             get { return _view; }
             set
             {
-                bool flag = false;
+                bool tileChanged = false;
                 if (_view == FileListViewMode.Tile || value == FileListViewMode.Tile)
                 {
-                    flag = true;
+                    tileChanged = true;
                 }
                 _view = value;
                 switch (value)
@@ -124,7 +124,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 OnViewChanged(value);
 
                 // Before DataSource is bound there are no properties to make columns from.
-                if (flag && _propertyCollection != null)
+                if (tileChanged && _propertyCollection != null)
                 {
                     CreateColumns();
                 }
@@ -293,9 +293,9 @@ namespace Torradex.Winform.Contorls.Attachment
         /// <summary>
         /// 追加一个文件项
         /// </summary>
-        /// <param name="obj">文件项对象</param>
+        /// <param name="dataItem">文件项对象</param>
         /// <returns>对应文件项的ListViewItem对象</returns>
-        public ListViewItem AppendItem(object obj)
+        public ListViewItem AppendItem(object dataItem)
         {
             // Throws unless the name field exists in the bound item properties.
             // _propertyCollection is set only by BindListView, so DataSource has to be assigned
@@ -305,7 +305,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 throw new InvalidDataException("数据源不包含“" + _fileNameField + "”字段");
             }
             bool isNewItem = false;
-            string fileName = (string)_propertyCollection[_fileNameField].GetValue(obj);
+            string fileName = (string)_propertyCollection[_fileNameField].GetValue(dataItem);
             // When duplicate names are allowed, every call creates a new item. Otherwise, an
             // existing item with the same full file name is refreshed in place, and no second item
             // is added.
@@ -319,12 +319,12 @@ namespace Torradex.Winform.Contorls.Attachment
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
-                value = tempProperty.GetValue(obj);
+                value = tempProperty.GetValue(dataItem);
                 if (tempProperty.Name == _fileNameField)
                 {
                     // The ListViewItem keeps the bound object as its Tag, and every later name,
                     // size or key lookup reads it back through the property descriptors.
-                    item.Tag = obj;
+                    item.Tag = dataItem;
                     item.Text = Path.GetFileName(fileName);
                     item.ImageIndex = GetImageIndex(fileName);
 
@@ -423,9 +423,9 @@ namespace Torradex.Winform.Contorls.Attachment
         /// <summary>
         /// 更新文件项数据
         /// </summary>
-        /// <param name="obj">更改后的数据对象</param>
+        /// <param name="dataItem">更改后的数据对象</param>
         /// <param name="item">需要更新的文件项</param>
-        public void UpdateItem(object obj, ListViewItem item)
+        public void UpdateItem(object dataItem, ListViewItem item)
         {
             if (item == null)
                 return;
@@ -449,16 +449,16 @@ namespace Torradex.Winform.Contorls.Attachment
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
-                value = tempProperty.GetValue(obj);
+                value = tempProperty.GetValue(dataItem);
                 // Copies each value into the item's current bound object before Tag is replaced by
-                // obj, so the old object and the new one end up with the same values.
+                // dataItem, so the old object and the new one end up with the same values.
                 tempProperty.SetValue(item.Tag, value);
                 if (tempProperty.Name == _fileNameField)
                 {
                     string fileName = (string)value;
                     item.Text = Path.GetFileName(fileName);
                     item.ImageIndex = GetImageIndex(fileName);
-                    item.Tag = obj;
+                    item.Tag = dataItem;
 
                     SetToolTipText(item);
                 }
@@ -498,8 +498,8 @@ namespace Torradex.Winform.Contorls.Attachment
         /// 修改文件项
         /// </summary>
         /// <param name="item"></param>
-        /// <param name="obj"></param>
-        public void EditItem(ListViewItem item, object obj)
+        /// <param name="dataItem"></param>
+        public void EditItem(ListViewItem item, object dataItem)
         {
             // The bound object may already hold the new name (a rename writes it through
             // GetEditItemObject, the properties dialog into the same object), so the old path is
@@ -508,14 +508,14 @@ namespace Torradex.Winform.Contorls.Attachment
             object value;
             foreach (PropertyDescriptor tempProperty in _propertyCollection)
             {
-                value = tempProperty.GetValue(obj);
+                value = tempProperty.GetValue(dataItem);
                 tempProperty.SetValue(item.Tag, value);
                 if (tempProperty.Name == _fileNameField)
                 {
                     string newFileName = (string)value;
                     item.Text = Path.GetFileName(newFileName);
                     item.ImageIndex = GetImageIndex(newFileName);
-                    item.Tag = obj;
+                    item.Tag = dataItem;
 
                     SetToolTipText(item);
 
@@ -606,7 +606,7 @@ namespace Torradex.Winform.Contorls.Attachment
         private void CreateColumns()
         {
             Columns.Clear();
-            string text;
+            string caption;
             // The file name column always goes to index 0, whatever its position among the
             // properties. Every other browsable property becomes a column, unless a
             // CustomPropertyDescriptor handler hides it.
@@ -616,28 +616,28 @@ namespace Torradex.Winform.Contorls.Attachment
                 {
                     if (tempProperty.Name != _fileNameField)
                     {
-                        text = string.IsNullOrEmpty(tempProperty.DisplayName) ? tempProperty.Name : tempProperty.DisplayName;
-                        bool flag = true;
+                        caption = string.IsNullOrEmpty(tempProperty.DisplayName) ? tempProperty.Name : tempProperty.DisplayName;
+                        bool visible = true;
                         if (CustomPropertyDescriptor != null)
                         {
                             CustomPropertyDescriptorEventArgs args = new CustomPropertyDescriptorEventArgs(tempProperty);
                             CustomPropertyDescriptor(this, args);
-                            flag = args.Visible;
+                            visible = args.Visible;
                         }
-                        if (flag)
+                        if (visible)
                         {
                             //在平铺视图中，仅显示名称和大小
                             if (_view == FileListViewMode.Tile)
                             {
                                 if (tempProperty.Name == _fileSizeField && !string.IsNullOrEmpty(_fileSizeField))
                                 {
-                                    Columns.Add(tempProperty.Name, text);
+                                    Columns.Add(tempProperty.Name, caption);
                                     break;
                                 }
                             }
                             else
                             {
-                                Columns.Add(tempProperty.Name, text);
+                                Columns.Add(tempProperty.Name, caption);
                             }
                         }
                     }
@@ -673,10 +673,10 @@ namespace Torradex.Winform.Contorls.Attachment
             _propertyCollection = this.bindingSourceFiles.CurrencyManager.GetItemProperties();
             CreateColumns();
 
-            System.Collections.IEnumerator ie = this.bindingSourceFiles.GetEnumerator();
-            while (ie.MoveNext())
+            System.Collections.IEnumerator enumerator = this.bindingSourceFiles.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                AppendItem(ie.Current);
+                AppendItem(enumerator.Current);
             }
 
             if (DataSourceChanged != null)
@@ -765,8 +765,8 @@ namespace Torradex.Winform.Contorls.Attachment
                 {
                     switch (fileName)
                     {
-                        case "<recycleEmpty>":
-                        case "<recycle>":
+                        case AttachmentUtil.RecycleEmptyImageKey:
+                        case AttachmentUtil.RecycleImageKey:
                             return item;
                     }
                 }
@@ -836,8 +836,8 @@ namespace Torradex.Winform.Contorls.Attachment
         {
             switch (fileName)
             {
-                case "<recycle>":
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleImageKey:
+                case AttachmentUtil.RecycleEmptyImageKey:
                     return false;
             }
             // A name with no directory part counts as blank. For example, "a.txt" is blank while
@@ -910,9 +910,9 @@ namespace Torradex.Winform.Contorls.Attachment
             string imgKey = string.Empty;
             switch (fileName)
             {
-                case "<recycle>":
+                case AttachmentUtil.RecycleImageKey:
                     {
-                        imgKey = "<recycle>";
+                        imgKey = AttachmentUtil.RecycleImageKey;
                         // The returned index assumes both shared lists stay parallel, because the
                         // small list's count is used for an image that was added to both.
                         if (!SystemIcons.SmallImageList.Images.ContainsKey(imgKey))
@@ -923,9 +923,9 @@ namespace Torradex.Winform.Contorls.Attachment
                         }
                         break;
                     }
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleEmptyImageKey:
                     {
-                        imgKey = "<recycleEmpty>";
+                        imgKey = AttachmentUtil.RecycleEmptyImageKey;
                         if (SystemIcons.SmallImageList.Images.ContainsKey(imgKey))
                         {
                             break;
@@ -937,7 +937,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 default:
                     if (IsBlankFile(fileName))
                     {
-                        imgKey = "<blank>";
+                        imgKey = AttachmentUtil.BlankImageKey;
                         if (!SystemIcons.SmallImageList.Images.ContainsKey(imgKey))
                         {
                             SystemIcons.SmallImageList.Images.Add(imgKey, Properties.Resources.imgNew);
@@ -965,9 +965,9 @@ namespace Torradex.Winform.Contorls.Attachment
             Image img;
             switch (fileName)
             {
-                case "<recycle>":
+                case AttachmentUtil.RecycleImageKey:
                     {
-                        imgKey = "<recycle>";
+                        imgKey = AttachmentUtil.RecycleImageKey;
                         if (!imageListThumbnail.Images.ContainsKey(imgKey))
                         {
                             imageListThumbnail.Images.Add(imgKey, Properties.Resources.imgRecycle_96);
@@ -975,9 +975,9 @@ namespace Torradex.Winform.Contorls.Attachment
                         }
                         return imageListThumbnail.Images.IndexOfKey(imgKey);
                     }
-                case "<recycleEmpty>":
+                case AttachmentUtil.RecycleEmptyImageKey:
                     {
-                        imgKey = "<recycleEmpty>";
+                        imgKey = AttachmentUtil.RecycleEmptyImageKey;
                         if (imageListThumbnail.Images.ContainsKey(imgKey))
                         {
                             return imageListThumbnail.Images.IndexOfKey(imgKey);
@@ -988,7 +988,7 @@ namespace Torradex.Winform.Contorls.Attachment
                 default:
                     if (IsBlankFile(fileName))
                     {
-                        imgKey = "<blank>";
+                        imgKey = AttachmentUtil.BlankImageKey;
                         if (imageListThumbnail.Images.ContainsKey(imgKey))
                         {
                             return imageListThumbnail.Images.IndexOfKey(imgKey);
