@@ -68,7 +68,7 @@ namespace Torradex.Winform.Contorls.Layout
         private MetroViewItem _hotTrackItem = null;
         private MetroViewSubItem _hotTrackSubItem = null;
 
-        private Point _lastHoverPostion = Point.Empty;
+        private Point _lastHoverPosition = Point.Empty;
 
         private ControlAppearance _appearanceItem = new ControlAppearance();
         private ControlAppearance _appearanceSubItem = new ControlAppearance();
@@ -1112,7 +1112,7 @@ namespace Torradex.Winform.Contorls.Layout
 
         private void pictureBox1_MouseMove(object sender, MouseEventArgs e)
         {
-            _lastHoverPostion = e.Location;
+            _lastHoverPosition = e.Location;
 
             MetroViewItem item = GetHitItem(e.Location);
             if (this.HotTrack)
@@ -1529,10 +1529,10 @@ namespace Torradex.Winform.Contorls.Layout
             // tooltip's Tag, with or without HotTrack.
             MetroViewItem tipItem = itemToolTip1.Tag as MetroViewItem;
             if (tipItem != null
-                && (timer1.Tag == null || (Point)timer1.Tag == _lastHoverPostion)
+                && (timer1.Tag == null || (Point)timer1.Tag == _lastHoverPosition)
                 && string.IsNullOrEmpty(subToolTip1.GetToolTip(pictureBox1)))
             {
-                Point showPoint = timer1.Tag == null ? _lastHoverPostion : (Point)timer1.Tag;
+                Point showPoint = timer1.Tag == null ? _lastHoverPosition : (Point)timer1.Tag;
                 itemToolTip1.ToolTipTitle = tipItem.ToolTipTitle;
                 itemToolTip1.SetToolTip(this.pictureBox1, tipItem.ToolTipText);
                 itemToolTip1.Show(tipItem.ToolTipText, this.pictureBox1, showPoint.X, showPoint.Y + 25);
@@ -1540,7 +1540,7 @@ namespace Torradex.Winform.Contorls.Layout
             }
             else
             {
-                timer1.Tag = _lastHoverPostion;
+                timer1.Tag = _lastHoverPosition;
             }
         }
 
@@ -2034,24 +2034,24 @@ namespace Torradex.Winform.Contorls.Layout
                 if (_showLabel)
                 {
                     //标签
-                    int labelWith = itemRect.Width - _labelMargin.Horizontal;
+                    int labelWidth = itemRect.Width - _labelMargin.Horizontal;
 
                     //不允许跨列
                     if (!_allowItemTextAcrossColumn)
                     {
                         if (imgRect.Width > 0)
                         {
-                            labelWith = imgRect.Width + _itemPadding.Horizontal - _labelMargin.Horizontal;
+                            labelWidth = imgRect.Width + _itemPadding.Horizontal - _labelMargin.Horizontal;
                         }
                         else
                         {
-                            labelWith = ItemImageSize.Width + _itemPadding.Horizontal - _labelMargin.Horizontal;
+                            labelWidth = ItemImageSize.Width + _itemPadding.Horizontal - _labelMargin.Horizontal;
                         }
                     }
 
                     StringFormat sf = itemAppearance.GetStringFormat();
                     // The label sits below the image rectangle, using the label margin.
-                    Rectangle rectLabel = new Rectangle(itemRect.X + _labelMargin.Left, imgRect.Bottom + _labelMargin.Top, labelWith, _labelHeight);
+                    Rectangle rectLabel = new Rectangle(itemRect.X + _labelMargin.Left, imgRect.Bottom + _labelMargin.Top, labelWidth, _labelHeight);
                     g.DrawString(item.Label, itemAppearance.Font, itemAppearance.GetForeBrush(), rectLabel, sf);
                 }
 

@@ -32,7 +32,7 @@ namespace Torradex.Winform.Contorls.Layout
         private bool _visible;
         private bool _canDrag = true;
         private bool _canPopup = true;
-        private Rectangle _rounds = Rectangle.Empty;
+        private Rectangle _bounds = Rectangle.Empty;
         private MetroView _view;
         private int _rowIndex = 0;
         private int _colIndex = 0;
@@ -120,8 +120,8 @@ namespace Torradex.Winform.Contorls.Layout
         [Browsable(false)]
         public Rectangle Bounds
         {
-            get { return _rounds; }
-            internal set { _rounds = value; }
+            get { return _bounds; }
+            internal set { _bounds = value; }
         }
 
         /// <summary>
@@ -418,13 +418,13 @@ namespace Torradex.Winform.Contorls.Layout
             item.Label = this.Label;
             item.ToolTipText = this.ToolTipText;
             item.ToolTipTitle = this.ToolTipTitle;
-            foreach (MetroViewSubItem sitem in this.SubItems)
+            foreach (MetroViewSubItem subItem in this.SubItems)
             {
                 // Each sub-item is rebuilt with only its Text, so the clone never shares sub-item
                 // instances with the source.
-                MetroViewSubItem siClone= new MetroViewSubItem();
-                siClone.Text = sitem.Text;
-                item.SubItems.Add(siClone);
+                MetroViewSubItem subItemClone= new MetroViewSubItem();
+                subItemClone.Text = subItem.Text;
+                item.SubItems.Add(subItemClone);
             }
             return item;
         }
