@@ -818,24 +818,24 @@ namespace Torradex.Winform.Contorls.Layout
                         else
                         {
                             //定位到向上最近的含有子项的组
-                            List<MetroViewGroup> fitGroups = groups.TakeWhile(p => p != fitGroup).ToList();
+                            List<MetroViewGroup> groupsAbove = groups.TakeWhile(p => p != fitGroup).ToList();
                             // Only the group directly above is checked, and if it has no items the
                             // result is null. Above the first group, the last ungrouped item is
                             // used.
-                            if (fitGroups.Count > 0)
+                            if (groupsAbove.Count > 0)
                             {
-                                MetroViewGroup gp = fitGroups.Last();
-                                if (gp.Items.Count > 0)
+                                MetroViewGroup groupAbove = groupsAbove.Last();
+                                if (groupAbove.Items.Count > 0)
                                 {
-                                    return gp.Items[gp.Items.Count - 1];
+                                    return groupAbove.Items[groupAbove.Items.Count - 1];
                                 }
                             }
                             else
                             {
-                                var ungroupItems = items.FindAll(p => p.Group == null);
-                                if (ungroupItems.Count > 0)
+                                var ungroupedItems = items.FindAll(p => p.Group == null);
+                                if (ungroupedItems.Count > 0)
                                 {
-                                    return ungroupItems[ungroupItems.Count - 1];
+                                    return ungroupedItems[ungroupedItems.Count - 1];
                                 }
                             }
                         }
@@ -975,17 +975,17 @@ namespace Torradex.Winform.Contorls.Layout
 
             if (_skinned) //根据皮肤绘制组
             {
-                SkinElement bgItem = UserSkin.Elements.Find(p => p.ElementName == CommonSkins.SkinGroupPanelCaptionTop);
-                if (bgItem != null)
+                SkinElement skinElement = UserSkin.Elements.Find(p => p.ElementName == CommonSkins.SkinGroupPanelCaptionTop);
+                if (skinElement != null)
                 {
-                    ImageDrawRect.DrawRect(g, bgItem.Image, itemRect, 0);
+                    ImageDrawRect.DrawRect(g, skinElement.Image, itemRect, 0);
                 }
             }
             else
             {
                 g.FillRectangle(_appearanceGroup.GetBorderBrush(), itemRect);
-                Rectangle itemRect2 = new Rectangle(itemRect.X + 1, itemRect.Y + 1, itemRect.Width - 2, itemRect.Height - 2);
-                g.FillRectangle(_appearanceGroup.GetBackBrush(itemRect), itemRect2);
+                Rectangle innerRect = new Rectangle(itemRect.X + 1, itemRect.Y + 1, itemRect.Width - 2, itemRect.Height - 2);
+                g.FillRectangle(_appearanceGroup.GetBackBrush(itemRect), innerRect);
             }
 
             Image img = group.Image;
@@ -1197,9 +1197,9 @@ namespace Torradex.Winform.Contorls.Layout
 
             // A drag starts only once the left button moves outside a 6×6 square around the
             // mouse-down point, about 3 pixels away. Smaller movement still counts as a click.
-            Rectangle validateRect = new Rectangle(_mouseDownPoint.X - 3, _mouseDownPoint.Y - 3, 6, 6);
+            Rectangle clickRect = new Rectangle(_mouseDownPoint.X - 3, _mouseDownPoint.Y - 3, 6, 6);
             if (e.Button == MouseButtons.Left
-                && !validateRect.Contains(e.Location)
+                && !clickRect.Contains(e.Location)
                 && this.SelectedItem != null
                 && this.AllowDrop)
             {
@@ -1212,19 +1212,19 @@ namespace Torradex.Winform.Contorls.Layout
                         effect = DragDropEffects.Copy;
                     }
 
-                    DragEventArgs da = new DragEventArgs(new DataObject(this.SelectedItem),
+                    DragEventArgs dragArgs = new DragEventArgs(new DataObject(this.SelectedItem),
                         (int)Control.ModifierKeys, Control.MousePosition.X, Control.MousePosition.Y,
                             (DragDropEffects.Copy | DragDropEffects.Move), effect);
                     // An ItemDragging handler can change Effect, and setting it to None keeps the
                     // drag from starting.
-                    this.OnItemDragging(da);
+                    this.OnItemDragging(dragArgs);
 
-                    if (da.Effect != DragDropEffects.None)
+                    if (dragArgs.Effect != DragDropEffects.None)
                     {
                         this._isItemDragging = true;
                         // DoDragDrop returns only when the drag ends, so the next line runs after
                         // the drop or cancel.
-                        pictureBox1.DoDragDrop(this.SelectedItem, da.Effect);
+                        pictureBox1.DoDragDrop(this.SelectedItem, dragArgs.Effect);
                         _dragItemPoint = new Point(e.X + _dragItemMouseOffset.X, e.Y + _dragItemMouseOffset.Y);
                     }
                 }
@@ -1380,7 +1380,7 @@ namespace Torradex.Winform.Contorls.Layout
                             items.Remove(dragItem);
                             List<MetroViewItem> prevItems = items.TakeWhile(p => p != nearestItem).ToList();
                             List<MetroViewItem> nextItems = items.SkipWhile(p => p != nearestItem).ToList();
-                            List<MetroViewItem> groupItems = nextItems.FindAll(p => p != nearestItem).ToList();
+                            List<MetroViewItem> itemsAfterNearest = nextItems.FindAll(p => p != nearestItem).ToList();
 
                             Items.Clear();
                             Items.AddRange(prevItems);
@@ -1393,7 +1393,7 @@ namespace Torradex.Winform.Contorls.Layout
                             {
                                 Items.Add(nearestItem);
                                 Items.Add(dragItem);
-                                Items.AddRange(groupItems);
+                                Items.AddRange(itemsAfterNearest);
                             }
                             break;
                         }
@@ -1405,7 +1405,7 @@ namespace Torradex.Winform.Contorls.Layout
                             MetroViewItem cloneItem = dragItem.Clone() as MetroViewItem;
                             List<MetroViewItem> prevItems = items.TakeWhile(p => p != nearestItem).ToList();
                             List<MetroViewItem> nextItems = items.SkipWhile(p => p != nearestItem).ToList();
-                            List<MetroViewItem> groupItems = nextItems.FindAll(p => p != nearestItem).ToList();
+                            List<MetroViewItem> itemsAfterNearest = nextItems.FindAll(p => p != nearestItem).ToList();
 
                             Items.Clear();
                             Items.AddRange(prevItems);
@@ -1418,7 +1418,7 @@ namespace Torradex.Winform.Contorls.Layout
                             {
                                 Items.Add(nearestItem);
                                 Items.Add(cloneItem);
-                                Items.AddRange(groupItems);
+                                Items.AddRange(itemsAfterNearest);
                             }
                             break;
                         }
@@ -1477,9 +1477,9 @@ namespace Torradex.Winform.Contorls.Layout
                     MetroViewItem dragItem = this.SelectedItem;
                     using (Bitmap bmp = new Bitmap(dragItem.Bounds.Width, dragItem.Bounds.Height))
                     {
-                        using (Graphics g2 = Graphics.FromImage(bmp))
+                        using (Graphics dragGraphics = Graphics.FromImage(bmp))
                         {
-                            this.OnPaintItem(g2, Point.Empty, dragItem);
+                            this.OnPaintItem(dragGraphics, Point.Empty, dragItem);
                         }
                         GraphicsHelper.DrawImage(e.Graphics, bmp, new Rectangle(_dragItemPoint, bmp.Size), 0.5f);
                     }
@@ -1819,20 +1819,20 @@ namespace Torradex.Winform.Contorls.Layout
 
                 if (prevItems.Count > 0)
                 {
-                    var tempItems = prevItems.FindAll(p => p.RowIndex == prevItems[prevItems.Count - 1].RowIndex);
-                    int rIndex = -1;
-                    for (int i = tempItems.Count - 1; i >= 0; i--)
+                    var lastRowItems = prevItems.FindAll(p => p.RowIndex == prevItems[prevItems.Count - 1].RowIndex);
+                    int tallerIndex = -1;
+                    for (int i = lastRowItems.Count - 1; i >= 0; i--)
                     {
-                        if (tempItems[i].RowSpan > item.RowSpan)
+                        if (lastRowItems[i].RowSpan > item.RowSpan)
                         {
-                            rIndex = i;
+                            tallerIndex = i;
                             break;
                         }
                     }
 
-                    if (rIndex != -1 && tempItems.Count > rIndex + 1)
+                    if (tallerIndex != -1 && lastRowItems.Count > tallerIndex + 1)
                     {
-                        var prevItem = tempItems[rIndex + 1];
+                        var prevItem = lastRowItems[tallerIndex + 1];
                         col = prevItem.ColIndex;
                         row = prevItem.RowSpan + prevItem.RowIndex;
                     }
@@ -1903,21 +1903,21 @@ namespace Torradex.Winform.Contorls.Layout
                 {
                     // The format is cloned because its flags change per sub-item and it is
                     // disposed at the end of each pass.
-                    StringFormat f = AppearanceSubItem.GetStringFormat().Clone() as StringFormat;
+                    StringFormat format = AppearanceSubItem.GetStringFormat().Clone() as StringFormat;
                     if (subItem.AllowWrap != null)
                     {
                         // A null AllowWrap keeps the appearance's wrapping. True clears every
                         // format flag for measuring, and false adds NoWrap.
-                        f.FormatFlags = subItem.AllowWrap.Value ? 0 : (f.FormatFlags | StringFormatFlags.NoWrap);
+                        format.FormatFlags = subItem.AllowWrap.Value ? 0 : (format.FormatFlags | StringFormatFlags.NoWrap);
                     }
 
-                    Size size = g.MeasureString(GetSubItemDisplayText(subItem), AppearanceSubItem.Font, width, f).ToSize();
+                    Size size = g.MeasureString(GetSubItemDisplayText(subItem), AppearanceSubItem.Font, width, format).ToSize();
                     //超出底限，则按底限适应大小
                     if (size.Height > item.Bounds.Height - _subAreaPadding.Vertical - top)
                     {
                         size.Height = item.Bounds.Height - _subAreaPadding.Vertical - top;
                     }
-                    f.Dispose();
+                    format.Dispose();
                     subItem.Bounds = new Rectangle(_subAreaPadding.Left, _subAreaPadding.Top + top, size.Width, size.Height);
                     top += size.Height + this._subItemSpacing;
                 }
@@ -1933,10 +1933,10 @@ namespace Torradex.Winform.Contorls.Layout
             {
                 if (_skinned)//根据皮肤绘制选中项
                 {
-                    SkinElement bgItem = UserSkin.Elements.Find(p => p.ElementName == CommonSkins.SkinHighlightedItem);
-                    if (bgItem != null)
+                    SkinElement skinElement = UserSkin.Elements.Find(p => p.ElementName == CommonSkins.SkinHighlightedItem);
+                    if (skinElement != null)
                     {
-                        ImageDrawRect.DrawRect(g, bgItem.Image, itemRect, 1);
+                        ImageDrawRect.DrawRect(g, skinElement.Image, itemRect, 1);
                     }
                 }
                 else
@@ -1950,10 +1950,10 @@ namespace Torradex.Winform.Contorls.Layout
                 {
                     if (_skinned)//根据皮肤绘制热点
                     {
-                        SkinElement bgItem = UserSkin.Elements.Find(p => p.ElementName == CommonSkins.SkinHighlightedItem);
-                        if (bgItem != null)
+                        SkinElement skinElement = UserSkin.Elements.Find(p => p.ElementName == CommonSkins.SkinHighlightedItem);
+                        if (skinElement != null)
                         {
-                            ImageDrawRect.DrawRect(g, bgItem.Image, itemRect, 0);
+                            ImageDrawRect.DrawRect(g, skinElement.Image, itemRect, 0);
                         }
                     }
                     else
@@ -1964,8 +1964,8 @@ namespace Torradex.Winform.Contorls.Layout
                 else
                 {
                     g.FillRectangle(_appearanceItem.GetBorderBrush(), itemRect);
-                    Rectangle itemRect2 = new Rectangle(itemRect.X + 1, itemRect.Y + 1, itemRect.Width - 2, itemRect.Height - 2);
-                    g.FillRectangle(_appearanceItem.GetBackBrush(itemRect), itemRect2);
+                    Rectangle innerRect = new Rectangle(itemRect.X + 1, itemRect.Y + 1, itemRect.Width - 2, itemRect.Height - 2);
+                    g.FillRectangle(_appearanceItem.GetBackBrush(itemRect), innerRect);
                 }
             }
 
@@ -1973,9 +1973,9 @@ namespace Torradex.Winform.Contorls.Layout
             // item without touching AppearanceItem.
             ControlAppearance itemAppearance = this._appearanceItem.Clone() as ControlAppearance;
 
-            MetroViewDrawItemEventArgs dea = null;
+            MetroViewDrawItemEventArgs drawArgs = null;
             Bitmap itemBmp = null;
-            Graphics itemG = null;
+            Graphics itemGraphics = null;
             // A DrawItem handler paints into an off-screen bitmap the size of the item, with its
             // origin at 0,0. With Preferential, the bitmap goes under the default drawing;
             // otherwise it is drawn on top afterwards. Handled skips the default image, label and
@@ -1984,17 +1984,17 @@ namespace Torradex.Winform.Contorls.Layout
             {
                 //预备绘制样项图
                 itemBmp = new Bitmap(itemRect.Width, itemRect.Height, g);
-                itemG = Graphics.FromImage(itemBmp);
-                dea = new MetroViewDrawItemEventArgs(item, itemG, new Rectangle(Point.Empty, itemRect.Size), itemAppearance);
-                DrawItem(this, dea);
+                itemGraphics = Graphics.FromImage(itemBmp);
+                drawArgs = new MetroViewDrawItemEventArgs(item, itemGraphics, new Rectangle(Point.Empty, itemRect.Size), itemAppearance);
+                DrawItem(this, drawArgs);
 
-                if (dea.Preferential)
+                if (drawArgs.Preferential)
                 {
                     g.DrawImage(itemBmp, itemRect.Location);
                 }
             }
 
-            if (dea == null || !dea.Handled)
+            if (drawArgs == null || !drawArgs.Handled)
             {
                 //图像区
                 Rectangle imgRect = new Rectangle(itemRect.X + _itemPadding.Left, itemRect.Y + _itemPadding.Top, 0, 0);
@@ -2070,10 +2070,10 @@ namespace Torradex.Winform.Contorls.Layout
                     foreach (MetroViewSubItem subItem in item.SubItems)
                     {
                         var subAppearance = this._appearanceSubItem.Clone() as ControlAppearance;
-                        StringFormat f = subAppearance.GetStringFormat();
+                        StringFormat format = subAppearance.GetStringFormat();
                         if (subItem.AllowWrap != null)
                         {
-                            f.FormatFlags = subItem.AllowWrap.Value ? f.FormatFlags & ~StringFormatFlags.NoWrap : f.FormatFlags | StringFormatFlags.NoWrap;
+                            format.FormatFlags = subItem.AllowWrap.Value ? format.FormatFlags & ~StringFormatFlags.NoWrap : format.FormatFlags | StringFormatFlags.NoWrap;
                         }
                         Size size = subItem.Bounds.Size;
 
@@ -2092,9 +2092,9 @@ namespace Torradex.Winform.Contorls.Layout
                         Rectangle subRect = new Rectangle(subAreaRect.X, subAreaRect.Y + top, subAreaRect.Width, size.Height);
                         Rectangle subItemRect = new Rectangle(subRect.X - _subAreaPadding.Left, subRect.Y, subRect.Width + _subAreaPadding.Horizontal, subRect.Height);
 
-                        MetroViewDrawSubItemEventArgs sdea = null;
+                        MetroViewDrawSubItemEventArgs subDrawArgs = null;
                         Bitmap subBmp = null;
-                        Graphics subG = null;
+                        Graphics subGraphics = null;
                         // Same contract as DrawItem, applied per sub-item. The bitmap covers the
                         // sub-item row including the sub-area padding.
                         if (DrawSubItem != null)
@@ -2103,18 +2103,18 @@ namespace Torradex.Winform.Contorls.Layout
                             {
                                 //预备绘制子项图
                                 subBmp = new Bitmap(subItemRect.Width, subItemRect.Height);
-                                subG = Graphics.FromImage(subBmp);
+                                subGraphics = Graphics.FromImage(subBmp);
                             }
-                            sdea = new MetroViewDrawSubItemEventArgs(subItem, subG, new Rectangle(Point.Empty, subItemRect.Size), subAppearance);
-                            DrawSubItem(this, sdea);
+                            subDrawArgs = new MetroViewDrawSubItemEventArgs(subItem, subGraphics, new Rectangle(Point.Empty, subItemRect.Size), subAppearance);
+                            DrawSubItem(this, subDrawArgs);
 
-                            if (sdea.Preferential)
+                            if (subDrawArgs.Preferential)
                             {
                                 g.DrawImage(subBmp, subItemRect.Location);
                             }
                         }
                         
-                        if (sdea == null || !sdea.Handled)
+                        if (subDrawArgs == null || !subDrawArgs.Handled)
                         {
                             if (subItem.AllowHtmlText)
                             {
@@ -2125,7 +2125,7 @@ namespace Torradex.Winform.Contorls.Layout
                                 {
                                     htmlText = string.Format("<u>{0}</u>", htmlText);
                                 }
-                                GraphicsHelper.DrawHtmlString(g, htmlText, subAppearance.Font, subAppearance.GetForeBrush(), subRect, f);
+                                GraphicsHelper.DrawHtmlString(g, htmlText, subAppearance.Font, subAppearance.GetForeBrush(), subRect, format);
                             }
                             else
                             {
@@ -2134,18 +2134,18 @@ namespace Torradex.Winform.Contorls.Layout
                                 {
                                     tempFont = new Font(tempFont, FontStyle.Underline);
                                 }
-                                g.DrawString(subItem.Text, tempFont, subAppearance.GetForeBrush(), subRect, f);
+                                g.DrawString(subItem.Text, tempFont, subAppearance.GetForeBrush(), subRect, format);
                                 tempFont.Dispose();
                             }
                         }
-                        if (sdea != null && !sdea.Preferential)
+                        if (subDrawArgs != null && !subDrawArgs.Preferential)
                         {
                             g.DrawImage(subBmp, subItemRect.Location);
                         }
 
-                        if (subG != null)
+                        if (subGraphics != null)
                         {
-                            subG.Dispose();
+                            subGraphics.Dispose();
                         }
 
                         if (subBmp != null)
@@ -2161,14 +2161,14 @@ namespace Torradex.Winform.Contorls.Layout
 
                 itemAppearance.Dispose();
             }
-            if (dea != null && !dea.Preferential)
+            if (drawArgs != null && !drawArgs.Preferential)
             {
                 g.DrawImage(itemBmp, itemRect.Location);
             }
 
-            if (itemG != null)
+            if (itemGraphics != null)
             {
-                itemG.Dispose();
+                itemGraphics.Dispose();
             }
 
             if (itemBmp != null)
