@@ -150,20 +150,19 @@ namespace Torradex.Winform.Contorls.Layout
             get { return _selectedItem; }
             set
             {
-                MetroViewItem item = value;
-                if (item != _selectedItem)
+                if (value != _selectedItem)
                 {
                     if (_selectedItem != null)
                     {
                         _selectedItem.Selected = false;
                     }
-                    if (item != null)
+                    if (value != null)
                     {
-                        item.Selected = true;
+                        value.Selected = true;
                     }
                     // The old item is cleared before the new one is flagged, and the event is
                     // raised once the field holds the new item.
-                    _selectedItem = item;
+                    _selectedItem = value;
                     this.OnSelectItemChanged(new MetroViewItemEventArgs(_selectedItem));
                     pictureBox1.Invalidate();
                 }
@@ -1438,9 +1437,8 @@ namespace Torradex.Winform.Contorls.Layout
                 if (this.ShowGroup)
                 {
                     //图层1：绘制项
-                    foreach (object o in this.Items)
+                    foreach (MetroViewItem item in this.Items)
                     {
-                        MetroViewItem item = (MetroViewItem)o;
                         if (item.Group == null)
                         {
                             this.OnPaintItem(e.Graphics, item);
@@ -1452,18 +1450,16 @@ namespace Torradex.Winform.Contorls.Layout
                     {
                         this.OnPaintGroup(e.Graphics, group);
                         //绘制组的项
-                        foreach (object o in group.Items)
+                        foreach (MetroViewItem item in group.Items)
                         {
-                            MetroViewItem item = (MetroViewItem)o;
                             this.OnPaintItem(e.Graphics, item);
                         }
                     }
                 }
                 else
                 {
-                    foreach (object o in this.Items)
+                    foreach (MetroViewItem item in this.Items)
                     {
-                        MetroViewItem item = (MetroViewItem)o;
                         this.OnPaintItem(e.Graphics, item);
                     }
                 }
@@ -1706,9 +1702,8 @@ namespace Torradex.Winform.Contorls.Layout
             if (this.ShowGroup)
             {
                 List<MetroViewItem> placedItems = new List<MetroViewItem>();
-                foreach (object o in Items)
+                foreach (MetroViewItem item in Items)
                 {
-                    MetroViewItem item = (MetroViewItem)o;
                     if (item.Group == null)
                     {
                         this.SetItemBounds(item, ref col, ref row);
@@ -1740,9 +1735,8 @@ namespace Torradex.Winform.Contorls.Layout
                         groupHeight);
                     groupNum++;
 
-                    foreach (object o in group.Items)
+                    foreach (MetroViewItem item in group.Items)
                     {
-                        MetroViewItem item = (MetroViewItem)o;
                         this.SetItemBounds(item, ref col, ref row, ref groupNum);
                         this.SetSubItemBounds(g, item);
                         placedItems.Add(item);
@@ -1751,9 +1745,8 @@ namespace Torradex.Winform.Contorls.Layout
             }
             else
             {
-                foreach (object o in Items)
+                foreach (MetroViewItem item in Items)
                 {
-                    MetroViewItem item = (MetroViewItem)o;
                     this.SetItemBounds(item, ref col, ref row);
                     this.SetSubItemBounds(g, item);
                 }
