@@ -19,29 +19,29 @@ namespace Torradex.Winform.Contorls.Layout
         {
             add
             {
-                CollectionChangeEventHandler handler2;
-                CollectionChangeEventHandler handler = this.collectionChanged;
+                CollectionChangeEventHandler expected;
+                CollectionChangeEventHandler current = this.collectionChanged;
                 // Lock-free swap. If another thread replaced the handler between the read and the
                 // exchange, the loop retries with the new value, so no subscription is lost.
                 do
                 {
-                    handler2 = handler;
-                    CollectionChangeEventHandler handler3 = (CollectionChangeEventHandler) Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange<CollectionChangeEventHandler>(ref this.collectionChanged, handler3, handler2);
+                    expected = current;
+                    CollectionChangeEventHandler updated = (CollectionChangeEventHandler) Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<CollectionChangeEventHandler>(ref this.collectionChanged, updated, expected);
                 }
-                while (handler != handler2);
+                while (current != expected);
             }
             remove
             {
-                CollectionChangeEventHandler handler2;
-                CollectionChangeEventHandler handler = this.collectionChanged;
+                CollectionChangeEventHandler expected;
+                CollectionChangeEventHandler current = this.collectionChanged;
                 do
                 {
-                    handler2 = handler;
-                    CollectionChangeEventHandler handler3 = (CollectionChangeEventHandler) Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<CollectionChangeEventHandler>(ref this.collectionChanged, handler3, handler2);
+                    expected = current;
+                    CollectionChangeEventHandler updated = (CollectionChangeEventHandler) Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<CollectionChangeEventHandler>(ref this.collectionChanged, updated, expected);
                 }
-                while (handler != handler2);
+                while (current != expected);
             }
         }
 
