@@ -87,24 +87,24 @@ namespace Torradex.Winform.Contorls.Layout
 
                 // The offset remembers where inside the item the mouse grabbed it, so the ghost
                 // image stays under the cursor at the same spot.
-                Point p = this.PointToClient(MousePosition);
-                _dragItemMouseOffset = new Point(p.X - item.Bounds.X, p.Y - item.Bounds.Y);
-                _dragItemPoint = new Point(p.X - _dragItemMouseOffset.X, p.Y - _dragItemMouseOffset.Y);
+                Point cursor = this.PointToClient(MousePosition);
+                _dragItemMouseOffset = new Point(cursor.X - item.Bounds.X, cursor.Y - item.Bounds.Y);
+                _dragItemPoint = new Point(cursor.X - _dragItemMouseOffset.X, cursor.Y - _dragItemMouseOffset.Y);
 
             }
             // An ItemDragging handler can change Effect, and setting it to None keeps the drag
             // from starting.
-            DragEventArgs da = new DragEventArgs(new DataObject(e.Item), (int)Control.ModifierKeys,
+            DragEventArgs dragArgs = new DragEventArgs(new DataObject(e.Item), (int)Control.ModifierKeys,
                 MousePosition.X, MousePosition.Y, DragDropEffects.Move, DragDropEffects.Move);
-            this.OnItemDragging(da);
-            if (da.Effect == DragDropEffects.None)
+            this.OnItemDragging(dragArgs);
+            if (dragArgs.Effect == DragDropEffects.None)
             {
                 return;
             }
             // DoDragDrop blocks until the drop ends, so the flag is true for the whole drag and
             // the paint handler draws the ghost only then.
             _isItemDragging = true;
-            this.DoDragDrop(e.Item, da.Effect);
+            this.DoDragDrop(e.Item, dragArgs.Effect);
             _isItemDragging = false;
         }
 
@@ -135,14 +135,14 @@ namespace Torradex.Winform.Contorls.Layout
 
             _draggingItem = (drgevent.Data.GetData(typeof(ListViewItem)) as ListViewItem);
 
-            Point pd = this.PointToClient(new Point(drgevent.X, drgevent.Y));
+            Point clientPoint = this.PointToClient(new Point(drgevent.X, drgevent.Y));
             // The mark goes after the nearest item when the pointer is right of its middle; -1
             // hides the mark, and with AllowDragSort off there is no mark, so a drop sorts nothing.
-            int ND = this.AllowDragSort ? InsertionMark.NearestIndex(pd) : -1;
-            if (ND > -1)
+            int nearestIndex = this.AllowDragSort ? InsertionMark.NearestIndex(clientPoint) : -1;
+            if (nearestIndex > -1)
             {
-                Rectangle rc = GetItemRect(ND);
-                if (pd.X > rc.Left + rc.Width / 2)
+                Rectangle nearestRect = GetItemRect(nearestIndex);
+                if (clientPoint.X > nearestRect.Left + nearestRect.Width / 2)
                 {
                     InsertionMark.AppearsAfterItem = true;
                 }
@@ -151,8 +151,8 @@ namespace Torradex.Winform.Contorls.Layout
                     InsertionMark.AppearsAfterItem = false;
                 }
             }
-            InsertionMark.Index = ND;
-            _dragItemPoint = new Point(pd.X - this._dragItemMouseOffset.X, pd.Y - this._dragItemMouseOffset.Y);
+            InsertionMark.Index = nearestIndex;
+            _dragItemPoint = new Point(clientPoint.X - this._dragItemMouseOffset.X, clientPoint.Y - this._dragItemMouseOffset.Y);
             base.OnDragOver(drgevent);
             // Saves the effect after handlers ran, since ItemDragging or DragOver subscribers may
             // change it.
@@ -171,7 +171,7 @@ namespace Torradex.Winform.Contorls.Layout
         {
             _isItemDragging = false;
             _draggingItem = (drgevent.Data.GetData(typeof(ListViewItem)) as ListViewItem);
-            Point pd = this.PointToClient(new Point(drgevent.X, drgevent.Y));
+            Point clientPoint = this.PointToClient(new Point(drgevent.X, drgevent.Y));
             base.OnDragDrop(drgevent);
             if (this.InsertionMark != null && InsertionMark.Index >= 0)
             {
@@ -191,7 +191,7 @@ namespace Torradex.Winform.Contorls.Layout
                         items.Remove(_draggingItem);
                         ListViewItem[] before = items.TakeWhile(p => p != nearestItem).ToArray();
                         ListViewItem[] after = items.SkipWhile(p => p != nearestItem).ToArray();
-                        ListViewItem[] afteraddnearer = after.Where(p => p != nearestItem).ToArray();
+                        ListViewItem[] afterNearest = after.Where(p => p != nearestItem).ToArray();
 
                         // The list is rebuilt from scratch; for example, items A B C D with B
                         // dropped after D give A C D B.
@@ -206,29 +206,29 @@ namespace Torradex.Winform.Contorls.Layout
                         {
                             Items.Add(nearestItem);
                             Items.Add(_draggingItem);
-                            Items.AddRange(afteraddnearer);
+                            Items.AddRange(afterNearest);
                         }
                         break;
                     case DragDropEffects.Copy:
                         // Copy inserts a clone and keeps the original in place, so the list grows
                         // by one item.
                         ListViewItem newItem = _draggingItem.Clone() as ListViewItem;
-                        ListViewItem[] before2 = items.TakeWhile(p => p != nearestItem).ToArray();
-                        ListViewItem[] after2 = items.SkipWhile(p => p != nearestItem).ToArray();
-                        ListViewItem[] after2addnearer = after2.Where(p => p != nearestItem).ToArray();
+                        ListViewItem[] copyBefore = items.TakeWhile(p => p != nearestItem).ToArray();
+                        ListViewItem[] copyAfter = items.SkipWhile(p => p != nearestItem).ToArray();
+                        ListViewItem[] copyAfterNearest = copyAfter.Where(p => p != nearestItem).ToArray();
                         Items.Clear();
-                        this.Items.AddRange(before2);
+                        this.Items.AddRange(copyBefore);
 
                         if (!InsertionMark.AppearsAfterItem)
                         {
                             Items.Add(newItem);
-                            Items.AddRange(after2);
+                            Items.AddRange(copyAfter);
                         }
                         else
                         {
                             Items.Add(nearestItem);
                             Items.Add(newItem);
-                            Items.AddRange(after2addnearer);
+                            Items.AddRange(copyAfterNearest);
                         }
                         break;
                 }
@@ -251,13 +251,13 @@ namespace Torradex.Winform.Contorls.Layout
                         using (Graphics g = Graphics.FromHwnd(this.Handle))
                         using (Bitmap bitmap = new Bitmap(_draggingItem.Bounds.Width, _draggingItem.Bounds.Height))
                         {
-                            using (Graphics g2 = Graphics.FromImage(bitmap))
+                            using (Graphics bitmapGraphics = Graphics.FromImage(bitmap))
                             {
-                                Rectangle rc = new Rectangle(Point.Empty, _draggingItem.Bounds.Size);
-                                var ee = new DrawListViewItemEventArgs(g2, _draggingItem, rc, _draggingItem.Index, _draggingItem.Selected ? ListViewItemStates.Selected : ListViewItemStates.Default);
+                                Rectangle bitmapRect = new Rectangle(Point.Empty, _draggingItem.Bounds.Size);
+                                var drawArgs = new DrawListViewItemEventArgs(bitmapGraphics, _draggingItem, bitmapRect, _draggingItem.Index, _draggingItem.Selected ? ListViewItemStates.Selected : ListViewItemStates.Default);
                                 // Drawing goes through OnDrawItem, so owner-draw handlers render
                                 // the ghost the same way as the list.
-                                this.OnDrawItem(ee);
+                                this.OnDrawItem(drawArgs);
                             }
                             GraphicsHelper.DrawImage(g, bitmap, new Rectangle(_dragItemPoint, bitmap.Size), 0.5f);
                         }
