@@ -170,7 +170,7 @@ namespace Torradex.Winform.Contorls.Navigation
             {
                 // The search stops at the first match across the groups in control order. Group
                 // header items are not in Items, so they are never found here.
-                item = group.Items.Find(item1 => item1.CodeValue == codeValue);
+                item = group.Items.Find(candidate => candidate.CodeValue == codeValue);
                 if (item != null)
                 {
                     return item;
@@ -202,7 +202,7 @@ namespace Torradex.Winform.Contorls.Navigation
             // default 2, codes "0101" and "0102" both fall into group "01". A null CodeValue, or
             // one shorter than CodeLevelLength, makes Substring throw, and changing
             // CodeLevelLength later has no effect until DataSource is set again.
-            var group = this._dataSource.GroupBy(item => item.CodeValue.Substring(0, this._codeLevelLength)).ToList();
+            var groups = this._dataSource.GroupBy(item => item.CodeValue.Substring(0, this._codeLevelLength)).ToList();
             List<NavigatorItem> items;
             NavigatorGroup navigatorGroup;
             NavigatorItem headerItem;
@@ -214,19 +214,19 @@ namespace Torradex.Winform.Contorls.Navigation
             // Groups are added in reverse order because each is docked to the top, and a control
             // added later is docked above those added earlier. Adding them in reverse keeps the
             // on-screen order equal to the grouping order.
-            for (var index = group.Count() - 1; index >= 0; index--)
+            for (var index = groups.Count() - 1; index >= 0; index--)
             {
                 // An item whose code equals the group key, such as "01", is the group header, not
                 // a child, so it is left out of the group's item list.
-                items = group[index].Where(item => item.CodeValue != group[index].Key).ToList();
+                items = groups[index].Where(item => item.CodeValue != groups[index].Key).ToList();
                 navigatorGroup = new NavigatorGroup(this);
-                navigatorGroup.CodeValue = group[index].Key;
+                navigatorGroup.CodeValue = groups[index].Key;
 
                 // The header exists only if an item was filtered out above. If no item has exactly
                 // the key code, the group keeps no Tag, Caption or Image from the data.
-                if (items.Count != group[index].Count())
+                if (items.Count != groups[index].Count())
                 {
-                    headerItem = group[index].First(item => item.CodeValue == group[index].Key);
+                    headerItem = groups[index].First(item => item.CodeValue == groups[index].Key);
                     navigatorGroup.Tag = headerItem;
                     navigatorGroup.Caption = headerItem.Caption;
                     navigatorGroup.Image = headerItem.Image;
@@ -271,12 +271,12 @@ namespace Torradex.Winform.Contorls.Navigation
         /// </summary>
         private void navigatorGroup_ActivedItemChanged(object sender, NavigatorItemEventArgs e)
         {
-            NavigatorGroup item = sender as NavigatorGroup;
+            NavigatorGroup senderGroup = sender as NavigatorGroup;
             foreach (var group in this.Groups)
             {
                 // Only one group at a time may hold a selected item, so selecting in one group
                 // clears the others before the event is raised.
-                if (!item.Equals(group))
+                if (!senderGroup.Equals(group))
                 {
                     group.ClearSelection();
                 }

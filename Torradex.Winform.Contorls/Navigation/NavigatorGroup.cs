@@ -129,7 +129,7 @@ namespace Torradex.Winform.Contorls.Navigation
         /// <param name="parentNode"></param>
         private void ConstructItemTree(String parentCode, TreeListNode parentNode)
         {
-            List<NavigatorItem> list = _items.FindAll(delegate(NavigatorItem item)
+            List<NavigatorItem> children = _items.FindAll(delegate(NavigatorItem item)
             {
                 // An item is a direct child when its code starts with the parent code and is
                 // exactly one level longer. With a level length of 2 and parent "01", "0101"
@@ -138,7 +138,7 @@ namespace Torradex.Winform.Contorls.Navigation
                 return item.CodeValue.StartsWith(parentCode) && item.CodeValue.Length == parentCode.Length + _navigatorControl.CodeLevelLength;
             });
 
-            foreach (NavigatorItem item in list)
+            foreach (NavigatorItem item in children)
             {
                 // Each bound item is told which group owns it; items never reached from the group
                 // code keep their previous Group.
@@ -165,8 +165,8 @@ namespace Torradex.Winform.Contorls.Navigation
 
             foreach (TreeListNode node in nodes)
             {
-                NavigatorItem itemC = node.Tag as NavigatorItem;
-                if (itemC == item)
+                NavigatorItem nodeItem = node.Tag as NavigatorItem;
+                if (nodeItem == item)
                 {
                     return node;
                 }
@@ -211,8 +211,8 @@ namespace Torradex.Winform.Contorls.Navigation
             // ClearSelection is silent.
             if (e.Node != null && ActivedItemChanged != null)
             {
-                NavigatorItemEventArgs e1 = new NavigatorItemEventArgs(e.Node.Tag as NavigatorItem);
-                ActivedItemChanged(this, e1);
+                NavigatorItemEventArgs args = new NavigatorItemEventArgs(e.Node.Tag as NavigatorItem);
+                ActivedItemChanged(this, args);
             }
 
         }
@@ -232,8 +232,8 @@ namespace Torradex.Winform.Contorls.Navigation
             {
                 if (ItemClick != null)
                 {
-                    NavigatorItemEventArgs e1 = new NavigatorItemEventArgs(info.Node.Tag as NavigatorItem);
-                    ItemClick(this, e1);
+                    NavigatorItemEventArgs args = new NavigatorItemEventArgs(info.Node.Tag as NavigatorItem);
+                    ItemClick(this, args);
                 }
             }
         }
@@ -253,23 +253,23 @@ namespace Torradex.Winform.Contorls.Navigation
             {
                 // The active caption borrows the ribbon gallery filter panel image from the grid
                 // skin elements; when the current skin lacks it, the default caption is kept.
-                SkinElement element1 = UserSkin.GetElements(SkinProductId.Grid).Find(delegate(SkinElement item)
+                SkinElement element = UserSkin.GetElements(SkinProductId.Grid).Find(delegate(SkinElement item)
                 {
                     return item.ElementName == DevExpress.Skins.RibbonSkins.SkinPopupGalleryFilterPanel;
                 });
 
-                if (element1 != null)
+                if (element != null)
                 {
                     // The rectangle covers the caption strip plus one pixel so the drawn
                     // background meets the border line below.
                     Rectangle rect = new Rectangle(0, 0, gpcGroup.Width, tvwList.Location.Y + 1);
                     // A copy is made because the skin image is shared; the copy is disposed in
                     // finally even if drawing fails.
-                    Bitmap target = new Bitmap(element1.Image.Image);
+                    Bitmap target = new Bitmap(element.Image.Image);
 
                     try
                     {
-                        ImageDrawRect.DrawRect(e.Graphics, target, rect, element1.Image.SizingMargins, 1, element1.Image.ImageCount);
+                        ImageDrawRect.DrawRect(e.Graphics, target, rect, element.Image.SizingMargins, 1, element.Image.ImageCount);
 
                         // The border color is sampled from the image's top right pixel so the
                         // outline matches the skin.
@@ -298,14 +298,14 @@ namespace Torradex.Winform.Contorls.Navigation
             // own drawing.
             if (e.Node.Focused)
             {
-                SkinElement element1 = UserSkin.Elements.Find(delegate(SkinElement item)
+                SkinElement element = UserSkin.Elements.Find(delegate(SkinElement item)
                 {
                     return item.ElementName == DevExpress.Skins.CommonSkins.SkinHighlightedItem;
                 });
 
-                if (element1 != null)
+                if (element != null)
                 {
-                    ImageDrawRect.DrawRect(e.Graphics, element1.Image, e.Bounds, 1);
+                    ImageDrawRect.DrawRect(e.Graphics, element.Image, e.Bounds, 1);
                 }
 
             }
