@@ -99,20 +99,20 @@ namespace Torradex.Winform.Contorls.Loader
         /// <summary>
         /// 加载数据
         /// </summary>
-        /// <param name="argments">参数数组</param>
+        /// <param name="arguments">参数数组</param>
         [Description("加载数据")]
-        public virtual void GetData(string sourceId, params object[] argments)
+        public virtual void GetData(string sourceId, params object[] arguments)
         {
             // A null or empty source id, or no LoadData subscriber, does nothing and leaves the
             // remembered request unchanged.
             if (!string.IsNullOrEmpty(sourceId) && LoadData != null)
             {
-                DockPanelControlLoadDataEventArgs eArgs = new DockPanelControlLoadDataEventArgs(sourceId, argments);
+                DockPanelControlLoadDataEventArgs eArgs = new DockPanelControlLoadDataEventArgs(sourceId, arguments);
                 OnLoadData(eArgs);
                 // The request is remembered only after OnLoadData returns, so a throwing handler
                 // leaves the previous request in place.
                 _sourceId = sourceId;
-                _arguments = argments;
+                _arguments = arguments;
                 OnExecCompleted(eArgs);
 
             }
@@ -120,16 +120,16 @@ namespace Torradex.Winform.Contorls.Loader
         /// <summary>
         /// 异步加载数据，开启线程调用
         /// </summary>
-        /// <param name="argments">参数数组</param>
+        /// <param name="arguments">参数数组</param>
         [Description("采用异步执行加载数据")]
-        public virtual void GetDataAsync(string sourceId, params object[] argments)
+        public virtual void GetDataAsync(string sourceId, params object[] arguments)
         {
             // Unlike GetData, an empty source id is accepted here; it is then stored on
             // completion, which makes RefreshData a no-op.
             if (LoadData != null)
             {
-                DockPanelControlLoadDataEventArgs eArgs = new DockPanelControlLoadDataEventArgs(sourceId, argments);
-                GetDataAsync(new Action<DockPanelControlLoadDataEventArgs>(OnLoadData), eArgs, sourceId, argments);
+                DockPanelControlLoadDataEventArgs eArgs = new DockPanelControlLoadDataEventArgs(sourceId, arguments);
+                GetDataAsync(new Action<DockPanelControlLoadDataEventArgs>(OnLoadData), eArgs, sourceId, arguments);
             }
         }
         #endregion
@@ -143,7 +143,7 @@ namespace Torradex.Winform.Contorls.Loader
         /// <param name="method">指定执行方法</param>
         /// <param name="e">结果参数</param>
         [Description("采用异步执行指定方法")]
-        public virtual void GetDataAsync(Delegate method, System.EventArgs e, string sourceId, params object[] argments)
+        public virtual void GetDataAsync(Delegate method, System.EventArgs e, string sourceId, params object[] arguments)
         {
             // A request made while the worker is still busy is dropped silently, not queued.
             if (!backgroundWorker1.IsBusy)
@@ -151,8 +151,8 @@ namespace Torradex.Winform.Contorls.Loader
                 // The overlay is brought to the front so it covers any controls added after it.
                 opacityLayer1.Visible = true;
                 opacityLayer1.BringToFront();
-                object[] objArr = new object[] { method, e, sourceId, argments };
-                backgroundWorker1.RunWorkerAsync(objArr);
+                object[] workArguments = new object[] { method, e, sourceId, arguments };
+                backgroundWorker1.RunWorkerAsync(workArguments);
             }
         }
         #endregion
@@ -197,20 +197,20 @@ namespace Torradex.Winform.Contorls.Loader
         #region 线程处理
         private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            object[] objArr = e.Argument as object[];
+            object[] workArguments = e.Argument as object[];
             // The packed array carries the delegate, its EventArgs, the source id and the argument
             // array in that order; the casts below depend on it, and a null argument array stays
             // null here.
-            Delegate deleg = objArr[0] as Delegate;
-            EventArgs eArgs = objArr[1] as EventArgs;
-            string sourceId = (string)objArr[2];
-            object[] argments = (object[])objArr[3];
+            Delegate method = workArguments[0] as Delegate;
+            EventArgs eArgs = workArguments[1] as EventArgs;
+            string sourceId = (string)workArguments[2];
+            object[] arguments = (object[])workArguments[3];
             // DynamicInvoke runs the handler on the worker thread, so LoadData handlers must not
             // touch controls directly; a handler exception surfaces as e.Error in
             // RunWorkerCompleted.
-            deleg.DynamicInvoke(eArgs);
-            object[] objMethod = new object[] { sourceId, argments, eArgs };
-            e.Result = objMethod;
+            method.DynamicInvoke(eArgs);
+            object[] result = new object[] { sourceId, arguments, eArgs };
+            e.Result = result;
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
@@ -227,12 +227,12 @@ namespace Torradex.Winform.Contorls.Loader
             }
             else if (!e.Cancelled)
             {
-                object[] objArr = e.Result as object[];
+                object[] result = e.Result as object[];
                 // The source id and arguments are stored only after a successful run, so a failed
                 // or cancelled load keeps the previous request for RefreshData.
-                _sourceId = (string)objArr[0];
-                _arguments = (object[])objArr[1];
-                OnExecCompleted(objArr[2] as EventArgs);
+                _sourceId = (string)result[0];
+                _arguments = (object[])result[1];
+                OnExecCompleted(result[2] as EventArgs);
             }
 
         }
