@@ -92,28 +92,28 @@ namespace MyOpaqueLayer
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Pen whitePen;
-            SolidBrush whiteBrush;
+            Pen pen;
+            SolidBrush brush;
             // With UseTransparent off the layer is solid white and Alpha has no effect; with it on
             // the colour is BackColor at the given alpha.
             if (_useTransparent)
             {
                 Color color = Color.FromArgb(_alpha, this.BackColor );
-                whitePen = new Pen(color, 0);
-                whiteBrush = new SolidBrush(color);
+                pen = new Pen(color, 0);
+                brush = new SolidBrush(color);
             }
             else
             {
-                whitePen = new Pen(Color.White, 0);
-                whiteBrush = new SolidBrush(Color.White);
+                pen = new Pen(Color.White, 0);
+                brush = new SolidBrush(Color.White);
             }
             base.OnPaint(e);
             float width = this.Size.Width;
             float height = this.Size.Height;
-            e.Graphics.DrawRectangle(whitePen, 0, 0, width, height);
-            e.Graphics.FillRectangle(whiteBrush, 0, 0, width, height);
-            whitePen.Dispose();
-            whiteBrush.Dispose();
+            e.Graphics.DrawRectangle(pen, 0, 0, width, height);
+            e.Graphics.FillRectangle(brush, 0, 0, width, height);
+            pen.Dispose();
+            brush.Dispose();
         }
 
         protected override CreateParams CreateParams
