@@ -209,8 +209,7 @@ namespace Torradex.Winform.Contorls.Loader
             // touch controls directly; a handler exception surfaces as e.Error in
             // RunWorkerCompleted.
             method.DynamicInvoke(eArgs);
-            object[] result = new object[] { sourceId, arguments, eArgs };
-            e.Result = result;
+            e.Result = new object[] { sourceId, arguments, eArgs };
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)

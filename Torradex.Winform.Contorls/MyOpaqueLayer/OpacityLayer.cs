@@ -71,8 +71,7 @@ namespace MyOpaqueLayer
                 pic.SizeMode = PictureBoxSizeMode.AutoSize;
                 // The picture is centred using the size the layer has at construction; Anchor None
                 // then keeps it at the same relative place as the layer is resized.
-                Point a = new Point(this.Location.X + (this.Width - pic.Width) / 2, this.Location.Y + (this.Height - pic.Height) / 2);
-                pic.Location = a;
+                pic.Location = new Point(this.Location.X + (this.Width - pic.Width) / 2, this.Location.Y + (this.Height - pic.Height) / 2);
                 pic.Anchor = System.Windows.Forms.AnchorStyles.None;
                 this.Controls.Add(pic);
             }
