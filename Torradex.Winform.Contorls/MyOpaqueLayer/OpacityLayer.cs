@@ -71,8 +71,7 @@ namespace MyOpaqueLayer
                 pic.SizeMode = PictureBoxSizeMode.AutoSize;
                 // The picture is centred using the size the layer has at construction; Anchor None
                 // then keeps it at the same relative place as the layer is resized.
-                Point a = new Point(this.Location.X + (this.Width - pic.Width) / 2, this.Location.Y + (this.Height - pic.Height) / 2);
-                pic.Location = a;
+                pic.Location = new Point(this.Location.X + (this.Width - pic.Width) / 2, this.Location.Y + (this.Height - pic.Height) / 2);
                 pic.Anchor = System.Windows.Forms.AnchorStyles.None;
                 this.Controls.Add(pic);
             }
@@ -92,28 +91,28 @@ namespace MyOpaqueLayer
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Pen whitePen;
-            SolidBrush whiteBrush;
+            Pen pen;
+            SolidBrush brush;
             // With UseTransparent off the layer is solid white and Alpha has no effect; with it on
             // the colour is BackColor at the given alpha.
             if (_useTransparent)
             {
                 Color color = Color.FromArgb(_alpha, this.BackColor );
-                whitePen = new Pen(color, 0);
-                whiteBrush = new SolidBrush(color);
+                pen = new Pen(color, 0);
+                brush = new SolidBrush(color);
             }
             else
             {
-                whitePen = new Pen(Color.White, 0);
-                whiteBrush = new SolidBrush(Color.White);
+                pen = new Pen(Color.White, 0);
+                brush = new SolidBrush(Color.White);
             }
             base.OnPaint(e);
             float width = this.Size.Width;
             float height = this.Size.Height;
-            e.Graphics.DrawRectangle(whitePen, 0, 0, width, height);
-            e.Graphics.FillRectangle(whiteBrush, 0, 0, width, height);
-            whitePen.Dispose();
-            whiteBrush.Dispose();
+            e.Graphics.DrawRectangle(pen, 0, 0, width, height);
+            e.Graphics.FillRectangle(brush, 0, 0, width, height);
+            pen.Dispose();
+            brush.Dispose();
         }
 
         protected override CreateParams CreateParams
