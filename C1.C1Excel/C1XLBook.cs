@@ -410,16 +410,16 @@ namespace C1.C1Excel
 			// save records
 
 			// save global streams
-			BiffWriter brecord = new BiffWriter(stream);
+			BiffWriter bw = new BiffWriter(stream);
 
 			// BOF
 			BiffRecordBOF bof = new BiffRecordBOF(StreamType.GLOBALS);
-			bof.Save(brecord);
+			bof.Save(bw);
 
 			// WRITEACCESS
 			if(_author!=null && _author.Length>0)
 			{
-				brecord.Open(BiffCode.WRITEACCESS);
+				bw.Open(BiffCode.WRITEACCESS);
 				string aa = _author;
 				// can't figure out what on earth is wrong, but it fails
 				// if you don't write 109-len(author.name) bytes...
@@ -428,27 +428,27 @@ namespace C1.C1Excel
 				// this makes it work (e. g. Excel doesn't complain about
 				// sorted collection of strings)
 				// also cropping longer names wont help
-				brecord.Write(aa);
-				brecord.Close();
+				bw.Write(aa);
+				bw.Close();
 			}
 
 			// WINDOW1
-			brecord.Open(BiffCode.WINDOW1);
-			brecord.Write((short)100);	// x
-			brecord.Write((short)100);	// y
-			brecord.Write((short)9000);	// width
-			brecord.Write((short)8000);	// height
-			brecord.Write((short)0x38);
+			bw.Open(BiffCode.WINDOW1);
+			bw.Write((short)100);	// x
+			bw.Write((short)100);	// y
+			bw.Write((short)9000);	// width
+			bw.Write((short)8000);	// height
+			bw.Write((short)0x38);
 			// The selected tab index from the sheet collection is written into WINDOW1.
-			brecord.Write((short)Sheets.SelectedIndex);
-			brecord.Write((short)0);	// default active sheet
-			brecord.Write((short)1);
-			brecord.Write((short)0x258);	// default tab width
-			brecord.Close();
+			bw.Write((short)Sheets.SelectedIndex);
+			bw.Write((short)0);	// default active sheet
+			bw.Write((short)1);
+			bw.Write((short)0x258);	// default tab width
+			bw.Close();
 
 			// fonts
 			for (int i = 0; i < _fonts.Count; i++)
-				if (i != 4) ((XLFont)_fonts[i]).Save(brecord);
+				if (i != 4) ((XLFont)_fonts[i]).Save(bw);
 				
 			// number formats
 			foreach (short key in _formats.Keys)
@@ -457,28 +457,28 @@ namespace C1.C1Excel
                 // built-in ones.
                 if (key >= 164)
                 {
-                    brecord.Open(BiffCode.FORMAT);
-                    brecord.Write(key);
-                    brecord.Write((string)_formats[key]);
-                    brecord.Close();
+                    bw.Open(BiffCode.FORMAT);
+                    bw.Write(key);
+                    bw.Write((string)_formats[key]);
+                    bw.Close();
                 }
 			}
 
 			// cell styles (XF blocks)
 			foreach (XLStyle style in _styles)
 			{
-				style.Save(brecord);
+				style.Save(bw);
 			}
 
 			// user styles (obsolete, for excel 2.x compatibility)
 			foreach (BiffRecordStyle style in _nStyles)
 			{
-				style.Save(brecord);
+				style.Save(bw);
 			}
 
 			// shared strings
 			if (_sst.Count > 0)
-				_sst.Save(brecord);
+				_sst.Save(bw);
 
 
 			// sheet catalog
@@ -489,10 +489,10 @@ namespace C1.C1Excel
 			{
 				// First pass writes the catalog with provisional positions only to reserve its
 				// exact size.
-				sheet.SaveCatalog(brecord);
+				sheet.SaveCatalog(bw);
 			}
-			brecord.Open(BiffCode.EOF);
-			brecord.Close();
+			bw.Open(BiffCode.EOF);
+			bw.Close();
 
 			// data blocks of the sheets
 			foreach(XLSheet sheet in _sheets)
@@ -507,7 +507,7 @@ namespace C1.C1Excel
 			{
 				// Second pass overwrites the reserved catalog with the real positions; it must
 				// match the first pass in size.
-				sheet.SaveCatalog(brecord);
+				sheet.SaveCatalog(bw);
 			}
 		}
 

@@ -67,7 +67,7 @@ namespace C1.C1Excel
             _merged = new XLCellRangeCollection(this);
         }
 
-        internal XLSheet(C1XLBook book, BiffReader rc)
+        internal XLSheet(C1XLBook book, BiffReader br)
         {
             if (book == null)
                 throw new ArgumentException(C1.Util.Localization.C1Localizer.GetString("Invalid parameter in XLSheet ctor ('book' must be non-null)."));
@@ -75,9 +75,9 @@ namespace C1.C1Excel
             _book = book;
             _rows = new XLRowCollection(this);
             _cols = new XLColumnCollection(this);
-            _offset = rc.ReadUInt32();
-            _options = rc.ReadInt16();
-            _name = rc.ReadString(true);
+            _offset = br.ReadUInt32();
+            _options = br.ReadInt16();
+            _name = br.ReadString(true);
             _merged = new XLCellRangeCollection(this);
         }
         #endregion

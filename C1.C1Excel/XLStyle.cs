@@ -998,20 +998,20 @@ namespace C1.C1Excel
             AlignVert = XLAlignVertEnum.Undefined;
             AlignHorz = XLAlignHorzEnum.Undefined;
         }
-        internal XLStyle(C1XLBook book, BiffReader rc)
+        internal XLStyle(C1XLBook book, BiffReader br)
         {
             _book = book;
-            _ifnt = rc.ReadInt16();      //  2 byte  index to fFont record
-            _ifmt = rc.ReadInt16();      //  2 byte  index to fFormat record
-            _flocked = rc.ReadInt16();      //  2 byte  flags
-            _alc = rc.ReadByte();        //  1 byte  horizontal and vertical alignment
-            _rot = rc.ReadByte();        //  1 byte  text rotation clockwise
-            _indent = rc.ReadByte();        //  1 byte  use of left blank column,parent alignment
-            _used = rc.ReadByte();        //  1 byte  attribute flags
+            _ifnt = br.ReadInt16();      //  2 byte  index to fFont record
+            _ifmt = br.ReadInt16();      //  2 byte  index to fFormat record
+            _flocked = br.ReadInt16();      //  2 byte  flags
+            _alc = br.ReadByte();        //  1 byte  horizontal and vertical alignment
+            _rot = br.ReadByte();        //  1 byte  text rotation clockwise
+            _indent = br.ReadByte();        //  1 byte  use of left blank column,parent alignment
+            _used = br.ReadByte();        //  1 byte  attribute flags
 
-            _icvLeft = rc.ReadInt32();      //  4 byte
-            _icvTop = rc.ReadInt32();      //  4 byte
-            _icvFore = rc.ReadInt16();      //  2 byte
+            _icvLeft = br.ReadInt32();      //  4 byte
+            _icvTop = br.ReadInt32();      //  4 byte
+            _icvFore = br.ReadInt16();      //  2 byte
             // The record is decoded only after the book's font list and format table have been
             // read, because UpdateGDI indexes both.
             UpdateGDI();
