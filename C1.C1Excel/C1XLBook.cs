@@ -231,10 +231,10 @@ namespace C1.C1Excel
 			DefaultFont = new Font("Arial", 10);
 
 			_formats = new ListDictionary();
-			IDictionary _builtInFormats = BuiltInFormats.GetFormats();
-			foreach (short key in _builtInFormats.Keys) 
+			IDictionary builtInFormats = BuiltInFormats.GetFormats();
+			foreach (short key in builtInFormats.Keys) 
 			{
-				_formats[key] = _builtInFormats[key];
+				_formats[key] = builtInFormats[key];
 			}
 			_fonts= new ArrayList();
 			// The default font takes index 0 so style font indexes resolve against it.
@@ -420,15 +420,15 @@ namespace C1.C1Excel
 			if(_author!=null && _author.Length>0)
 			{
 				bw.Open(BiffCode.WRITEACCESS);
-				string aa = _author;
+				string author = _author;
 				// can't figure out what on earth is wrong, but it fails
 				// if you don't write 109-len(author.name) bytes...
-				if (aa.Length < 0x6d)
-					aa += new string(' ', 0x6d - aa.Length);
+				if (author.Length < 0x6d)
+					author += new string(' ', 0x6d - author.Length);
 				// this makes it work (e. g. Excel doesn't complain about
 				// sorted collection of strings)
 				// also cropping longer names wont help
-				bw.Write(aa);
+				bw.Write(author);
 				bw.Close();
 			}
 
@@ -482,7 +482,7 @@ namespace C1.C1Excel
 
 
 			// sheet catalog
-			long scatalog = stream.Position;
+			long catalogStart = stream.Position;
 			// fake calls to persist catalog
 			// and discover the proper size
 			foreach(XLSheet sheet in _sheets)
@@ -502,7 +502,7 @@ namespace C1.C1Excel
 			}
 			// and persist the sheet catalog
 			// all positions are ok as we saved sheets before
-			stream.Position = scatalog;
+			stream.Position = catalogStart;
 			foreach(XLSheet sheet in _sheets)
 			{
 				// Second pass overwrites the reserved catalog with the real positions; it must
@@ -515,10 +515,10 @@ namespace C1.C1Excel
 		{
 			// prepare formats
 			_formats.Clear();
-			IDictionary _builtInFormats = BuiltInFormats.GetFormats();
-			foreach (short key in _builtInFormats.Keys)
+			IDictionary builtInFormats = BuiltInFormats.GetFormats();
+			foreach (short key in builtInFormats.Keys)
 			{
-				_formats[key] = _builtInFormats[key];
+				_formats[key] = builtInFormats[key];
 			}
 
 			// prepare fonts
