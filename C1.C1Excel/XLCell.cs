@@ -156,12 +156,12 @@ namespace C1.C1Excel
 				val is UInt16 || val is Int32 || val is UInt32 || val is Int64 || 
 				val is UInt64 || val is Single || val is Double || val is Decimal)
 			{
-				double dbl = Convert.ToDouble(val);
-				if (Double.IsNaN(dbl) || Double.IsInfinity(dbl))
+				double number = Convert.ToDouble(val);
+				if (Double.IsNaN(number) || Double.IsInfinity(number))
 				{
 					// NaN is written as the #NUM! error code 0x24 and infinity as #DIV/0! 0x07;
 					// the trailing 1 marks an error.
-					int errCode = Double.IsNaN(dbl) ? 0x24 : 0x07; // NaN or Infinite
+					int errCode = Double.IsNaN(number) ? 0x24 : 0x07; // NaN or Infinite
 					bw.Open(BiffCode.BOOLERR);
 					bw.Write((ushort)rowIndex);
 					bw.Write((ushort)colIndex);
@@ -175,7 +175,7 @@ namespace C1.C1Excel
 				bw.Write((ushort)rowIndex);
 				bw.Write((ushort)colIndex);
 				bw.Write((ushort)effectiveStyleIndex);
-				bw.Write(dbl);
+				bw.Write(number);
 				bw.Close();
 				return;
 			}
@@ -425,14 +425,14 @@ namespace C1.C1Excel
 
 		private static void ReadMultiCell(XLSheet sheet, BiffReader br)
 		{
-			int xRw, xCol, xLCol;
-			int xCnt = 0;
-			ushort[] xIXFE = null;
-			double[] xVals = null;
+			int row, firstCol, lastCol;
+			int count = 0;
+			ushort[] ixfes = null;
+			double[] values = null;
 
 			// make no sense at excel97, but handle anyway
-			xRw = br.ReadUInt16();
-			xCol = br.ReadUInt16();
+			row = br.ReadUInt16();
+			firstCol = br.ReadUInt16();
 			
 			// evaluate the array
 			int i;
@@ -441,21 +441,21 @@ namespace C1.C1Excel
 				case BiffCode.MULBLANK:
 					// The record is row(2), first col(2), n XF indexes(2 each), last col(2); e.g.
 					// size 12 gives (12-6)/2 = 3 cells.
-					xCnt = (br._size - 6) / 2;
-					xIXFE = new ushort[xCnt];
-					for (i=0; i<xCnt; i++)
-						xIXFE[i] = br.ReadIXFE();
+					count = (br._size - 6) / 2;
+					ixfes = new ushort[count];
+					for (i=0; i<count; i++)
+						ixfes[i] = br.ReadIXFE();
 					break;
 
 				case BiffCode.MULRK:
 					// Each MULRK item is XF(2) plus RK(4); size 18 gives (18-6)/6 = 2 cells.
-					xCnt = (br._size - 6) / 6;
-					xIXFE = new ushort[xCnt];
-					xVals = new double[xCnt];
-					for (i=0; i<xCnt; i++)
+					count = (br._size - 6) / 6;
+					ixfes = new ushort[count];
+					values = new double[count];
+					for (i=0; i<count; i++)
 					{
-						xIXFE[i] = br.ReadIXFE();
-						xVals[i] = br.ReadRK();
+						ixfes[i] = br.ReadIXFE();
+						values[i] = br.ReadRK();
 					}
 					break;
 
@@ -464,17 +464,17 @@ namespace C1.C1Excel
 			}
 
 			// usual property
-			xLCol = br.ReadInt16();
+			lastCol = br.ReadInt16();
 			
 			// store 'em
 			object val = null;
-			for (i=0; i<xCnt; i++)
+			for (i=0; i<count; i++)
 			{
 				// For MULBLANK val stays null, so every cell is stored blank with only its style.
-				if(xVals != null) 
-					val = xVals[i];
+				if(values != null) 
+					val = values[i];
 
-				StoreCell(sheet, xRw, xCol+i, xIXFE[i], val); 
+				StoreCell(sheet, row, firstCol+i, ixfes[i], val); 
 			}
 		}
 
