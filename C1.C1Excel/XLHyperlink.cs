@@ -59,8 +59,8 @@ namespace C1.C1Excel
 			_colLast  = br.ReadUInt16();
 
 			// check if supported
-			byte[] guidStr = br.ReadBytes(_guidLinkRecord.Length);
-			int aByte = br.ReadInt32();
+			byte[] guid = br.ReadBytes(_guidLinkRecord.Length);
+			int streamVersion = br.ReadInt32();
 
 			// get options
 			Options options = (Options)br.ReadInt32();
@@ -89,29 +89,29 @@ namespace C1.C1Excel
 			}
 			else if ((options & Options.Link) == Options.Link)
 			{
-				guidStr = br.ReadBytes(16);
-				if (IsEqualGuid(guidStr, _guidLinkFile))
+				guid = br.ReadBytes(16);
+				if (IsEqualGuid(guid, _guidLinkFile))
 				{
-					short a = br.ReadInt16();
-					int c = br.ReadInt32();
-					byte[] buf = ReadBytes(br, c);
+					short up = br.ReadInt16();
+					int ansiLength = br.ReadInt32();
+					byte[] buf = ReadBytes(br, ansiLength);
 					byte[] unk = br.ReadBytes(24);
 					int cch = br.ReadInt32();
 					if (cch > 0)
 					{
-						int x1 = br.ReadInt32();
-						int x2 = br.ReadInt16();
-						_link = ReadText(br, x1/2, false);
+						int pathBytes = br.ReadInt32();
+						int keyValue = br.ReadInt16();
+						_link = ReadText(br, pathBytes/2, false);
 					}
 					else 
 					{
 						_link = Encoding.Default.GetString(buf).Split('\0')[0];
 					}
 					// the up-level count stands for leading "..\" steps
-					for (int i = 0; i < a; i++)
+					for (int i = 0; i < up; i++)
 						_link = @"..\" + _link;
 				}
-				else if (IsEqualGuid(guidStr, _guidLinkUrl))
+				else if (IsEqualGuid(guid, _guidLinkUrl))
 				{
 					int n = br.ReadInt32();
 					_link = ReadText(br, n/2, false).Split('\0')[0];
@@ -178,11 +178,11 @@ namespace C1.C1Excel
 			// break up link into name and textmark
 			string link = _link != null ? _link : string.Empty;
 			string mark = string.Empty;
-			int ih = link.LastIndexOf('#');
-			if (ih > -1)
+			int hashIndex = link.LastIndexOf('#');
+			if (hashIndex > -1)
 			{
-				mark = link.Substring(ih + 1);
-				link = link.Substring(0, ih);
+				mark = link.Substring(hashIndex + 1);
+				link = link.Substring(0, hashIndex);
 			}
 
 			// handle UNC paths
@@ -205,24 +205,24 @@ namespace C1.C1Excel
 					link = link.Replace('/', '\\');
 
 					int up = 0;
-					string link2 = link;
-					while (link2.StartsWith( @"..\" ))
+					string path = link;
+					while (path.StartsWith( @"..\" ))
 					{
-						link2 = link2.Substring(3);
+						path = path.Substring(3);
 						up++;
 					}
 
 					bw.Write((short)up);
-					byte[] buf = Encoding.Default.GetBytes(link2);
+					byte[] buf = Encoding.Default.GetBytes(path);
 					bw.Write((int)(buf.Length + 1));
 					bw.Write(buf);
 					bw.Write((byte)0);
 					bw.Write(new byte[]{ 0xFF, 0xFF, 0xAD, 0xDE });
 					for (int i = 0; i < 20; i++) bw.Write((byte)0);
-					bw.Write(6 + 2 * link2.Length);
-					bw.Write(2 * link2.Length);
+					bw.Write(6 + 2 * path.Length);
+					bw.Write(2 * path.Length);
 					bw.Write((short)3);
-					WriteText(bw, link2, false);
+					WriteText(bw, path, false);
 				}
 			}
 
