@@ -223,8 +223,8 @@ namespace C1.C1Excel
             set
             {
                 // erase pattern from _icvTop
-                long bt = (long)((uint)_icvTop & 0x3FFFFFF);
-                _icvTop = (int)(bt | (((short)value) << 26));
+                long withoutPattern = (long)((uint)_icvTop & 0x3FFFFFF);
+                _icvTop = (int)(withoutPattern | (((short)value) << 26));
             }
         }
         /// <summary>
@@ -624,7 +624,7 @@ namespace C1.C1Excel
             }
             // Date/time handling applies only when the type is unknown, object or DateTime. With
             // other types, D, F and G are read as numeric specifiers.
-            bool udtFormat = (dataType == null || dataType == typeof(object) || dataType == typeof(DateTime));
+            bool dateTimeFormat = (dataType == null || dataType == typeof(object) || dataType == typeof(DateTime));
             NumberFormatInfo ni = CultureInfo.CurrentCulture.NumberFormat;
             int digits = ni.NumberDecimalDigits;
             DateTimeFormatInfo dti = CultureInfo.CurrentCulture.DateTimeFormat;
@@ -636,12 +636,12 @@ namespace C1.C1Excel
                 {
                     digits = int.Parse(fmt.Substring(1));
                     fmt = fmt.Substring(0, 1);
-                    udtFormat = false;
+                    dateTimeFormat = false;
                 }
                 catch {}
             }
-            string z = string.Empty;
-            if (digits > 0) z = "." + new string('0', digits);
+            string decimals = string.Empty;
+            if (digits > 0) decimals = "." + new string('0', digits);
             switch ((fmt))
             {
                 case "c": 
@@ -651,12 +651,12 @@ namespace C1.C1Excel
                     return "_(\"$\"* #,##0.00_);_(\"$\"* \\(#,##0.00\\);_(\"$\"* \"-\"??_);_(@_)";
                 case "n":
                 case "N":
-                    return string.Format ("#,##0{0}", z);
+                    return string.Format ("#,##0{0}", decimals);
                 case "p":
                 case "P":
-                    return string.Format ("0{0}%", z);
+                    return string.Format ("0{0}%", decimals);
             }
-            if (!udtFormat)
+            if (!dateTimeFormat)
             {
                 switch ((fmt))
                 {
@@ -666,13 +666,13 @@ namespace C1.C1Excel
                         return new string('0', Math.Max(1, digits));
                     case "f":
                     case "F":
-                        return string.Format ("0{0}", z);
+                        return string.Format ("0{0}", decimals);
                     case "g":
                     case "G":
                         return string.Empty;
                 }
             }
-            if (udtFormat)
+            if (dateTimeFormat)
             {
                 object key = s_netToExcel[fmt];
                 if (key != null)
@@ -696,7 +696,7 @@ namespace C1.C1Excel
                     }
                 }
             }
-            if (udtFormat)
+            if (dateTimeFormat)
             {
                 string lcfmt = fmt.ToLower();
                 if (IndexOfAnyUnquoted(lcfmt, _timeChars) > -1)
@@ -967,14 +967,14 @@ namespace C1.C1Excel
             // index.
             for (int i = 0, length = CLR_WINDOWFRAME; (i < length && best > 0); i++)
             {
-                Color ref1 = ColorFromIndex(i);
+                Color candidate = ColorFromIndex(i);
 
                 // don't want no alpha chan
-                int dr1 = (int)color.R - (int)ref1.R;
-                int dg1 = (int)color.G - (int)ref1.G;
-                int db1 = (int)color.B - (int)ref1.B;
+                int dr = (int)color.R - (int)candidate.R;
+                int dg = (int)color.G - (int)candidate.G;
+                int db = (int)color.B - (int)candidate.B;
 
-                int d = (dr1 * dr1) + (dg1 * dg1) + (db1 * db1);
+                int d = (dr * dr) + (dg * dg) + (db * db);
                 if (d < best)
                 {
                     best = d;
