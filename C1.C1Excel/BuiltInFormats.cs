@@ -13,9 +13,9 @@ namespace C1.C1Excel
 	{
 		private static IDictionary _formats;
 
-		private static string[] _htEraGgg;
-		private static string[] _htEraGg;
-		private static string[] _htEraG;
+		private static string[] _eraNamesGgg;
+		private static string[] _eraNamesGg;
+		private static string[] _eraNamesG;
 
 		private static DateTime _minJpDate;
 		private static Calendar _jpCalendar;
@@ -64,9 +64,9 @@ namespace C1.C1Excel
 				int era = _jpCalendar.GetEra(value);
 				// Era tokens are replaced longest first (ggg, gg, g, then ee, e) so shorter tokens
 				// don't consume parts of longer ones; eras index the tables from 1.
-				fmt = XLStyle.ReplaceUnquoted(fmt, "ggg", _htEraGgg[era-1]); // warekigengo
-				fmt = XLStyle.ReplaceUnquoted(fmt, "gg", _htEraGg[era-1]);
-				fmt = XLStyle.ReplaceUnquoted(fmt, "g", _htEraG[era-1]);
+				fmt = XLStyle.ReplaceUnquoted(fmt, "ggg", _eraNamesGgg[era-1]); // warekigengo
+				fmt = XLStyle.ReplaceUnquoted(fmt, "gg", _eraNamesGg[era-1]);
+				fmt = XLStyle.ReplaceUnquoted(fmt, "g", _eraNamesG[era-1]);
 				fmt = XLStyle.ReplaceUnquoted(fmt, "ee", _jpCalendar.GetYear(value).ToString("00")); // gengonen2digit
 				fmt = XLStyle.ReplaceUnquoted(fmt, "e", _jpCalendar.GetYear(value).ToString());
 				return value.ToString(fmt);

@@ -10,7 +10,7 @@ namespace C1.C1Excel
 	{
         #region Fields
         private int _total = 0;
-        private Hashtable _ht = new Hashtable();
+        private Hashtable _indexes = new Hashtable();
         #endregion
 
         #region Public Methods
@@ -18,22 +18,22 @@ namespace C1.C1Excel
         {
             _total = 0;
             base.Clear();
-            _ht.Clear();
+            _indexes.Clear();
         }
 
         public void Add(string value)
         {
             _total++;
-            if (!_ht.Contains(value))
+            if (!_indexes.Contains(value))
             {
-                _ht.Add(value, Count);
+                _indexes.Add(value, Count);
                 base.Add(value);
             }
         }
 
         public override int IndexOf(object value)
         {
-            object index = _ht[value];
+            object index = _indexes[value];
             return index == null ? -1 : (int)index;
         }
         #endregion
@@ -50,7 +50,7 @@ namespace C1.C1Excel
             for (int i = 0; i < count; i++)
             {
                 string s = br.ReadString();
-                _ht[s] = Count;
+                _indexes[s] = Count;
                 base.Add(s);
             }
         }

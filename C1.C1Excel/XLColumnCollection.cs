@@ -152,12 +152,12 @@ namespace C1.C1Excel
             if ((col._sheet != null) && (col._sheet.Columns.Contains(col)))
 				throw new System.ArgumentException(C1Localizer.GetString("Column is already a member of a different sheet."));
 			// Make space for new column
-			ArrayList tmp;
+			ArrayList cells;
 			foreach (XLRow row in _sheet.Rows)
 			{
-				tmp = row._cells;
-                if ((tmp != null) && (index < tmp.Count))
-                    tmp.Insert(index, null);
+				cells = row._cells;
+                if ((cells != null) && (index < cells.Count))
+                    cells.Insert(index, null);
 			}
 			// Add it; a width set before the column had a book is converted now
 			bool loose = col.Book == null;
@@ -176,12 +176,12 @@ namespace C1.C1Excel
             // Get index of the column to remove
 			int index = IndexOf(col);
 			// Remove any references to this column
-			ArrayList tmp;
+			ArrayList cells;
             foreach (XLRow row in _sheet.Rows)
 			{
-				tmp = row._cells;
-                if ((tmp != null) && (index < tmp.Count))
-                    tmp.RemoveAt(index);
+				cells = row._cells;
+                if ((cells != null) && (index < cells.Count))
+                    cells.RemoveAt(index);
 			}
 			// Remove from the sheet
 			_list.Remove(col);
