@@ -301,11 +301,11 @@ namespace C1.C1Excel
 		{
 			get
 			{
-				return this.GetFlag(XLPrintFlags.BackAndWhite);
+				return this.GetFlag(XLPrintFlags.BlackAndWhite);
 			}
 			set
 			{
-				this.SetFlag(XLPrintFlags.BackAndWhite, value);
+				this.SetFlag(XLPrintFlags.BlackAndWhite, value);
 			}
 		}
 		/// <summary>Gets or sets a value indicating whether to print the draft.</summary>
@@ -329,7 +329,7 @@ namespace C1.C1Excel
 			PrintPagesInRows			= 0x0001,
 			Portrait					= 0x0002,
 			UnInitialized				= 0x0004,
-			BackAndWhite				= 0x0008,
+			BlackAndWhite				= 0x0008,
 			DraftQuality				= 0x0010,
 			PrintCellNotes				= 0x0010,	// marked as reserved on MSDN, but actually used
 			DefaultOrientation			= 0x0040
@@ -439,13 +439,13 @@ namespace C1.C1Excel
 				bw.Close();
 			}
 
-			double marginHeaderLocal = MarginHeader;
-			if (marginHeaderLocal < 0) marginHeaderLocal = MarginTop/2; 
-			if (marginHeaderLocal < 0) marginHeaderLocal = 0.5;
+			double marginHeader = MarginHeader;
+			if (marginHeader < 0) marginHeader = MarginTop/2; 
+			if (marginHeader < 0) marginHeader = 0.5;
 
-			double marginFooterLocal = MarginFooter;
-			if (marginFooterLocal < 0) marginFooterLocal = MarginBottom/2; 
-			if (marginFooterLocal < 0) marginFooterLocal = 0.5;
+			double marginFooter = MarginFooter;
+			if (marginFooter < 0) marginFooter = MarginBottom/2; 
+			if (marginFooter < 0) marginFooter = 0.5;
   
 			bw.Open(BiffCode.SETUP);
 			bw.Write((short)this.PaperKind);
@@ -456,8 +456,8 @@ namespace C1.C1Excel
 			bw.Write((short)_options);				// options (orientation etc.)
 			bw.Write((short)600);					// dpi X
 			bw.Write((short)600);					// dpi Y
-			bw.Write(marginHeaderLocal);
-			bw.Write(marginFooterLocal);
+			bw.Write(marginHeader);
+			bw.Write(marginFooter);
 			bw.Write((short)this.Copies);
 			bw.Close();
 		}
