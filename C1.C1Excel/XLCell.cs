@@ -136,7 +136,7 @@ namespace C1.C1Excel
 					bw.Write((ushort)rowIndex);
 					bw.Write((ushort)colIndex);
 					bw.Write((ushort)effectiveStyleIndex);
-					bw.Write((Int32)sstIndex);
+					bw.Write(sstIndex);
 					bw.Close();
 					return;
 				}

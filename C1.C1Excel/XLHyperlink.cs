@@ -157,7 +157,7 @@ namespace C1.C1Excel
 			bw.Write((ushort)_colFirst);
 			bw.Write((ushort)_colLast);
 			bw.Write(_guidLinkRecord);
-			bw.Write((int)2);
+			bw.Write(2);
 
 			Options options = GetOptions(_link);
 			bw.Write((int)options);
@@ -165,13 +165,13 @@ namespace C1.C1Excel
 			// go brute force...
 			if ((options & Options.Description) == Options.Description)
 			{
-				bw.Write((int)_link.Length + 1);
+				bw.Write(_link.Length + 1);
 				WriteText(bw, _link, true);
 			}
 
 			if ((options & Options.TargetFrame) == Options.TargetFrame)
 			{
-				bw.Write((int)_link.Length + 1);
+				bw.Write(_link.Length + 1);
 				WriteText(bw, _link, true);
 			}
 
@@ -188,7 +188,7 @@ namespace C1.C1Excel
 			// handle UNC paths
 			if ((options & Options.UncPath) == Options.UncPath)
 			{
-				bw.Write((int)(link.Length + 1));
+				bw.Write(link.Length + 1);
 				WriteText(bw, link, true);
 			}
 			else if ((options & Options.Link) == Options.Link)
@@ -196,7 +196,7 @@ namespace C1.C1Excel
 				if (IsUrl(link))
 				{
 					bw.Write(_guidLinkUrl);
-					bw.Write((int)(2*(link.Length+1)));
+					bw.Write(2*(link.Length+1));
 					WriteText(bw, link, true);
 				}
 				else if (link.Length > 0)
@@ -214,7 +214,7 @@ namespace C1.C1Excel
 
 					bw.Write((short)up);
 					byte[] buf = Encoding.Default.GetBytes(path);
-					bw.Write((int)(buf.Length + 1));
+					bw.Write(buf.Length + 1);
 					bw.Write(buf);
 					bw.Write((byte)0);
 					bw.Write(new byte[]{ 0xFF, 0xFF, 0xAD, 0xDE });
@@ -229,7 +229,7 @@ namespace C1.C1Excel
 			// save marker (if applicable)
 			if (mark.Length > 0)
 			{
-				bw.Write((int)(mark.Length + 1));
+				bw.Write(mark.Length + 1);
 				WriteText(bw, mark, true);
 			}
 		}

@@ -340,10 +340,10 @@ namespace C1.C1Excel
                     case BiffCode.HLINK:
                         {
                             XLHyperlink h = new XLHyperlink(br);
-                            int rowFirst = Math.Max((int)h._rowFirst, 0);
-                            int rowLast = Math.Min((int)h._rowLast, (int)ushort.MaxValue);
-                            int colFirst = Math.Max((int)h._colFirst, 0);
-                            int colLast = Math.Min((int)h._colLast, (int)byte.MaxValue);
+                            int rowFirst = Math.Max(h._rowFirst, 0);
+                            int rowLast = Math.Min(h._rowLast, (int)ushort.MaxValue);
+                            int colFirst = Math.Max(h._colFirst, 0);
+                            int colLast = Math.Min(h._colLast, (int)byte.MaxValue);
                             for (int r = rowFirst; r <= rowLast; r++)
                                 for (int c = colFirst; c <= colLast; c++)
                                     this[r, c].Hyperlink = h._link;
@@ -446,8 +446,8 @@ namespace C1.C1Excel
 
             // DIMENSIONS
             bw.Open(BiffCode.DIMENSIONS);
-            bw.Write((int)0);
-            bw.Write((int)rows);
+            bw.Write(0);
+            bw.Write(rows);
             bw.Write((short)0);
             bw.Write((short)cols);
             bw.Write((short)0);
@@ -475,10 +475,10 @@ namespace C1.C1Excel
             bw.Write((short)flags);
             bw.Write((short)0);
             bw.Write((short)0);
-            bw.Write((int)0);
+            bw.Write(0);
             bw.Write((short)0);
             bw.Write((short)0);
-            bw.Write((int)0);
+            bw.Write(0);
             bw.Close();
 
             // merged cells

@@ -108,13 +108,13 @@ namespace C1.C1Excel
                     // _alc layout: bits 0-2 hold horizontal alignment, bit 3 holds word wrap and
                     // bits 4-5 hold vertical alignment. UpdateGDI decodes it with the same masks.
                     _alc = (byte)(WordWrap ? 8 : 0);
-                    XLAlignHorzEnum ha = (XLAlignHorzEnum)((AlignHorz == XLAlignHorzEnum.Undefined)
-                        ? 0 : AlignHorz);
+                    XLAlignHorzEnum ha = (AlignHorz == XLAlignHorzEnum.Undefined)
+                        ? 0 : AlignHorz;
                     _alc |= (byte)((int)ha & 7);
                     // An undefined vertical alignment is written as Bottom, and an undefined
                     // horizontal alignment is written as 0.
-                    XLAlignVertEnum va = (XLAlignVertEnum)((AlignVert == XLAlignVertEnum.Undefined) 
-                        ? XLAlignVertEnum.Bottom : AlignVert);
+                    XLAlignVertEnum va = (AlignVert == XLAlignVertEnum.Undefined) 
+                        ? XLAlignVertEnum.Bottom : AlignVert;
                     _alc |= (byte)(((int)va << 4) & 0x30);
                 }
             }
@@ -331,7 +331,7 @@ namespace C1.C1Excel
             }
             set
             {
-                int f = ((int)_flocked & ~(int)1);
+                int f = ((int)_flocked & ~1);
                 if (value)
                 {
                     f |= 1;
@@ -367,7 +367,7 @@ namespace C1.C1Excel
                 // _icvLeft layout: four-bit border styles for left, right, top and bottom sit at
                 // bits 0, 4, 8 and 12. Seven-bit left and right color indices sit at bits 16 and
                 // 23, and the diagonal flags sit at bits 30-31.
-                return (XLLineStyleEnum)((byte)((int)_icvLeft & 0xF));
+                return (XLLineStyleEnum)((byte)(_icvLeft & 0xF));
             }
             set
             {
@@ -383,7 +383,7 @@ namespace C1.C1Excel
         {
             get
             {
-                return (XLLineStyleEnum)((byte)(((int)_icvLeft >> 4) & 0xF));
+                return (XLLineStyleEnum)((byte)((_icvLeft >> 4) & 0xF));
             }
             set
             {
@@ -399,7 +399,7 @@ namespace C1.C1Excel
         {
             get
             {
-                return (XLLineStyleEnum)((byte)(((int)_icvLeft >> 8) & 0xF));
+                return (XLLineStyleEnum)((byte)((_icvLeft >> 8) & 0xF));
             }
             set
             {
@@ -415,7 +415,7 @@ namespace C1.C1Excel
         {
             get
             {
-                return (XLLineStyleEnum)((byte)(((int)_icvLeft >> 12) & 0xF));
+                return (XLLineStyleEnum)((byte)((_icvLeft >> 12) & 0xF));
             }
             set
             {
