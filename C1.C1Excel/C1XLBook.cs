@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using C1.Util.Localization;
 using C1.Win;
 using C1.C1Excel.Design;
-using C1.C1Excel;
 
 namespace C1.C1Excel
 {

@@ -338,8 +338,7 @@ namespace C1.C1Excel
 		//--------------------------------------------------------------------
 		internal void Read(BiffReader br)
 		{
-			BiffCode code = br.Code;
-			switch (code)
+			switch (br.Code)
 			{
 				case BiffCode.HEADER:
 					_header = br.ReadString();
