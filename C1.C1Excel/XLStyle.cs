@@ -1089,7 +1089,7 @@ namespace C1.C1Excel
             // correct and cleanup runtime flags
             if (IsBuiltIn)
                 _used = (byte)~_used;
-            _used &= 0xFC;
+            _used &= (byte)AttributeFlags.All;
             // Built-in styles store the used flags inverted, so they are flipped first. The low
             // two bits are then cleared because AttributeFlags.All is 0xFC and no attribute lives
             // there.
