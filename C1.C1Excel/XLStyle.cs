@@ -108,13 +108,13 @@ namespace C1.C1Excel
                     // _alc layout: bits 0-2 hold horizontal alignment, bit 3 holds word wrap and
                     // bits 4-5 hold vertical alignment. UpdateGDI decodes it with the same masks.
                     _alc = (byte)(WordWrap ? 8 : 0);
-                    XLAlignHorzEnum ha = (XLAlignHorzEnum)((AlignHorz == XLAlignHorzEnum.Undefined)
-                        ? 0 : AlignHorz);
+                    XLAlignHorzEnum ha = (AlignHorz == XLAlignHorzEnum.Undefined)
+                        ? 0 : AlignHorz;
                     _alc |= (byte)((int)ha & 7);
                     // An undefined vertical alignment is written as Bottom, and an undefined
                     // horizontal alignment is written as 0.
-                    XLAlignVertEnum va = (XLAlignVertEnum)((AlignVert == XLAlignVertEnum.Undefined) 
-                        ? XLAlignVertEnum.Bottom : AlignVert);
+                    XLAlignVertEnum va = (AlignVert == XLAlignVertEnum.Undefined) 
+                        ? XLAlignVertEnum.Bottom : AlignVert;
                     _alc |= (byte)(((int)va << 4) & 0x30);
                 }
             }
@@ -223,8 +223,8 @@ namespace C1.C1Excel
             set
             {
                 // erase pattern from _icvTop
-                long bt = (long)((uint)_icvTop & 0x3FFFFFF);
-                _icvTop = (int)(bt | (((short)value) << 26));
+                long withoutPattern = (long)((uint)_icvTop & 0x3FFFFFF);
+                _icvTop = (int)(withoutPattern | (((short)value) << 26));
             }
         }
         /// <summary>
@@ -331,7 +331,7 @@ namespace C1.C1Excel
             }
             set
             {
-                int f = ((int)_flocked & ~(int)1);
+                int f = ((int)_flocked & ~1);
                 if (value)
                 {
                     f |= 1;
@@ -367,7 +367,7 @@ namespace C1.C1Excel
                 // _icvLeft layout: four-bit border styles for left, right, top and bottom sit at
                 // bits 0, 4, 8 and 12. Seven-bit left and right color indices sit at bits 16 and
                 // 23, and the diagonal flags sit at bits 30-31.
-                return (XLLineStyleEnum)((byte)((int)_icvLeft & 0xF));
+                return (XLLineStyleEnum)((byte)(_icvLeft & 0xF));
             }
             set
             {
@@ -383,7 +383,7 @@ namespace C1.C1Excel
         {
             get
             {
-                return (XLLineStyleEnum)((byte)(((int)_icvLeft >> 4) & 0xF));
+                return (XLLineStyleEnum)((byte)((_icvLeft >> 4) & 0xF));
             }
             set
             {
@@ -399,7 +399,7 @@ namespace C1.C1Excel
         {
             get
             {
-                return (XLLineStyleEnum)((byte)(((int)_icvLeft >> 8) & 0xF));
+                return (XLLineStyleEnum)((byte)((_icvLeft >> 8) & 0xF));
             }
             set
             {
@@ -415,7 +415,7 @@ namespace C1.C1Excel
         {
             get
             {
-                return (XLLineStyleEnum)((byte)(((int)_icvLeft >> 12) & 0xF));
+                return (XLLineStyleEnum)((byte)((_icvLeft >> 12) & 0xF));
             }
             set
             {
@@ -624,7 +624,7 @@ namespace C1.C1Excel
             }
             // Date/time handling applies only when the type is unknown, object or DateTime. With
             // other types, D, F and G are read as numeric specifiers.
-            bool udtFormat = (dataType == null || dataType == typeof(object) || dataType == typeof(DateTime));
+            bool dateTimeFormat = (dataType == null || dataType == typeof(object) || dataType == typeof(DateTime));
             NumberFormatInfo ni = CultureInfo.CurrentCulture.NumberFormat;
             int digits = ni.NumberDecimalDigits;
             DateTimeFormatInfo dti = CultureInfo.CurrentCulture.DateTimeFormat;
@@ -636,12 +636,12 @@ namespace C1.C1Excel
                 {
                     digits = int.Parse(fmt.Substring(1));
                     fmt = fmt.Substring(0, 1);
-                    udtFormat = false;
+                    dateTimeFormat = false;
                 }
                 catch {}
             }
-            string z = string.Empty;
-            if (digits > 0) z = "." + new string('0', digits);
+            string decimals = string.Empty;
+            if (digits > 0) decimals = "." + new string('0', digits);
             switch ((fmt))
             {
                 case "c": 
@@ -651,12 +651,12 @@ namespace C1.C1Excel
                     return "_(\"$\"* #,##0.00_);_(\"$\"* \\(#,##0.00\\);_(\"$\"* \"-\"??_);_(@_)";
                 case "n":
                 case "N":
-                    return string.Format ("#,##0{0}", z);
+                    return string.Format ("#,##0{0}", decimals);
                 case "p":
                 case "P":
-                    return string.Format ("0{0}%", z);
+                    return string.Format ("0{0}%", decimals);
             }
-            if (!udtFormat)
+            if (!dateTimeFormat)
             {
                 switch ((fmt))
                 {
@@ -666,13 +666,13 @@ namespace C1.C1Excel
                         return new string('0', Math.Max(1, digits));
                     case "f":
                     case "F":
-                        return string.Format ("0{0}", z);
+                        return string.Format ("0{0}", decimals);
                     case "g":
                     case "G":
                         return string.Empty;
                 }
             }
-            if (udtFormat)
+            if (dateTimeFormat)
             {
                 object key = s_netToExcel[fmt];
                 if (key != null)
@@ -696,7 +696,7 @@ namespace C1.C1Excel
                     }
                 }
             }
-            if (udtFormat)
+            if (dateTimeFormat)
             {
                 string lcfmt = fmt.ToLower();
                 if (IndexOfAnyUnquoted(lcfmt, _timeChars) > -1)
@@ -967,14 +967,14 @@ namespace C1.C1Excel
             // index.
             for (int i = 0, length = CLR_WINDOWFRAME; (i < length && best > 0); i++)
             {
-                Color ref1 = ColorFromIndex(i);
+                Color candidate = ColorFromIndex(i);
 
                 // don't want no alpha chan
-                int dr1 = (int)color.R - (int)ref1.R;
-                int dg1 = (int)color.G - (int)ref1.G;
-                int db1 = (int)color.B - (int)ref1.B;
+                int dr = (int)color.R - (int)candidate.R;
+                int dg = (int)color.G - (int)candidate.G;
+                int db = (int)color.B - (int)candidate.B;
 
-                int d = (dr1 * dr1) + (dg1 * dg1) + (db1 * db1);
+                int d = (dr * dr) + (dg * dg) + (db * db);
                 if (d < best)
                 {
                     best = d;
@@ -998,20 +998,20 @@ namespace C1.C1Excel
             AlignVert = XLAlignVertEnum.Undefined;
             AlignHorz = XLAlignHorzEnum.Undefined;
         }
-        internal XLStyle(C1XLBook book, BiffReader rc)
+        internal XLStyle(C1XLBook book, BiffReader br)
         {
             _book = book;
-            _ifnt = rc.ReadInt16();      //  2 byte  index to fFont record
-            _ifmt = rc.ReadInt16();      //  2 byte  index to fFormat record
-            _flocked = rc.ReadInt16();      //  2 byte  flags
-            _alc = rc.ReadByte();        //  1 byte  horizontal and vertical alignment
-            _rot = rc.ReadByte();        //  1 byte  text rotation clockwise
-            _indent = rc.ReadByte();        //  1 byte  use of left blank column,parent alignment
-            _used = rc.ReadByte();        //  1 byte  attribute flags
+            _ifnt = br.ReadInt16();      //  2 byte  index to fFont record
+            _ifmt = br.ReadInt16();      //  2 byte  index to fFormat record
+            _flocked = br.ReadInt16();      //  2 byte  flags
+            _alc = br.ReadByte();        //  1 byte  horizontal and vertical alignment
+            _rot = br.ReadByte();        //  1 byte  text rotation clockwise
+            _indent = br.ReadByte();        //  1 byte  use of left blank column,parent alignment
+            _used = br.ReadByte();        //  1 byte  attribute flags
 
-            _icvLeft = rc.ReadInt32();      //  4 byte
-            _icvTop = rc.ReadInt32();      //  4 byte
-            _icvFore = rc.ReadInt16();      //  2 byte
+            _icvLeft = br.ReadInt32();      //  4 byte
+            _icvTop = br.ReadInt32();      //  4 byte
+            _icvFore = br.ReadInt16();      //  2 byte
             // The record is decoded only after the book's font list and format table have been
             // read, because UpdateGDI indexes both.
             UpdateGDI();
@@ -1089,7 +1089,7 @@ namespace C1.C1Excel
             // correct and cleanup runtime flags
             if (IsBuiltIn)
                 _used = (byte)~_used;
-            _used &= 0xFC;
+            _used &= (byte)AttributeFlags.All;
             // Built-in styles store the used flags inverted, so they are flipped first. The low
             // two bits are then cleared because AttributeFlags.All is 0xFC and no attribute lives
             // there.
