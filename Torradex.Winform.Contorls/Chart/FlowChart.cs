@@ -205,7 +205,7 @@ namespace Torradex.Winform.Contorls.Chart
         private List<FlowModule> _modules = null;
 
         private int _moduleHeadHeight = 20;
-        private int _batchBackground = 0;
+        private int _backgroundOffset = 0;
 
         /// <summary>版本号</summary>
         private string _version = string.Empty;
@@ -605,7 +605,7 @@ namespace Torradex.Winform.Contorls.Chart
             {
                 // The background image is offset 18 pixels down so module and group frames line up
                 // with item positions; DrawModules and DrawGroups add this to every Y coordinate.
-                _batchBackground = 18;
+                _backgroundOffset = 18;
                 // The first list view item's bounds give the grid cell size; every item occupies
                 // one cell of this size, so a GridLocation of (3, 2) maps to pixel (3 * width, 2 *
                 // height) before padding.
@@ -679,7 +679,7 @@ namespace Torradex.Winform.Contorls.Chart
                     // item.
                     Rectangle bounds = new Rectangle(
                         module.GridBounds.X * size.Width + flowListView1.Padding.Left,
-                        module.GridBounds.Y * size.Height + flowListView1.Padding.Top + _batchBackground,
+                        module.GridBounds.Y * size.Height + flowListView1.Padding.Top + _backgroundOffset,
                         module.GridBounds.Width * size.Width - (size.Width - ItemSize),
                         module.GridBounds.Height * size.Height - (size.Height - ItemSize));
                     Rectangle headBounds = new Rectangle();
@@ -799,7 +799,7 @@ namespace Torradex.Winform.Contorls.Chart
                 {
                     Rectangle bounds = new Rectangle(
                         groupBounds.X * size.Width + flowListView1.Padding.Left - margin,
-                        groupBounds.Y * size.Height + flowListView1.Padding.Top - margin + _batchBackground,
+                        groupBounds.Y * size.Height + flowListView1.Padding.Top - margin + _backgroundOffset,
                         groupBounds.Width * size.Width - (size.Width - ItemSize) + margin * 2,
                         groupBounds.Height * size.Height - (size.Height - ItemSize) + margin * 2);
                     Rectangle headBounds = new Rectangle();
