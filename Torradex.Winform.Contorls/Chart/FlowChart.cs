@@ -389,10 +389,10 @@ namespace Torradex.Winform.Contorls.Chart
         /// <summary>
         /// 重绘指定的流程项
         /// </summary>
-        /// <param name="flowItem"></param>
-        public void RedrawItems(FlowItem[] flowItem)
+        /// <param name="flowItems"></param>
+        public void RedrawItems(FlowItem[] flowItems)
         {
-            RedrawItems(flowItem, false);
+            RedrawItems(flowItems, false);
         }
         /// <summary>
         /// 重绘指定的流程项
@@ -780,8 +780,8 @@ namespace Torradex.Winform.Contorls.Chart
             Font groupFont = new Font(GraphicsHelper.GetFontFamily("黑体", false), fontSize, GraphicsUnit.Pixel);
 
             Color headColor = ColorTranslator.FromHtml("#3399FF");
-            Brush grayHeadBrush = new SolidBrush(headColor);
-            Brush grayheadTextBrush = new SolidBrush(GraphicsHelper.GetGrayColor(headColor));
+            Brush headTextBrush = new SolidBrush(headColor);
+            Brush grayHeadTextBrush = new SolidBrush(GraphicsHelper.GetGrayColor(headColor));
 
             StringFormat format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
             foreach (var group in module.Groups)
@@ -842,15 +842,15 @@ namespace Torradex.Winform.Contorls.Chart
                     if (headBounds != Rectangle.Empty && !string.IsNullOrEmpty(group.Text))
                     {
                         GraphicsHelper.DrawRoundedRectangle(g, headBrush, group.Module.Enabled ? pen : grayPen, headBounds, rounded);
-                        g.DrawString(group.Text, groupFont, group.Module.Enabled ? grayHeadBrush : grayheadTextBrush, headBounds, format);
+                        g.DrawString(group.Text, groupFont, group.Module.Enabled ? headTextBrush : grayHeadTextBrush, headBounds, format);
                     }
                 }
 
             }
             brush.Dispose();
             grayBrush.Dispose();
-            grayheadTextBrush.Dispose();
-            grayHeadBrush.Dispose();
+            grayHeadTextBrush.Dispose();
+            headTextBrush.Dispose();
             pen.Dispose();
             grayPen.Dispose();
         }
