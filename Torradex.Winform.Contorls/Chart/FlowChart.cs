@@ -481,8 +481,7 @@ namespace Torradex.Winform.Contorls.Chart
                 {
                     foreach (var group in module.Groups)
                     {
-                        FlowGroup dataGroup = group;
-                        AddGroup(dataGroup, module);
+                        AddGroup(group, module);
                     }
                     foreach (var item in module.Items)
                     {
