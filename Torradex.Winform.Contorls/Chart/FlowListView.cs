@@ -17,7 +17,7 @@ namespace Torradex.Winform.Contorls.Chart
 		private IContainer components = null;
 		private ImageList _imageList = null;
 		private int _itemSize = 80;
-		private int _imteRadius = 4;
+		private int _itemRadius = 4;
 		private int _itemPadding = -1;
 		private int _itemIconSize = 0;
 		private Color _colorSelectedBrush;
@@ -336,7 +336,7 @@ namespace Torradex.Winform.Contorls.Chart
 					{
 						using (Pen pen = new Pen(ColorTranslator.FromHtml("#33cccc")))
 						{
-							GraphicsHelper.DrawRoundedRectangle(g, brush, pen, rect, _imteRadius);
+							GraphicsHelper.DrawRoundedRectangle(g, brush, pen, rect, _itemRadius);
 						}
 					}
 
@@ -375,26 +375,26 @@ namespace Torradex.Winform.Contorls.Chart
 			if (item.SumNumber != 0)
 			{
 				Font numFont = new Font(GraphicsHelper.GetFontFamily("Times New Roman", true), 25 * this.ItemSize / 70, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel);
-				Rectangle numPoint = new Rectangle(imagePoint.X, imagePoint.Y, this._itemSize, this._itemSize);
+				Rectangle numBounds = new Rectangle(imagePoint.X, imagePoint.Y, this._itemSize, this._itemSize);
 				StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
 				sf.Alignment = StringAlignment.Far;
 				sf.LineAlignment = StringAlignment.Near;
 				using (SolidBrush brush = new SolidBrush(Color.OrangeRed))
 				{
-					e.Graphics.DrawString(item.SumNumber.ToString(), numFont, brush, numPoint, sf);
+					e.Graphics.DrawString(item.SumNumber.ToString(), numFont, brush, numBounds, sf);
 				}
 			}
 
 			// The 16 matches the marker icon height, so the settings or info marker sits at the
 			// bottom-left, above the padding.
-			Point posPoint = new Point(imagePoint.X, imagePoint.Y + this._itemSize - ItemPadding - 16);
+			Point markerPoint = new Point(imagePoint.X, imagePoint.Y + this._itemSize - ItemPadding - 16);
 			switch (item.ItemType)
 			{
 				case FlowItemType.Configurable:
-					e.Graphics.DrawImage(Properties.Resources.imgSetting, posPoint);
+					e.Graphics.DrawImage(Properties.Resources.imgSetting, markerPoint);
 					break;
 				case FlowItemType.Info:
-					e.Graphics.DrawImage(global::Torradex.Winform.Contorls.Properties.Resources.imgInfo, posPoint);
+					e.Graphics.DrawImage(global::Torradex.Winform.Contorls.Properties.Resources.imgInfo, markerPoint);
 					break;
 				default:
 					break;
@@ -475,18 +475,18 @@ namespace Torradex.Winform.Contorls.Chart
 			}
 			// Arrows are drawn after the native paint so that they appear on top of the items.
 			base.WndProc(ref m);
-			uint __pos = (uint)m.WParam.ToInt64();
+			uint wParam = (uint)m.WParam.ToInt64();
 			switch (m.Msg)
 			{
 				case 0x0F://绘制当前ListView
-					using (Graphics grx = Graphics.FromHwnd(this.Handle))
+					using (Graphics windowGraphics = Graphics.FromHwnd(this.Handle))
 					{
 						Rectangle rect = this.DisplayRectangle;
-						using (Bitmap bxx1 = new Bitmap(rect.Width, rect.Height, grx))
+						using (Bitmap overlay = new Bitmap(rect.Width, rect.Height, windowGraphics))
 						{
-							using (Graphics gpx = Graphics.FromImage(bxx1))
+							using (Graphics overlayGraphics = Graphics.FromImage(overlay))
 							{
-								PaintEventArgs pe = new PaintEventArgs(gpx, rect);
+								PaintEventArgs pe = new PaintEventArgs(overlayGraphics, rect);
 								// Arrows need at least two items and a chart supplying the Lines.
 								if (this.Items.Count > 1 && !this.DesignMode && this.ChartControl != null)
 								{
@@ -496,19 +496,19 @@ namespace Torradex.Winform.Contorls.Chart
 							}
 							// The overlay is composed off-screen and then copied to the window in
 							// a single draw.
-							grx.DrawImage(bxx1, rect.Location);
+							windowGraphics.DrawImage(overlay, rect.Location);
 						}
 					}
 					break;
 				case 0x115://垂直滚动
 					// For WM_VSCROLL and WM_HSCROLL, the low word of WParam is the scroll request
 					// and the high word is the thumb position.
-					int nScrollYCode = (int)(__pos >> 16);
-					if (this.ScrollEvent != null) this.ScrollEvent(this, new ScrollEventArgs((ScrollEventType)(int)(__pos & 0x0000FFFF), nScrollYCode, ScrollOrientation.VerticalScroll));
+					int verticalPosition = (int)(wParam >> 16);
+					if (this.ScrollEvent != null) this.ScrollEvent(this, new ScrollEventArgs((ScrollEventType)(int)(wParam & 0x0000FFFF), verticalPosition, ScrollOrientation.VerticalScroll));
 					break;
 				case 0x114://水平滚动
-					int nScrollXCode = (int)(__pos >> 16);
-					if (this.ScrollEvent != null) this.ScrollEvent(this, new ScrollEventArgs((ScrollEventType)(int)(__pos & 0x0000FFFF), nScrollXCode, ScrollOrientation.HorizontalScroll));
+					int horizontalPosition = (int)(wParam >> 16);
+					if (this.ScrollEvent != null) this.ScrollEvent(this, new ScrollEventArgs((ScrollEventType)(int)(wParam & 0x0000FFFF), horizontalPosition, ScrollOrientation.HorizontalScroll));
 					break;
 			}
 		}
