@@ -8,7 +8,7 @@ namespace Torradex.Winform.Contorls.Comment
     /// </summary>
     public class CommentControlEventArgs : DockPanelControlLoadDataEventArgs
     {
-        private CommentVo us;
+        private CommentVo _comment;
 
         internal CommentControlEventArgs(string sourceId, params object[] arguments)
             : base(sourceId, arguments)
@@ -19,8 +19,8 @@ namespace Torradex.Winform.Contorls.Comment
         /// </summary>
         public CommentVo Comment
         {
-            get { return this.us; }
-            internal set { this.us = value; }
+            get { return this._comment; }
+            internal set { this._comment = value; }
         }
     }
 }

@@ -90,10 +90,10 @@ namespace Torradex.Winform.Contorls.Comment
 
       internal string GetJsonString()
       {
-          DataContractJsonSerializer proJson = new DataContractJsonSerializer(this.GetType());
+          DataContractJsonSerializer serializer = new DataContractJsonSerializer(this.GetType());
           using (MemoryStream ms = new MemoryStream())
           {
-              proJson.WriteObject(ms, this);
+              serializer.WriteObject(ms, this);
               return Encoding.UTF8.GetString(ms.ToArray());
           }
       }
