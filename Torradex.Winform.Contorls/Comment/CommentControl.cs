@@ -701,9 +701,9 @@ settings.isGrouped = true;
                 }
 
                 //增量评论
-                if ((object)e is CommentControlEventArgs)
+                if (e is CommentControlEventArgs)
                 {
-                    CommentControlEventArgs args = (object)e as CommentControlEventArgs;
+                    CommentControlEventArgs args = e as CommentControlEventArgs;
                     //追加自定义筛选条件
                     if (!string.IsNullOrEmpty(args.Comment.FilterKey) && !_lsFilterKeys.Contains(args.Comment.FilterKey))
                     {
@@ -741,7 +741,7 @@ settings.isGrouped = true;
                 }
                 else
                 {
-                    DockPanelControlLoadDataEventArgs args = (object)e as DockPanelControlLoadDataEventArgs;
+                    DockPanelControlLoadDataEventArgs args = e as DockPanelControlLoadDataEventArgs;
                     //追加评论
                     _lsImageCode.Clear();
                     _lsFilterKeys.Clear();
