@@ -59,13 +59,13 @@ namespace Torradex.Winform.Contorls.Comment
         /// 筛选条件键名列表
         /// </summary>
         private List<string> _lsFilterKeys = new List<string>();
-        private string _currentDirectory = string.Empty;
+        private string _templateDirectory = string.Empty;
         private string _commentImageDirectory = string.Empty;
         private List<string> _lsImageCode = new List<string>();
         /// <summary>
         /// 评论html地址
         /// </summary>
-        private string _commentHtmlUrl = string.Empty;
+        private string _commentHtmlFile = string.Empty;
         /// <summary>
         /// 图像是否编码
         /// </summary>
@@ -410,20 +410,20 @@ namespace Torradex.Winform.Contorls.Comment
         {
             if (!DesignMode)
             {
-                _currentDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
-                if (!System.IO.Directory.Exists(_currentDirectory))
+                _templateDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
+                if (!System.IO.Directory.Exists(_templateDirectory))
                 {
-                    System.IO.Directory.CreateDirectory(_currentDirectory);
+                    System.IO.Directory.CreateDirectory(_templateDirectory);
                 }
 
-                string jqueryFile = System.IO.Path.Combine(System.IO.Directory.GetParent(_currentDirectory).FullName, "Plugins/jquery.js");
+                string jqueryFile = System.IO.Path.Combine(System.IO.Directory.GetParent(_templateDirectory).FullName, "Plugins/jquery.js");
                 if (!System.IO.File.Exists(jqueryFile))
                 {
                     throw new System.IO.FileNotFoundException("未在当前程序目录下找到“Plugins/jquery.js”文件");
                 }
 
                 bool isCreateJQFile = true;
-                string jqCommentFile = System.IO.Path.Combine(_currentDirectory, "jqComment.js");
+                string jqCommentFile = System.IO.Path.Combine(_templateDirectory, "jqComment.js");
                 if (System.IO.File.Exists(jqCommentFile))
                 {
                     string content = System.IO.File.ReadAllText(jqCommentFile);
@@ -434,12 +434,12 @@ namespace Torradex.Winform.Contorls.Comment
                     }
                 }
 
-                _commentHtmlUrl = System.IO.Path.Combine(_currentDirectory, "comment.html");
+                _commentHtmlFile = System.IO.Path.Combine(_templateDirectory, "comment.html");
                 if (isCreateJQFile)
                 {
                     //生成jqCommentFile文件
                     string str = string.Format("var version = \"{0}\";\r\n{1}", FileHelper.Version, Resources.fileJqComment);
-                    System.IO.File.WriteAllText(System.IO.Path.Combine(_currentDirectory, "jqComment.js"), str);
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(_templateDirectory, "jqComment.js"), str);
                     //生成评论模板页面
                     string htmlContent = Resources.fileCommentTemplate;
                     string appendScript = @"
@@ -447,11 +447,11 @@ namespace Torradex.Winform.Contorls.Comment
 settings.isGrouped = true;
 </script>
 ";
-                    System.IO.File.WriteAllText(_commentHtmlUrl, htmlContent + appendScript);
+                    System.IO.File.WriteAllText(_commentHtmlFile, htmlContent + appendScript);
 
                 }
 
-                string url = string.Format("file:///{0}?f=true", _commentHtmlUrl.Replace("\\", "/"));
+                string url = string.Format("file:///{0}?f=true", _commentHtmlFile.Replace("\\", "/"));
                 this.webBrowserComment.Navigate(url);
 
                 this.dockPanelEditor.Visibility = this._submitPannelVisibility;
@@ -716,7 +716,7 @@ settings.isGrouped = true;
                         }
                     }
 
-                    this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArgments(args.Comment));
+                    this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArguments(args.Comment));
                     //滚动至评论尾端
                     ScrollToComment(args.Comment.Id);
 
@@ -762,7 +762,7 @@ settings.isGrouped = true;
                                 comboBoxItem.Value = item.FilterKey;
                                 this.cbxCondition.Properties.Items.Add(comboBoxItem);
                             }
-                            this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArgments(item));
+                            this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArguments(item));
                         });
 
                         //保存评论记录
@@ -797,7 +797,7 @@ settings.isGrouped = true;
         /// <summary>
         /// 获取前端js方法参数列表
         /// </summary>
-        private object[] GetScriptArgments(CommentVo commentVo)
+        private object[] GetScriptArguments(CommentVo commentVo)
         {
             List<object> lsArg = new List<object>();
             lsArg.Add(commentVo.GetJsonString());//传递Json字符串回Js格式化
