@@ -438,8 +438,8 @@ namespace Torradex.Winform.Contorls.Comment
                 if (isCreateJQFile)
                 {
                     //生成jqCommentFile文件
-                    string str = string.Format("var version = \"{0}\";\r\n{1}", FileHelper.Version, Resources.fileJqComment);
-                    System.IO.File.WriteAllText(System.IO.Path.Combine(_templateDirectory, "jqComment.js"), str);
+                    string script = string.Format("var version = \"{0}\";\r\n{1}", FileHelper.Version, Resources.fileJqComment);
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(_templateDirectory, "jqComment.js"), script);
                     //生成评论模板页面
                     string htmlContent = Resources.fileCommentTemplate;
                     string appendScript = @"
@@ -643,12 +643,12 @@ settings.isGrouped = true;
             }
             
             //去除图片的onload、onerror、alt、width、height属性
-            Regex reg = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
-            content = reg.Replace(content, delegate(Match item)
+            Regex imgReg = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
+            content = imgReg.Replace(content, delegate(Match item)
             {
-                Regex reg2 = new Regex(@"\s+(onload|onerror|alt|width|height)=((""|')([^\3]*?)\3|[^\s]+)", RegexOptions.IgnoreCase);
-                string str = reg2.Replace(item.Groups[2].Value, " ");
-                return string.Format("{0}{1}", item.Groups[1].Value, str);
+                Regex attrReg = new Regex(@"\s+(onload|onerror|alt|width|height)=((""|')([^\3]*?)\3|[^\s]+)", RegexOptions.IgnoreCase);
+                string attributes = attrReg.Replace(item.Groups[2].Value, " ");
+                return string.Format("{0}{1}", item.Groups[1].Value, attributes);
             });
 
             this.htmlEditor1.Tag = commentId;
@@ -825,13 +825,13 @@ settings.isGrouped = true;
         {
             if (IsBase64Object)
             {
-                Regex reg = new Regex(@"(<img\s+[^>]*src=)(""|')data:([^""'>]+)\2([^>]*>)", RegexOptions.IgnoreCase);
-                content = reg.Replace(content, delegate(Match item)
+                Regex dataImgReg = new Regex(@"(<img\s+[^>]*src=)(""|')data:([^""'>]+)\2([^>]*>)", RegexOptions.IgnoreCase);
+                content = dataImgReg.Replace(content, delegate(Match item)
                 {
-                    string str = item.Groups[3].Value;
-                    string[] vars = str.Split(';', ',');
-                    string imgExt = vars[0].Split('/')[1];
-                    string base64Code = vars[2].Trim();
+                    string data = item.Groups[3].Value;
+                    string[] parts = data.Split(';', ',');
+                    string imgExt = parts[0].Split('/')[1];
+                    string base64Code = parts[2].Trim();
 
                     string fileName = string.Format("{0}.{1}", ImageBase64.GenerateMD5(base64Code), imgExt);
                     string fullName = System.IO.Path.GetFullPath(System.IO.Path.Combine(CommentImageDirectory, fileName));
@@ -843,25 +843,25 @@ settings.isGrouped = true;
             }
 
             //使图片可双击查看
-            Regex reg2 = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
-            content = reg2.Replace(content, delegate(Match item)
+            Regex imgReg = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
+            content = imgReg.Replace(content, delegate(Match item)
             {
-                Regex reg3 = new Regex(@"\s+alt=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
-                string str = reg3.Replace(item.Groups[2].Value, " ");
-                return string.Format("{0} alt=\"双击查看\"{1}", item.Groups[1].Value, str);
+                Regex altReg = new Regex(@"\s+alt=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
+                string attributes = altReg.Replace(item.Groups[2].Value, " ");
+                return string.Format("{0} alt=\"双击查看\"{1}", item.Groups[1].Value, attributes);
             });
 
             //清除对话中的CSS格式，保留alt
-            Regex reg4 = new Regex(@"\s+((?:class)|(?:data-\w+))\s*=\s*(((""|')[^\4]+?\4)|([^\s>]+))", RegexOptions.IgnoreCase);
-            content = reg4.Replace(content, "");
+            Regex classReg = new Regex(@"\s+((?:class)|(?:data-\w+))\s*=\s*(((""|')[^\4]+?\4)|([^\s>]+))", RegexOptions.IgnoreCase);
+            content = classReg.Replace(content, "");
 
             //加入新窗口打开属性
-            Regex reg5 = new Regex(@"(<a)(\s+[^>]+>)", RegexOptions.IgnoreCase);
-            content = reg5.Replace(content, delegate(Match item)
+            Regex linkReg = new Regex(@"(<a)(\s+[^>]+>)", RegexOptions.IgnoreCase);
+            content = linkReg.Replace(content, delegate(Match item)
             {
-                Regex reg3 = new Regex(@"\s+target=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
-                string str = reg3.Replace(item.Groups[2].Value, " ");
-                return string.Format("{0} target=\"_blank\"{1}", item.Groups[1].Value, str);
+                Regex targetReg = new Regex(@"\s+target=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
+                string attributes = targetReg.Replace(item.Groups[2].Value, " ");
+                return string.Format("{0} target=\"_blank\"{1}", item.Groups[1].Value, attributes);
             });
 
             return content;
@@ -959,8 +959,8 @@ settings.isGrouped = true;
                     }
 
                     comment.QuoteId = this.htmlEditor1.Tag as string ?? string.Empty;
-                    Regex reg1 = new Regex(@"<script\b[^>]*>.*?</script\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                    content = reg1.Replace(content, " ");
+                    Regex scriptReg = new Regex(@"<script\b[^>]*>.*?</script\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                    content = scriptReg.Replace(content, " ");
                     //去除标签中的事件属性及脚本链接
                     content = Regex.Replace(content, @"(?<=<[^>]*)\s+on\w+\s*=\s*(""[^""]*""|'[^']*'|[^\s>]+)", "", RegexOptions.IgnoreCase);
                     content = Regex.Replace(content, @"(?<=<[^>]*)(?:java|vb)script\s*:", "", RegexOptions.IgnoreCase);
@@ -1199,12 +1199,12 @@ settings.isGrouped = true;
                     _lsComments.Sort(delegate(CommentVo x, CommentVo y)
                     {
                         //先根据组名排序，再根据发表时间排序
-                        int i = (x.GroupName ?? string.Empty).CompareTo((y.GroupName ?? string.Empty));
-                        if (i == 0)
+                        int groupOrder = (x.GroupName ?? string.Empty).CompareTo((y.GroupName ?? string.Empty));
+                        if (groupOrder == 0)
                         {
                             return x.DateTime.CompareTo(y.DateTime);
                         }
-                        return i;
+                        return groupOrder;
                     });
                 }
                 else
