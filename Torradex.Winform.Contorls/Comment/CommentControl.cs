@@ -1030,8 +1030,7 @@ settings.isGrouped = true;
                         string base64Code = ImageBase64.ImageToBase64String(file, out mimetype);
                         if (!string.IsNullOrEmpty(mimetype) && base64Code != file)
                         {
-                            string newHtml2 = item.Groups[1].Value + string.Format("data:{0};base64,{1}", mimetype, base64Code) + item.Groups[4].Value;
-                            return newHtml2;
+                            return item.Groups[1].Value + string.Format("data:{0};base64,{1}", mimetype, base64Code) + item.Groups[4].Value;
                         }
                         else return item.Value;
                     }
