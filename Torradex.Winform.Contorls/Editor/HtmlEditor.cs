@@ -49,8 +49,8 @@ namespace Torradex.Winform.Contorls.Editor
             BeginUpdate();
 
             RepositoryItemComboBox box = barEditFontSize.Edit as RepositoryItemComboBox;
-            // Exactly seven sizes in ascending order, one per document font size; GetFontSize and
-            // SetFontSize index it with fixed bounds 0 and 6.
+            // Exactly seven sizes in ascending order, one per document font size; GetPointSize and
+            // GetDocumentFontSize index it with fixed bounds 0 and 6.
             _arrFontSize = new int[] { 8, 10, 12, 14, 18, 24, 36 };
             foreach (int size in _arrFontSize)
             {
@@ -211,13 +211,13 @@ a:hover{color:#ff4e00; text-decoration:underline}";
 
         #region Fields (1)
 
-        private int _dataUpdate;
+        private int _updateCount;
         private int[] _arrFontSize;
 
         // ReSharper disable InconsistentNaming
         private bool Updating
         {
-            get { return _dataUpdate != 0; }
+            get { return _updateCount != 0; }
         }
 
         /// <summary>
@@ -226,12 +226,12 @@ a:hover{color:#ff4e00; text-decoration:underline}";
         /// </summary>
         private void BeginUpdate()
         {
-            _dataUpdate++;
+            _updateCount++;
         }
 
         private void EndUpdate()
         {
-            _dataUpdate--;
+            _updateCount--;
         }
 
         //刷新工具菜单
@@ -249,7 +249,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                     barEditFont.EditValue = idom.queryCommandValue("FontName").ToString();
                     // Any exception here is only logged. Items already set keep their new values
                     // and later items keep their old ones.
-                    barEditFontSize.EditValue = GetFontSize((int)idom.queryCommandValue("FontSize"));
+                    barEditFontSize.EditValue = GetPointSize((int)idom.queryCommandValue("FontSize"));
                     int color = (int)idom.queryCommandValue("ForeColor");
                     // The value arrives with red in the low byte and blue in the high byte, so the
                     // bytes are read in reverse; 0x00CC6633 gives R=0x33, G=0x66, B=0xCC.
@@ -290,7 +290,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
         private void barEditFontSize_EditValueChanged(object sender, EventArgs e)
         {
             if (Updating) return;
-            webBrowserBody.Document.ExecCommand("FontSize", false, SetFontSize(Convert.ToInt32(barEditFontSize.EditValue)));
+            webBrowserBody.Document.ExecCommand("FontSize", false, GetDocumentFontSize(Convert.ToInt32(barEditFontSize.EditValue)));
         }
 
         private void barEditForeColor_EditValueChanged(object sender, EventArgs e)
@@ -424,8 +424,8 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                 idom.body.setAttribute("contentEditable", true, 1);
                 if (idom.styleSheets.length == 0)
                 {
-                    IHTMLStyleSheet ss = idom.createStyleSheet("style", -1);
-                    ss.cssText = _styleText;
+                    IHTMLStyleSheet styleSheet = idom.createStyleSheet("style", -1);
+                    styleSheet.cssText = _styleText;
                 }
             }
         }
@@ -468,8 +468,8 @@ a:hover{color:#ff4e00; text-decoration:underline}";
 
         private bool PasteImage()
         {
-            IDataObject ido = Clipboard.GetDataObject();
-            if (ido != null)
+            IDataObject dataObject = Clipboard.GetDataObject();
+            if (dataObject != null)
             {
                 using (Image img = Clipboard.GetImage())
                 {
@@ -479,8 +479,8 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                         // is the temp file name with .jpg appended, inside the temp folder.
                         string tempFile = Path.Combine(Path.GetTempPath(), Path.GetTempFileName() + ".jpg");
                         img.Save(tempFile, ImageFormat.Jpeg);
-                        IHTMLDocument2 doc2 = (IHTMLDocument2)webBrowserBody.Document.DomDocument;
-                        IHTMLTxtRange range = (IHTMLTxtRange)doc2.selection.createRange();
+                        IHTMLDocument2 document = (IHTMLDocument2)webBrowserBody.Document.DomDocument;
+                        IHTMLTxtRange range = (IHTMLTxtRange)document.selection.createRange();
                         // The path is written with forward slashes to form a file URL at the
                         // caret, replacing any selection.
                         range.pasteHTML("<img src=\"file:///" + tempFile.Replace(@"\", "/") + "\" />");
@@ -511,7 +511,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
         /// Maps the document's font size 1 to 7 back to a point size, clamping outside that range.
         /// 3 gives 12, 0 gives 8 and 9 gives 36.
         /// </summary>
-        private int GetFontSize(int value)
+        private int GetPointSize(int value)
         {
             if (value < 1) return _arrFontSize[0];
             if (value > 7) return _arrFontSize[6];
@@ -523,7 +523,7 @@ a:hover{color:#ff4e00; text-decoration:underline}";
         /// is not smaller. 11 gives 3, because 12 is the third entry; anything under 8 gives 1 and
         /// anything over 36 gives 7.
         /// </summary>
-        private int SetFontSize(int fontSize)
+        private int GetDocumentFontSize(int fontSize)
         {
             if (fontSize < _arrFontSize[0]) return 1;
             if (fontSize > _arrFontSize[6]) return 7;
