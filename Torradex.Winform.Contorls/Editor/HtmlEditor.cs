@@ -563,11 +563,9 @@ a:hover{color:#ff4e00; text-decoration:underline}";
                     string fileName = HttpUtility.UrlDecode(item.Groups[3].Value.Replace("file:///", ""));
                     string base64content = ImageBase64.ImageToBase64String(fileName, out contentType);
                     if (base64content == fileName) return item.Value;
-                    string imgString = item.Groups[1].Value //前缀 <img '
+                    return item.Groups[1].Value //前缀 <img '
                                        + string.Format("data:{0};base64,{1}", contentType, base64content)
                                        + item.Groups[4].Value; //结尾 '>
-
-                    return imgString;
                 });
 
                 return html;
