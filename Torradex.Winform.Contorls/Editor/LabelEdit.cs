@@ -213,7 +213,7 @@ namespace Torradex.Winform.Contorls.Editor
             this._editButton.Kind = ButtonPredefines.Glyph;
 
             // The control always starts in label mode.
-            this.EditModeChanged(false);
+            this.SetEditMode(false);
             // Application-wide skin changes can change the parent's color, which a transparent
             // control must pick up again.
             DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged += new EventHandler(Default_StyleChanged);
@@ -256,14 +256,14 @@ namespace Torradex.Winform.Contorls.Editor
             base.OnValidating(e);
             // A cancelled validation keeps the control in edit mode.
             if (!e.Cancel)
-                this.EditModeChanged(false);
+                this.SetEditMode(false);
         }
 
         protected virtual void OnHotTrackOnHoverChanged(EventArgs e)
         {
             // Read-only controls return to label mode here; editable ones are put into edit mode.
             if (this._edit != null)
-                this.EditModeChanged(!_readOnly);
+                this.SetEditMode(!_readOnly);
         }
 
         protected virtual void OnReadOnlyChanged(EventArgs e)
@@ -312,11 +312,11 @@ namespace Torradex.Winform.Contorls.Editor
 
         // Private Methods
 
-        private void EditModeChanged(bool setFocus)
+        private void SetEditMode(bool editing)
         {
             // Edit mode: the button is hidden and the standard editor shown. The fixed background
             // is kept only when read-only; otherwise the skin's look applies.
-            if (setFocus)
+            if (editing)
             {
                 this._editButton.Visible = false;
                 this._edit.Properties.TextEditStyle = DevExpress
@@ -339,7 +339,7 @@ namespace Torradex.Winform.Contorls.Editor
 
         private void _edit_Enter(object sender, EventArgs e)
         {
-            this.EditModeChanged(true);
+            this.SetEditMode(true);
         }
 
         private void _edit_Leave(object sender, EventArgs e)
@@ -353,7 +353,7 @@ namespace Torradex.Winform.Contorls.Editor
                 this.OnValidating(cancel);
             }
             else
-                this.EditModeChanged(false);
+                this.SetEditMode(false);
         }
 
         private void _edit_Move(object sender, EventArgs e)
