@@ -205,7 +205,7 @@ namespace Torradex.Winform.Contorls.Chart
         private List<FlowModule> _modules = null;
 
         private int _moduleHeadHeight = 20;
-        private int _batchBackground = 0;
+        private int _backgroundOffset = 0;
 
         /// <summary>版本号</summary>
         private string _version = string.Empty;
@@ -389,10 +389,10 @@ namespace Torradex.Winform.Contorls.Chart
         /// <summary>
         /// 重绘指定的流程项
         /// </summary>
-        /// <param name="flowItem"></param>
-        public void RedrawItems(FlowItem[] flowItem)
+        /// <param name="flowItems"></param>
+        public void RedrawItems(FlowItem[] flowItems)
         {
-            RedrawItems(flowItem, false);
+            RedrawItems(flowItems, false);
         }
         /// <summary>
         /// 重绘指定的流程项
@@ -481,8 +481,7 @@ namespace Torradex.Winform.Contorls.Chart
                 {
                     foreach (var group in module.Groups)
                     {
-                        FlowGroup dataGroup = group;
-                        AddGroup(dataGroup, module);
+                        AddGroup(group, module);
                     }
                     foreach (var item in module.Items)
                     {
@@ -605,7 +604,7 @@ namespace Torradex.Winform.Contorls.Chart
             {
                 // The background image is offset 18 pixels down so module and group frames line up
                 // with item positions; DrawModules and DrawGroups add this to every Y coordinate.
-                _batchBackground = 18;
+                _backgroundOffset = 18;
                 // The first list view item's bounds give the grid cell size; every item occupies
                 // one cell of this size, so a GridLocation of (3, 2) maps to pixel (3 * width, 2 *
                 // height) before padding.
@@ -679,7 +678,7 @@ namespace Torradex.Winform.Contorls.Chart
                     // item.
                     Rectangle bounds = new Rectangle(
                         module.GridBounds.X * size.Width + flowListView1.Padding.Left,
-                        module.GridBounds.Y * size.Height + flowListView1.Padding.Top + _batchBackground,
+                        module.GridBounds.Y * size.Height + flowListView1.Padding.Top + _backgroundOffset,
                         module.GridBounds.Width * size.Width - (size.Width - ItemSize),
                         module.GridBounds.Height * size.Height - (size.Height - ItemSize));
                     Rectangle headBounds = new Rectangle();
@@ -780,8 +779,8 @@ namespace Torradex.Winform.Contorls.Chart
             Font groupFont = new Font(GraphicsHelper.GetFontFamily("黑体", false), fontSize, GraphicsUnit.Pixel);
 
             Color headColor = ColorTranslator.FromHtml("#3399FF");
-            Brush grayHeadBrush = new SolidBrush(headColor);
-            Brush grayheadTextBrush = new SolidBrush(GraphicsHelper.GetGrayColor(headColor));
+            Brush headTextBrush = new SolidBrush(headColor);
+            Brush grayHeadTextBrush = new SolidBrush(GraphicsHelper.GetGrayColor(headColor));
 
             StringFormat format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
             foreach (var group in module.Groups)
@@ -799,7 +798,7 @@ namespace Torradex.Winform.Contorls.Chart
                 {
                     Rectangle bounds = new Rectangle(
                         groupBounds.X * size.Width + flowListView1.Padding.Left - margin,
-                        groupBounds.Y * size.Height + flowListView1.Padding.Top - margin + _batchBackground,
+                        groupBounds.Y * size.Height + flowListView1.Padding.Top - margin + _backgroundOffset,
                         groupBounds.Width * size.Width - (size.Width - ItemSize) + margin * 2,
                         groupBounds.Height * size.Height - (size.Height - ItemSize) + margin * 2);
                     Rectangle headBounds = new Rectangle();
@@ -842,15 +841,15 @@ namespace Torradex.Winform.Contorls.Chart
                     if (headBounds != Rectangle.Empty && !string.IsNullOrEmpty(group.Text))
                     {
                         GraphicsHelper.DrawRoundedRectangle(g, headBrush, group.Module.Enabled ? pen : grayPen, headBounds, rounded);
-                        g.DrawString(group.Text, groupFont, group.Module.Enabled ? grayHeadBrush : grayheadTextBrush, headBounds, format);
+                        g.DrawString(group.Text, groupFont, group.Module.Enabled ? headTextBrush : grayHeadTextBrush, headBounds, format);
                     }
                 }
 
             }
             brush.Dispose();
             grayBrush.Dispose();
-            grayheadTextBrush.Dispose();
-            grayHeadBrush.Dispose();
+            grayHeadTextBrush.Dispose();
+            headTextBrush.Dispose();
             pen.Dispose();
             grayPen.Dispose();
         }

@@ -59,13 +59,13 @@ namespace Torradex.Winform.Contorls.Comment
         /// 筛选条件键名列表
         /// </summary>
         private List<string> _lsFilterKeys = new List<string>();
-        private string _currentDirectory = string.Empty;
+        private string _templateDirectory = string.Empty;
         private string _commentImageDirectory = string.Empty;
         private List<string> _lsImageCode = new List<string>();
         /// <summary>
         /// 评论html地址
         /// </summary>
-        private string _commentHtmlUrl = string.Empty;
+        private string _commentHtmlFile = string.Empty;
         /// <summary>
         /// 图像是否编码
         /// </summary>
@@ -410,20 +410,20 @@ namespace Torradex.Winform.Contorls.Comment
         {
             if (!DesignMode)
             {
-                _currentDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
-                if (!System.IO.Directory.Exists(_currentDirectory))
+                _templateDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
+                if (!System.IO.Directory.Exists(_templateDirectory))
                 {
-                    System.IO.Directory.CreateDirectory(_currentDirectory);
+                    System.IO.Directory.CreateDirectory(_templateDirectory);
                 }
 
-                string jqueryFile = System.IO.Path.Combine(System.IO.Directory.GetParent(_currentDirectory).FullName, "Plugins/jquery.js");
+                string jqueryFile = System.IO.Path.Combine(System.IO.Directory.GetParent(_templateDirectory).FullName, "Plugins/jquery.js");
                 if (!System.IO.File.Exists(jqueryFile))
                 {
                     throw new System.IO.FileNotFoundException("未在当前程序目录下找到“Plugins/jquery.js”文件");
                 }
 
                 bool isCreateJQFile = true;
-                string jqCommentFile = System.IO.Path.Combine(_currentDirectory, "jqComment.js");
+                string jqCommentFile = System.IO.Path.Combine(_templateDirectory, "jqComment.js");
                 if (System.IO.File.Exists(jqCommentFile))
                 {
                     string content = System.IO.File.ReadAllText(jqCommentFile);
@@ -434,12 +434,12 @@ namespace Torradex.Winform.Contorls.Comment
                     }
                 }
 
-                _commentHtmlUrl = System.IO.Path.Combine(_currentDirectory, "comment.html");
+                _commentHtmlFile = System.IO.Path.Combine(_templateDirectory, "comment.html");
                 if (isCreateJQFile)
                 {
                     //生成jqCommentFile文件
-                    string str = string.Format("var version = \"{0}\";\r\n{1}", FileHelper.Version, Resources.fileJqComment);
-                    System.IO.File.WriteAllText(System.IO.Path.Combine(_currentDirectory, "jqComment.js"), str);
+                    string script = string.Format("var version = \"{0}\";\r\n{1}", FileHelper.Version, Resources.fileJqComment);
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(_templateDirectory, "jqComment.js"), script);
                     //生成评论模板页面
                     string htmlContent = Resources.fileCommentTemplate;
                     string appendScript = @"
@@ -447,11 +447,11 @@ namespace Torradex.Winform.Contorls.Comment
 settings.isGrouped = true;
 </script>
 ";
-                    System.IO.File.WriteAllText(_commentHtmlUrl, htmlContent + appendScript);
+                    System.IO.File.WriteAllText(_commentHtmlFile, htmlContent + appendScript);
 
                 }
 
-                string url = string.Format("file:///{0}?f=true", _commentHtmlUrl.Replace("\\", "/"));
+                string url = string.Format("file:///{0}?f=true", _commentHtmlFile.Replace("\\", "/"));
                 this.webBrowserComment.Navigate(url);
 
                 this.dockPanelEditor.Visibility = this._submitPannelVisibility;
@@ -643,12 +643,12 @@ settings.isGrouped = true;
             }
             
             //去除图片的onload、onerror、alt、width、height属性
-            Regex reg = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
-            content = reg.Replace(content, delegate(Match item)
+            Regex imgReg = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
+            content = imgReg.Replace(content, delegate(Match item)
             {
-                Regex reg2 = new Regex(@"\s+(onload|onerror|alt|width|height)=((""|')([^\3]*?)\3|[^\s]+)", RegexOptions.IgnoreCase);
-                string str = reg2.Replace(item.Groups[2].Value, " ");
-                return string.Format("{0}{1}", item.Groups[1].Value, str);
+                Regex attrReg = new Regex(@"\s+(onload|onerror|alt|width|height)=((""|')([^\3]*?)\3|[^\s]+)", RegexOptions.IgnoreCase);
+                string attributes = attrReg.Replace(item.Groups[2].Value, " ");
+                return string.Format("{0}{1}", item.Groups[1].Value, attributes);
             });
 
             this.htmlEditor1.Tag = commentId;
@@ -701,9 +701,9 @@ settings.isGrouped = true;
                 }
 
                 //增量评论
-                if ((object)e is CommentControlEventArgs)
+                if (e is CommentControlEventArgs)
                 {
-                    CommentControlEventArgs args = (object)e as CommentControlEventArgs;
+                    CommentControlEventArgs args = e as CommentControlEventArgs;
                     //追加自定义筛选条件
                     if (!string.IsNullOrEmpty(args.Comment.FilterKey) && !_lsFilterKeys.Contains(args.Comment.FilterKey))
                     {
@@ -716,7 +716,7 @@ settings.isGrouped = true;
                         }
                     }
 
-                    this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArgments(args.Comment));
+                    this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArguments(args.Comment));
                     //滚动至评论尾端
                     ScrollToComment(args.Comment.Id);
 
@@ -741,7 +741,7 @@ settings.isGrouped = true;
                 }
                 else
                 {
-                    DockPanelControlLoadDataEventArgs args = (object)e as DockPanelControlLoadDataEventArgs;
+                    DockPanelControlLoadDataEventArgs args = e as DockPanelControlLoadDataEventArgs;
                     //追加评论
                     _lsImageCode.Clear();
                     _lsFilterKeys.Clear();
@@ -762,7 +762,7 @@ settings.isGrouped = true;
                                 comboBoxItem.Value = item.FilterKey;
                                 this.cbxCondition.Properties.Items.Add(comboBoxItem);
                             }
-                            this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArgments(item));
+                            this.webBrowserComment.Document.InvokeScript("appendComment", GetScriptArguments(item));
                         });
 
                         //保存评论记录
@@ -797,7 +797,7 @@ settings.isGrouped = true;
         /// <summary>
         /// 获取前端js方法参数列表
         /// </summary>
-        private object[] GetScriptArgments(CommentVo commentVo)
+        private object[] GetScriptArguments(CommentVo commentVo)
         {
             List<object> lsArg = new List<object>();
             lsArg.Add(commentVo.GetJsonString());//传递Json字符串回Js格式化
@@ -825,13 +825,13 @@ settings.isGrouped = true;
         {
             if (IsBase64Object)
             {
-                Regex reg = new Regex(@"(<img\s+[^>]*src=)(""|')data:([^""'>]+)\2([^>]*>)", RegexOptions.IgnoreCase);
-                content = reg.Replace(content, delegate(Match item)
+                Regex dataImgReg = new Regex(@"(<img\s+[^>]*src=)(""|')data:([^""'>]+)\2([^>]*>)", RegexOptions.IgnoreCase);
+                content = dataImgReg.Replace(content, delegate(Match item)
                 {
-                    string str = item.Groups[3].Value;
-                    string[] vars = str.Split(';', ',');
-                    string imgExt = vars[0].Split('/')[1];
-                    string base64Code = vars[2].Trim();
+                    string data = item.Groups[3].Value;
+                    string[] parts = data.Split(';', ',');
+                    string imgExt = parts[0].Split('/')[1];
+                    string base64Code = parts[2].Trim();
 
                     string fileName = string.Format("{0}.{1}", ImageBase64.GenerateMD5(base64Code), imgExt);
                     string fullName = System.IO.Path.GetFullPath(System.IO.Path.Combine(CommentImageDirectory, fileName));
@@ -843,25 +843,25 @@ settings.isGrouped = true;
             }
 
             //使图片可双击查看
-            Regex reg2 = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
-            content = reg2.Replace(content, delegate(Match item)
+            Regex imgReg = new Regex(@"(<img)(\s+[^>]+>)", RegexOptions.IgnoreCase);
+            content = imgReg.Replace(content, delegate(Match item)
             {
-                Regex reg3 = new Regex(@"\s+alt=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
-                string str = reg3.Replace(item.Groups[2].Value, " ");
-                return string.Format("{0} alt=\"双击查看\"{1}", item.Groups[1].Value, str);
+                Regex altReg = new Regex(@"\s+alt=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
+                string attributes = altReg.Replace(item.Groups[2].Value, " ");
+                return string.Format("{0} alt=\"双击查看\"{1}", item.Groups[1].Value, attributes);
             });
 
             //清除对话中的CSS格式，保留alt
-            Regex reg4 = new Regex(@"\s+((?:class)|(?:data-\w+))\s*=\s*(((""|')[^\4]+?\4)|([^\s>]+))", RegexOptions.IgnoreCase);
-            content = reg4.Replace(content, "");
+            Regex classReg = new Regex(@"\s+((?:class)|(?:data-\w+))\s*=\s*(((""|')[^\4]+?\4)|([^\s>]+))", RegexOptions.IgnoreCase);
+            content = classReg.Replace(content, "");
 
             //加入新窗口打开属性
-            Regex reg5 = new Regex(@"(<a)(\s+[^>]+>)", RegexOptions.IgnoreCase);
-            content = reg5.Replace(content, delegate(Match item)
+            Regex linkReg = new Regex(@"(<a)(\s+[^>]+>)", RegexOptions.IgnoreCase);
+            content = linkReg.Replace(content, delegate(Match item)
             {
-                Regex reg3 = new Regex(@"\s+target=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
-                string str = reg3.Replace(item.Groups[2].Value, " ");
-                return string.Format("{0} target=\"_blank\"{1}", item.Groups[1].Value, str);
+                Regex targetReg = new Regex(@"\s+target=((""|')([^\2]*?)\2|[^\s]+)", RegexOptions.IgnoreCase);
+                string attributes = targetReg.Replace(item.Groups[2].Value, " ");
+                return string.Format("{0} target=\"_blank\"{1}", item.Groups[1].Value, attributes);
             });
 
             return content;
@@ -959,8 +959,8 @@ settings.isGrouped = true;
                     }
 
                     comment.QuoteId = this.htmlEditor1.Tag as string ?? string.Empty;
-                    Regex reg1 = new Regex(@"<script\b[^>]*>.*?</script\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                    content = reg1.Replace(content, " ");
+                    Regex scriptReg = new Regex(@"<script\b[^>]*>.*?</script\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                    content = scriptReg.Replace(content, " ");
                     //去除标签中的事件属性及脚本链接
                     content = Regex.Replace(content, @"(?<=<[^>]*)\s+on\w+\s*=\s*(""[^""]*""|'[^']*'|[^\s>]+)", "", RegexOptions.IgnoreCase);
                     content = Regex.Replace(content, @"(?<=<[^>]*)(?:java|vb)script\s*:", "", RegexOptions.IgnoreCase);
@@ -1030,8 +1030,7 @@ settings.isGrouped = true;
                         string base64Code = ImageBase64.ImageToBase64String(file, out mimetype);
                         if (!string.IsNullOrEmpty(mimetype) && base64Code != file)
                         {
-                            string newHtml2 = item.Groups[1].Value + string.Format("data:{0};base64,{1}", mimetype, base64Code) + item.Groups[4].Value;
-                            return newHtml2;
+                            return item.Groups[1].Value + string.Format("data:{0};base64,{1}", mimetype, base64Code) + item.Groups[4].Value;
                         }
                         else return item.Value;
                     }
@@ -1199,12 +1198,12 @@ settings.isGrouped = true;
                     _lsComments.Sort(delegate(CommentVo x, CommentVo y)
                     {
                         //先根据组名排序，再根据发表时间排序
-                        int i = (x.GroupName ?? string.Empty).CompareTo((y.GroupName ?? string.Empty));
-                        if (i == 0)
+                        int groupOrder = (x.GroupName ?? string.Empty).CompareTo((y.GroupName ?? string.Empty));
+                        if (groupOrder == 0)
                         {
                             return x.DateTime.CompareTo(y.DateTime);
                         }
-                        return i;
+                        return groupOrder;
                     });
                 }
                 else
