@@ -55,9 +55,9 @@ namespace TorraDex.Platform.UpdateLib
                 // try, so a failure arrives as e.Error and gives DialogResult.No.
                 if(_serverUrls.Count==1)
                 {
-                    var servier = new ClientDownSrvClient("BasicHttpBinding_IClientDownSrv", url);
-                    servier.BeatHart();
-                    servier.Close();
+                    var client = new ClientDownSrvClient("BasicHttpBinding_IClientDownSrv", url);
+                    client.BeatHart();
+                    client.Close();
                     e.Result = ip;
                 }
                 else
@@ -76,9 +76,9 @@ namespace TorraDex.Platform.UpdateLib
                       var reply = ping.Send(ip, 100);
                       if (reply != null && reply.Status == IPStatus.Success)
                       {
-                          var servier = new ClientDownSrvClient("BasicHttpBinding_IClientDownSrv", url);
-                          servier.BeatHart();
-                          servier.Close();
+                          var client = new ClientDownSrvClient("BasicHttpBinding_IClientDownSrv", url);
+                          client.BeatHart();
+                          client.Close();
                           e.Result = ip;
                           break;
                       }  
