@@ -18,8 +18,8 @@ namespace TorraDex.Platform.UpdateLib.Helper
         /// 下载文件
         /// </summary>
         /// <param name="serverFileName">服务器端文件名称</param>
-        /// <param name="dictPath">下载目录</param>
-        internal void DownFile(string serverUrl, string serverFileName, int fileSize, string dictPath)
+        /// <param name="dirPath">下载目录</param>
+        internal void DownFile(string serverUrl, string serverFileName, int fileSize, string dirPath)
         {
             ClientDownSrvClient client = null;
             try
@@ -28,30 +28,30 @@ namespace TorraDex.Platform.UpdateLib.Helper
 
                 using (Stream stream = client.DownFile(serverFileName))
                 {
-                    var bytes = new byte[4096];
+                    var buffer = new byte[4096];
                     //指定目录
-                    if (!Directory.Exists(dictPath))
+                    if (!Directory.Exists(dirPath))
                     {
-                        Directory.CreateDirectory(dictPath);
+                        Directory.CreateDirectory(dirPath);
                     }
-                    using (FileStream fs = new FileStream(Path.Combine(dictPath, serverFileName), FileMode.Create))
+                    using (FileStream fs = new FileStream(Path.Combine(dirPath, serverFileName), FileMode.Create))
                     {
                         int bytesRead; //已经下载的缓存大小
                         int totalLen = 0; //总共已经下载的字符数
-                        var cur = DateTime.Now; //开始下载时间
-                        var cur2 = DateTime.Now; //目前下载时间
-                        while ((bytesRead = stream.Read(bytes, 0, bytes.Length)) > 0)
+                        var lastReport = DateTime.Now; //开始下载时间
+                        var now = DateTime.Now; //目前下载时间
+                        while ((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0)
                         {
-                            cur2 = DateTime.Now;
-                            fs.Write(bytes, 0, bytesRead);
+                            now = DateTime.Now;
+                            fs.Write(buffer, 0, bytesRead);
                             totalLen += bytesRead; //文件已下载长度
-                            if ((cur2 - cur).TotalSeconds > 1)
+                            if ((now - lastReport).TotalSeconds > 1)
                             {
                                 if (DownProcessChanged != null)
                                 {
                                     DownProcessChanged(serverFileName, fileSize, totalLen / 1024);//文件总长度，文件当前已下长度
                                 }
-                                cur = cur2;
+                                lastReport = now;
                             }
                         }
 
