@@ -13,20 +13,20 @@ namespace TorraDex.Platform.UpdateLib.Helper
         {
             string basePath = Path.GetFullPath(string.IsNullOrEmpty(targetPath) ? "." : targetPath)
                 .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-            using (ZipInputStream s = new ZipInputStream(File.OpenRead(sourceZip)))
+            using (ZipInputStream zipStream = new ZipInputStream(File.OpenRead(sourceZip)))
             {
-                ZipEntry theEntry;
-                while ((theEntry = s.GetNextEntry()) != null)
+                ZipEntry entry;
+                while ((entry = zipStream.GetNextEntry()) != null)
                 {
-                    string directoryName = Path.GetDirectoryName(theEntry.Name);
-                    string fileName = Path.GetFileName(theEntry.Name);
+                    string directoryName = Path.GetDirectoryName(entry.Name);
+                    string fileName = Path.GetFileName(entry.Name);
 
                     // create directory 
                     string target = Path.Combine(targetPath, directoryName);
                     string fullPath = Path.Combine(target, fileName);
 
                     if (!IsWithin(basePath, target) || !IsWithin(basePath, fullPath))
-                        throw new InvalidDataException("Zip entry is outside the target directory: " + theEntry.Name);
+                        throw new InvalidDataException("Zip entry is outside the target directory: " + entry.Name);
 
                     var dirExist = Directory.Exists(target);
                     if (!dirExist)
@@ -43,26 +43,26 @@ namespace TorraDex.Platform.UpdateLib.Helper
 
                             //分段写 break; If file size is negative or 0, EOF=> break;
                             long block = 2048;
-                            long view = s.Length / 2048;
-                            long remain = s.Length % block;
+                            long blockCount = zipStream.Length / 2048;
+                            long remain = zipStream.Length % block;
 
-                            int n = 0;
+                            int blockIndex = 0;
                             while (true)
                             {
                                 byte[] data = new byte[0];
-                                if (view > n)
+                                if (blockCount > blockIndex)
                                     data = new byte[block];
                                 else
                                     data = new byte[remain];
 
-                                block = s.Read(data, 0, data.Length);
+                                block = zipStream.Read(data, 0, data.Length);
                                 if (block > 0)
                                 {
                                     streamWriter.Write(data, 0, (int)block);
                                 }
                                 else
                                     break;
-                                n++;
+                                blockIndex++;
                             }
                         }
                         catch (Exception e)
