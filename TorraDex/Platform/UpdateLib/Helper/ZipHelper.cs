@@ -43,7 +43,7 @@ namespace TorraDex.Platform.UpdateLib.Helper
 
                             //分段写 break; If file size is negative or 0, EOF=> break;
                             long block = 2048;
-                            long blockCount = zipStream.Length / 2048;
+                            long blockCount = zipStream.Length / block;
                             long remain = zipStream.Length % block;
 
                             int blockIndex = 0;
