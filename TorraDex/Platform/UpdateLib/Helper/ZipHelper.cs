@@ -28,8 +28,7 @@ namespace TorraDex.Platform.UpdateLib.Helper
                     if (!IsWithin(basePath, target) || !IsWithin(basePath, fullPath))
                         throw new InvalidDataException("Zip entry is outside the target directory: " + entry.Name);
 
-                    var dirExist = Directory.Exists(target);
-                    if (!dirExist)
+                    if (!Directory.Exists(target))
                         Directory.CreateDirectory(target);
 
                     if (!string.IsNullOrEmpty(fileName))
