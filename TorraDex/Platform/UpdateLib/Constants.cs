@@ -35,7 +35,7 @@ namespace TorraDex.Platform.UpdateLib
         /// <summary>
         /// 监控
         /// </summary>
-        internal const string MONITOR_SUBDIC = "ImMonitor";
+        internal const string MONITOR_SUBDIR = "ImMonitor";
 
         /// <summary>
         /// 监控所对应的window 服务名称

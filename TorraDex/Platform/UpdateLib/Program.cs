@@ -32,15 +32,15 @@ namespace TorraDex.Platform.UpdateLib
             helper.DownProcessComplete += name => Console.WriteLine("downloaded " + name);
             try
             {
-                helper.DownFile(url, Constants.MONITOR_ZIP, 0, Constants.MONITOR_SUBDIC);
-                ZipHelper.UnZipFile(Path.Combine(Constants.MONITOR_SUBDIC, Constants.MONITOR_ZIP), Constants.MONITOR_SUBDIC);
+                helper.DownFile(url, Constants.MONITOR_ZIP, 0, Constants.MONITOR_SUBDIR);
+                ZipHelper.UnZipFile(Path.Combine(Constants.MONITOR_SUBDIR, Constants.MONITOR_ZIP), Constants.MONITOR_SUBDIR);
             }
             catch (Exception e)
             {
                 Console.WriteLine("update failed: " + e.Message);
                 return 1;
             }
-            Console.WriteLine("unpacked into " + Path.GetFullPath(Constants.MONITOR_SUBDIC));
+            Console.WriteLine("unpacked into " + Path.GetFullPath(Constants.MONITOR_SUBDIR));
             return 0;
         }
     }
