@@ -41,7 +41,7 @@ namespace Torradex.Platform.ImImpl
         /// <summary>
         ///长连接通道中断事件
         /// </summary>
-        private event Action _cOnnectionInterrupted;
+        private event Action _connectionInterrupted;
         /// <summary>
         /// Subscribers are added and removed with a compare-and-swap loop, so concurrent add/remove
         /// calls never lose a handler without needing a lock.
@@ -52,7 +52,7 @@ namespace Torradex.Platform.ImImpl
             {
                 // Read the current list once; each pass retries against the value another thread
                 // may have stored in the meantime.
-                Action action = _cOnnectionInterrupted;
+                Action action = _connectionInterrupted;
                 Action action2;
                 do
                 {
@@ -61,19 +61,19 @@ namespace Torradex.Platform.ImImpl
                     // CompareExchange stores the new list only if the field still holds action2
                     // and returns what it really held; a mismatch means another thread changed it,
                     // so loop again.
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _cOnnectionInterrupted, value2, action2);
+                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, value2, action2);
                 }
                 while ((object)action != (object)action2);
             }
             remove
             {
-                Action action = _cOnnectionInterrupted;
+                Action action = _connectionInterrupted;
                 Action action2;
                 do
                 {
                     action2 = action;
                     Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _cOnnectionInterrupted, value2, action2);
+                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, value2, action2);
                 }
                 while ((object)action != (object)action2);
             }
@@ -82,30 +82,30 @@ namespace Torradex.Platform.ImImpl
         /// <summary>
         ///重建通道失败事件
         /// </summary>
-        private event Action _constraintRebuildFailure;
+        private event Action _connectionRebuildFailure;
         public event System.Action ConnectionRebuildFailure
         {
             add
             {
-                Action action = _constraintRebuildFailure;
+                Action action = _connectionRebuildFailure;
                 Action action2;
                 do
                 {
                     action2 = action;
                     Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildFailure, value2, action2);
+                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, value2, action2);
                 }
                 while ((object)action != (object)action2);
             }
             remove
             {
-                Action action = _constraintRebuildFailure;
+                Action action = _connectionRebuildFailure;
                 Action action2;
                 do
                 {
                     action2 = action;
                     Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildFailure, value2, action2);
+                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, value2, action2);
                 }
                 while ((object)action != (object)action2);
             }
@@ -114,30 +114,30 @@ namespace Torradex.Platform.ImImpl
         /// <summary>
         ///启动重建长连接通道事件
         /// </summary>
-        private event Action _constraintRebuildStart;
+        private event Action _connectionRebuildStart;
         public event System.Action ConnectionRebuildStart
         {
             add
             {
-                Action action = _constraintRebuildStart;
+                Action action = _connectionRebuildStart;
                 Action action2;
                 do
                 {
                     action2 = action;
                     Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildStart, value2, action2);
+                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, value2, action2);
                 }
                 while ((object)action != (object)action2);
             }
             remove
             {
-                Action action = _constraintRebuildStart;
+                Action action = _connectionRebuildStart;
                 Action action2;
                 do
                 {
                     action2 = action;
                     Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildStart, value2, action2);
+                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, value2, action2);
                 }
                 while ((object)action != (object)action2);
             }
@@ -490,25 +490,25 @@ namespace Torradex.Platform.ImImpl
 
         void TcpPassiveEngine_ConnectionRebuildStart()
         {
-            if (_constraintRebuildStart != null)
+            if (_connectionRebuildStart != null)
             {
-                _constraintRebuildStart();
+                _connectionRebuildStart();
             }
         }
 
         void TcpPassiveEngine_ConnectionRebuildFailure()
         {
-            if (_constraintRebuildFailure != null)
+            if (_connectionRebuildFailure != null)
             {
-                _constraintRebuildFailure();
+                _connectionRebuildFailure();
             }
         }
 
         void TcpPassiveEngine_ConnectionInterrupted()
         {
-            if (_cOnnectionInterrupted != null)
+            if (_connectionInterrupted != null)
             {
-                _cOnnectionInterrupted();
+                _connectionInterrupted();
             }
         }
 
