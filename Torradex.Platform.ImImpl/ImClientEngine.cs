@@ -52,30 +52,30 @@ namespace Torradex.Platform.ImImpl
             {
                 // Read the current list once; each pass retries against the value another thread
                 // may have stored in the meantime.
-                Action action = _connectionInterrupted;
-                Action action2;
+                Action current = _connectionInterrupted;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    // CompareExchange stores the new list only if the field still holds action2
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    // CompareExchange stores the new list only if the field still holds expected
                     // and returns what it really held; a mismatch means another thread changed it,
                     // so loop again.
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, value2, action2);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _connectionInterrupted;
-                Action action2;
+                Action current = _connectionInterrupted;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
 
@@ -87,27 +87,27 @@ namespace Torradex.Platform.ImImpl
         {
             add
             {
-                Action action = _connectionRebuildFailure;
-                Action action2;
+                Action current = _connectionRebuildFailure;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _connectionRebuildFailure;
-                Action action2;
+                Action current = _connectionRebuildFailure;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
 
@@ -119,27 +119,27 @@ namespace Torradex.Platform.ImImpl
         {
             add
             {
-                Action action = _connectionRebuildStart;
-                Action action2;
+                Action current = _connectionRebuildStart;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _connectionRebuildStart;
-                Action action2;
+                Action current = _connectionRebuildStart;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         /// <summary>
@@ -150,27 +150,27 @@ namespace Torradex.Platform.ImImpl
         {
             add
             {
-                Action action = _connectionRebuildSucceed;
-                Action action2;
+                Action current = _connectionRebuildSucceed;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _connectionRebuildSucceed;
-                Action action2;
+                Action current = _connectionRebuildSucceed;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         /// <summary>
@@ -181,27 +181,27 @@ namespace Torradex.Platform.ImImpl
         {
             add
             {
-                Action<ImLogonResponse> action = _relogonCompleted;
-                Action<ImLogonResponse> action2;
+                Action<ImLogonResponse> current = _relogonCompleted;
+                Action<ImLogonResponse> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImLogonResponse> value2 = (Action<ImLogonResponse>)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, value2, action2);
+                    expected = current;
+                    Action<ImLogonResponse> updated = (Action<ImLogonResponse>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action<ImLogonResponse> action = _relogonCompleted;
-                Action<ImLogonResponse> action2;
+                Action<ImLogonResponse> current = _relogonCompleted;
+                Action<ImLogonResponse> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImLogonResponse> value2 = (Action<ImLogonResponse>)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, value2, action2);
+                    expected = current;
+                    Action<ImLogonResponse> updated = (Action<ImLogonResponse>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         #endregion

@@ -27,27 +27,27 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             add
             {
-                Action<ImP2PChannelState> action = _p2pChannelClosed;
-                Action<ImP2PChannelState> action2;
+                Action<ImP2PChannelState> current = _p2pChannelClosed;
+                Action<ImP2PChannelState> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImP2PChannelState> value2 = (Action<ImP2PChannelState>)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelClosed, value2, action2);
+                    expected = current;
+                    Action<ImP2PChannelState> updated = (Action<ImP2PChannelState>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelClosed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action<ImP2PChannelState> action = _p2pChannelClosed;
-                Action<ImP2PChannelState> action2;
+                Action<ImP2PChannelState> current = _p2pChannelClosed;
+                Action<ImP2PChannelState> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImP2PChannelState> value2 = (Action<ImP2PChannelState>)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelClosed, value2, action2);
+                    expected = current;
+                    Action<ImP2PChannelState> updated = (Action<ImP2PChannelState>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelClosed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
 
@@ -59,27 +59,27 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             add
             {
-                Action<ImP2PChannelState> action = _p2pChannelOpened;
-                Action<ImP2PChannelState> action2;
+                Action<ImP2PChannelState> current = _p2pChannelOpened;
+                Action<ImP2PChannelState> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImP2PChannelState> value2 = (Action<ImP2PChannelState>)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelOpened, value2, action2);
+                    expected = current;
+                    Action<ImP2PChannelState> updated = (Action<ImP2PChannelState>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelOpened, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action<ImP2PChannelState> action = _p2pChannelOpened;
-                Action<ImP2PChannelState> action2;
+                Action<ImP2PChannelState> current = _p2pChannelOpened;
+                Action<ImP2PChannelState> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImP2PChannelState> value2 = (Action<ImP2PChannelState>)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelOpened, value2, action2);
+                    expected = current;
+                    Action<ImP2PChannelState> updated = (Action<ImP2PChannelState>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImP2PChannelState>>(ref _p2pChannelOpened, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
 
@@ -91,27 +91,27 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             add
             {
-                Action<string> action = _p2pConnectFailed;
-                Action<string> action2;
+                Action<string> current = _p2pConnectFailed;
+                Action<string> expected;
                 do
                 {
-                    action2 = action;
-                    Action<string> value2 = (Action<string>)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<string>>(ref _p2pConnectFailed, value2, action2);
+                    expected = current;
+                    Action<string> updated = (Action<string>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<string>>(ref _p2pConnectFailed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action<string> action = _p2pConnectFailed;
-                Action<string> action2;
+                Action<string> current = _p2pConnectFailed;
+                Action<string> expected;
                 do
                 {
-                    action2 = action;
-                    Action<string> value2 = (Action<string>)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<string>>(ref _p2pConnectFailed, value2, action2);
+                    expected = current;
+                    Action<string> updated = (Action<string>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<string>>(ref _p2pConnectFailed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         #endregion
