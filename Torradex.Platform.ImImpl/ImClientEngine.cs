@@ -420,16 +420,16 @@ namespace Torradex.Platform.ImImpl
         public ImLogonResponse Initialize(string userID, string logonPassword, string serverIP, int serverPort, IImCustomizeHandler customizeHandler)
         {
             // Keep the handler before Initialize, since broadcasts are routed through this field.
-            _imCustomeHandler = customizeHandler;
+            _imCustomizeHandler = customizeHandler;
             ESPlus.Application.CustomizeInfo.ICustomizeHandler handler = new ImCustomizeHandler(customizeHandler);
 
             // The engine events are subscribed only after Initialize returns. Calling Initialize
             // twice would subscribe every handler a second time.
             LogonResponse logonResponse =_rapidEngine.Initialize(userID, logonPassword, serverIP, serverPort, handler);
-            _rapidEngine.ConnectionInterrupted += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionInterrupted);
-            _rapidEngine.ConnectionRebuildStart += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildStart);
-            _rapidEngine.ConnectionRebuildSucceed += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildSucceed);
-            _rapidEngine.ConnectionRebuildFailure += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildFailure);
+            _rapidEngine.ConnectionInterrupted += new ESBasic.CbGeneric(_rapidEngine_ConnectionInterrupted);
+            _rapidEngine.ConnectionRebuildStart += new ESBasic.CbGeneric(_rapidEngine_ConnectionRebuildStart);
+            _rapidEngine.ConnectionRebuildSucceed += new ESBasic.CbGeneric(_rapidEngine_ConnectionRebuildSucceed);
+            _rapidEngine.ConnectionRebuildFailure += new ESBasic.CbGeneric(_rapidEngine_ConnectionRebuildFailure);
             _rapidEngine.RelogonCompleted += new ESBasic.CbGeneric<LogonResponse>(_rapidEngine_RelogonCompleted);
 
            
@@ -449,11 +449,11 @@ namespace Torradex.Platform.ImImpl
         {
             if ((string.IsNullOrEmpty(broadcasterID)))
             {
-                _imCustomeHandler.HandleBroadcastFromServer(groupID, broadcastType, info);
+                _imCustomizeHandler.HandleBroadcastFromServer(groupID, broadcastType, info);
             }
             else
             {
-                _imCustomeHandler.HandleBroadcast(broadcasterID, groupID, broadcastType, info);
+                _imCustomizeHandler.HandleBroadcast(broadcasterID, groupID, broadcastType, info);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Torradex.Platform.ImImpl
         #endregion
 
 
-        void TcpPassiveEngine_ConnectionRebuildSucceed()
+        void _rapidEngine_ConnectionRebuildSucceed()
         {
             
             // The null check skips raising the event when there are no subscribers, which would
@@ -488,7 +488,7 @@ namespace Torradex.Platform.ImImpl
             }
         }
 
-        void TcpPassiveEngine_ConnectionRebuildStart()
+        void _rapidEngine_ConnectionRebuildStart()
         {
             if (_connectionRebuildStart != null)
             {
@@ -496,7 +496,7 @@ namespace Torradex.Platform.ImImpl
             }
         }
 
-        void TcpPassiveEngine_ConnectionRebuildFailure()
+        void _rapidEngine_ConnectionRebuildFailure()
         {
             if (_connectionRebuildFailure != null)
             {
@@ -504,7 +504,7 @@ namespace Torradex.Platform.ImImpl
             }
         }
 
-        void TcpPassiveEngine_ConnectionInterrupted()
+        void _rapidEngine_ConnectionInterrupted()
         {
             if (_connectionInterrupted != null)
             {
@@ -516,18 +516,18 @@ namespace Torradex.Platform.ImImpl
         /// The engine's LogonResponse is converted to ImLogonResponse only when someone is
         /// subscribed.
         /// </summary>
-        void _rapidEngine_RelogonCompleted(LogonResponse obj)
+        void _rapidEngine_RelogonCompleted(LogonResponse logonResponse)
         {
             if (_relogonCompleted != null)
             {
-                _relogonCompleted(MyExtensions.Convert<LogonResponse,ImLogonResponse>(obj));
+                _relogonCompleted(MyExtensions.Convert<LogonResponse,ImLogonResponse>(logonResponse));
             }
         }
 
         #region privates
 
         private RapidPassiveEngine _rapidEngine = null;
-        private IImCustomizeHandler _imCustomeHandler = null;
+        private IImCustomizeHandler _imCustomizeHandler = null;
 
         #endregion 
 
