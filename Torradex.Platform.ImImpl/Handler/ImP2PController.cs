@@ -122,12 +122,12 @@ namespace Torradex.Platform.ImImpl.Handler
         /// Subscribes to the controller's events once per instance. Nothing here ever unsubscribes,
         /// so the wrapper lives as long as the controller keeps raising events.
         /// </summary>
-        internal ImP2PController(IP2PController iP2PController)
+        internal ImP2PController(IP2PController controller)
         {
-            _iP2PController = iP2PController;
-            _iP2PController.P2PChannelClosed += new ESBasic.CbGeneric<P2PChannelState>(_iP2PController_P2PChannelClosed);
-            _iP2PController.P2PChannelOpened += new ESBasic.CbGeneric<P2PChannelState>(_iP2PController_P2PChannelOpened);
-            iP2PController.P2PConnectFailed += new ESBasic.CbGeneric<string>(iP2PController_P2PConnectFailed);
+            _controller = controller;
+            _controller.P2PChannelClosed += new ESBasic.CbGeneric<P2PChannelState>(_controller_P2PChannelClosed);
+            _controller.P2PChannelOpened += new ESBasic.CbGeneric<P2PChannelState>(_controller_P2PChannelOpened);
+            controller.P2PConnectFailed += new ESBasic.CbGeneric<string>(_controller_P2PConnectFailed);
         }
 
         #endregion
@@ -141,11 +141,11 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             get
             {
-               return _iP2PController.P2PChannelMode;
+               return _controller.P2PChannelMode;
             }
             set
             {
-                _iP2PController.P2PChannelMode = value;
+                _controller.P2PChannelMode = value;
             }
         }
         /// <summary>
@@ -173,12 +173,12 @@ namespace Torradex.Platform.ImImpl.Handler
             // controller's state. Keys are the ones the controller returns.
             Dictionary<string, ImP2PChannelState> result = new Dictionary<string, ImP2PChannelState>();
 
-            Dictionary<string, P2PChannelState> data = _iP2PController.GetP2PChannelState();
-            foreach (string key in data.Keys)
+            Dictionary<string, P2PChannelState> states = _controller.GetP2PChannelState();
+            foreach (string key in states.Keys)
             {
                 // Add would throw on a duplicate key, but the keys come from a single dictionary
                 // and so are unique.
-                result.Add(key,MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(data[key]));
+                result.Add(key,MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(states[key]));
             }
             return result;
         }
@@ -191,14 +191,14 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             // The controller's result is passed straight to the converter with no null check; what
             // an unknown user ID gives depends on the controller and MyExtensions.Convert.
-            return MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(_iP2PController.GetP2PChannelState(destUserID));
+            return MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(_controller.GetP2PChannelState(destUserID));
         }
         /// <summary>
         ///检查是否已经存在与某人的P2PChannel
         /// </summary>
         public bool IsP2PChannelExist(string destUserID)
         {
-            return _iP2PController.IsP2PChannelExist(destUserID);
+            return _controller.IsP2PChannelExist(destUserID);
         }
         /// <summary>
         ///P2P通道处于忙状态。此时一般请求不应该再发往目标用户（死锁很久的话，考虑关闭后重开）
@@ -207,7 +207,7 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             // Null is passed through as it comes from the controller. It is kept separate from
             // false, as a third answer alongside busy and not busy.
-            return _iP2PController.P2PChannelIsBusy(destUserID);
+            return _controller.P2PChannelIsBusy(destUserID);
         }
 
         /// <summary>
@@ -218,37 +218,37 @@ namespace Torradex.Platform.ImImpl.Handler
         {
             // Returns at once. Success and failure arrive later through P2PChannelOpened and
             // P2PConnectFailed.
-            _iP2PController.P2PConnectAsyn(destUserID);
+            _controller.P2PConnectAsyn(destUserID);
         }
 
         #endregion
 
-        private IP2PController _iP2PController;
+        private IP2PController _controller;
         /// <summary>
         /// The string comes straight from the controller and is forwarded unchanged.
         /// </summary>
-        void iP2PController_P2PConnectFailed(string obj)
+        void _controller_P2PConnectFailed(string destUserID)
         {
             if (_p2pConnectFailed != null)
             {
-                _p2pConnectFailed(obj);
+                _p2pConnectFailed(destUserID);
             }
 
         }
 
-        void _iP2PController_P2PChannelOpened(P2PChannelState obj)
+        void _controller_P2PChannelOpened(P2PChannelState state)
         {
             if (_p2pChannelOpened != null)
             {
-                _p2pChannelOpened(MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(obj));
+                _p2pChannelOpened(MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(state));
             }
         }
 
-        void _iP2PController_P2PChannelClosed(P2PChannelState obj)
+        void _controller_P2PChannelClosed(P2PChannelState state)
         {
             if (_p2pChannelClosed != null)
             {
-                _p2pChannelClosed(MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(obj));
+                _p2pChannelClosed(MyExtensions.Convert<P2PChannelState, ImP2PChannelState>(state));
             }
         }
     }
