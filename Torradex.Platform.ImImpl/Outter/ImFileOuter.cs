@@ -68,11 +68,11 @@ namespace Torradex.Platform.ImImpl.Outter
         /// <summary>
         /// Checking for subscribers first avoids converting the project when nobody listens.
         /// </summary>
-        private void _fileOutter_FileResponseReceived(ESPlus.FileTransceiver.TransferingProject obj1, bool obj2)
+        private void _fileOutter_FileResponseReceived(ESPlus.FileTransceiver.TransferingProject project, bool accepted)
         {
             if (_FileResponseReceived != null)
             {
-                _FileResponseReceived(obj1.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>(), obj2);
+                _FileResponseReceived(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>(), accepted);
             }
         }
 
@@ -92,9 +92,9 @@ namespace Torradex.Platform.ImImpl.Outter
 
         #region 文件工程进度
 
-        private void FileSendingEvents_FileTransStarted(ESPlus.FileTransceiver.TransferingProject obj)
+        private void FileSendingEvents_FileTransStarted(ESPlus.FileTransceiver.TransferingProject project)
         {
-            this._fileSendingEvents.OnFileTransStarted(obj.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
+            this._fileSendingEvents.OnFileTransStarted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
         }
 
         /// <summary>
@@ -109,24 +109,24 @@ namespace Torradex.Platform.ImImpl.Outter
         /// <summary>
         /// The disruption type is passed on as the library's enum, not converted.
         /// </summary>
-        private void FileSendingEvents_FileTransDisruptted(ESPlus.FileTransceiver.TransferingProject obj1, ESPlus.FileTransceiver.FileTransDisrupttedType obj2)
+        private void FileSendingEvents_FileTransDisruptted(ESPlus.FileTransceiver.TransferingProject project, ESPlus.FileTransceiver.FileTransDisrupttedType disruptType)
         {
-            this._fileSendingEvents.OnFileTransDisruptted(obj1.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>(), obj2);
+            this._fileSendingEvents.OnFileTransDisruptted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>(), disruptType);
         }
 
-        private void FileSendingEvents_FileTransCompleted(ESPlus.FileTransceiver.TransferingProject obj)
+        private void FileSendingEvents_FileTransCompleted(ESPlus.FileTransceiver.TransferingProject project)
         {
-            this._fileSendingEvents.OnFileTransCompleted(obj.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
+            this._fileSendingEvents.OnFileTransCompleted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
         }
 
-        private void FileSendingEvents_FileResumedTransStarted(ESPlus.FileTransceiver.TransferingProject obj)
+        private void FileSendingEvents_FileResumedTransStarted(ESPlus.FileTransceiver.TransferingProject project)
         {
-            this._fileSendingEvents.OnFileResumedTransStarted(obj.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
+            this._fileSendingEvents.OnFileResumedTransStarted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
         }
 
-        private void FileReceivingEvents_FileTransStarted(ESPlus.FileTransceiver.TransferingProject obj)
+        private void FileReceivingEvents_FileTransStarted(ESPlus.FileTransceiver.TransferingProject project)
         {
-            this._fileReceivingEvents.OnFileTransStarted(obj.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
+            this._fileReceivingEvents.OnFileTransStarted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
         }
 
         private void FileReceivingEvents_FileTransProgress(string projectID, ulong total, ulong transfered)
@@ -134,19 +134,19 @@ namespace Torradex.Platform.ImImpl.Outter
             this._fileReceivingEvents.OnFileTransProgress(projectID, total, transfered);
         }
 
-        private void FileReceivingEvents_FileTransDisruptted(ESPlus.FileTransceiver.TransferingProject obj1, ESPlus.FileTransceiver.FileTransDisrupttedType obj2)
+        private void FileReceivingEvents_FileTransDisruptted(ESPlus.FileTransceiver.TransferingProject project, ESPlus.FileTransceiver.FileTransDisrupttedType disruptType)
         {
-            this._fileReceivingEvents.OnFileTransDisruptted(obj1.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>(), obj2);
+            this._fileReceivingEvents.OnFileTransDisruptted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>(), disruptType);
         }
 
-        private void FileReceivingEvents_FileTransCompleted(ESPlus.FileTransceiver.TransferingProject obj)
+        private void FileReceivingEvents_FileTransCompleted(ESPlus.FileTransceiver.TransferingProject project)
         {
-            this._fileReceivingEvents.OnFileTransCompleted(obj.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
+            this._fileReceivingEvents.OnFileTransCompleted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
         }
 
-        private void FileReceivingEvents_FileResumedTransStarted(ESPlus.FileTransceiver.TransferingProject obj)
+        private void FileReceivingEvents_FileResumedTransStarted(ESPlus.FileTransceiver.TransferingProject project)
         {
-            this._fileReceivingEvents.OnFileResumedTransStarted(obj.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
+            this._fileReceivingEvents.OnFileResumedTransStarted(project.Convert<ESPlus.FileTransceiver.TransferingProject, ImTransferingProject>());
         }
 
         #endregion
@@ -189,8 +189,8 @@ namespace Torradex.Platform.ImImpl.Outter
         /// </summary>
         void IImFileOutter.BeginSendFile(string accepterID, string fileOrDirPath, string comment, ImSendingFileParas paras, out string projectID)
         {
-            ESPlus.FileTransceiver.SendingFileParas paras2 = paras.Convert<ImSendingFileParas, ESPlus.FileTransceiver.SendingFileParas >();
-            _fileOutter.BeginSendFile(accepterID, fileOrDirPath, comment, paras2, out projectID);
+            ESPlus.FileTransceiver.SendingFileParas libraryParas = paras.Convert<ImSendingFileParas, ESPlus.FileTransceiver.SendingFileParas >();
+            _fileOutter.BeginSendFile(accepterID, fileOrDirPath, comment, libraryParas, out projectID);
         }
 
         void IImFileOutter.CancelAllTransfering()
