@@ -37,23 +37,23 @@ namespace Torradex.Platform.ImImpl.Outter
         {
             _friendsOutter = friendsOutter;
 
-            _friendsOutter.FriendConnected += new ESBasic.CbGeneric<string>(_basicOutter_FriendConnected);
-            _friendsOutter.FriendOffline += new ESBasic.CbGeneric<string>(_basicOutter_FriendOffline);
+            _friendsOutter.FriendConnected += new ESBasic.CbGeneric<string>(_friendsOutter_FriendConnected);
+            _friendsOutter.FriendOffline += new ESBasic.CbGeneric<string>(_friendsOutter_FriendOffline);
         }
 
-        private void _basicOutter_FriendOffline(string obj)
+        private void _friendsOutter_FriendOffline(string friendID)
         {
             if (_FriendOffline != null)
             {
-                _FriendOffline(obj);
+                _FriendOffline(friendID);
             }
         }
 
-        private void _basicOutter_FriendConnected(string obj)
+        private void _friendsOutter_FriendConnected(string friendID)
         {
             if (_FriendConnected != null)
             {
-                _FriendConnected(obj);
+                _FriendConnected(friendID);
             }
         }
 

@@ -32,23 +32,23 @@ namespace Torradex.Platform.ImImpl.Outter {
         {
             _groupOutter = groupOuter;
 
-            _groupOutter.GroupmateConnected += new ESBasic.CbGeneric<string>(_basicOutter_GroupmateConnected);
-            _groupOutter.GroupmateOffline += new ESBasic.CbGeneric<string>(_basicOutter_GroupmateOffline);
+            _groupOutter.GroupmateConnected += new ESBasic.CbGeneric<string>(_groupOutter_GroupmateConnected);
+            _groupOutter.GroupmateOffline += new ESBasic.CbGeneric<string>(_groupOutter_GroupmateOffline);
         }
 
-        private void _basicOutter_GroupmateOffline(string obj)
+        private void _groupOutter_GroupmateOffline(string groupmateID)
         {
             if (this._GroupmateOffline != null)
             {
-                _GroupmateOffline(obj);
+                _GroupmateOffline(groupmateID);
             }
         }
 
-        private void _basicOutter_GroupmateConnected(string obj)
+        private void _groupOutter_GroupmateConnected(string groupmateID)
         {
             if (this._GroupmateConnected != null)
             {
-                _GroupmateConnected(obj);
+                _GroupmateConnected(groupmateID);
             }
         }
 
