@@ -41,7 +41,7 @@ namespace Torradex.Platform.ImImpl
         /// <summary>
         ///长连接通道中断事件
         /// </summary>
-        private event Action _cOnnectionInterrupted;
+        private event Action _connectionInterrupted;
         /// <summary>
         /// Subscribers are added and removed with a compare-and-swap loop, so concurrent add/remove
         /// calls never lose a handler without needing a lock.
@@ -52,94 +52,94 @@ namespace Torradex.Platform.ImImpl
             {
                 // Read the current list once; each pass retries against the value another thread
                 // may have stored in the meantime.
-                Action action = _cOnnectionInterrupted;
-                Action action2;
+                Action current = _connectionInterrupted;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    // CompareExchange stores the new list only if the field still holds action2
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    // CompareExchange stores the new list only if the field still holds expected
                     // and returns what it really held; a mismatch means another thread changed it,
                     // so loop again.
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _cOnnectionInterrupted, value2, action2);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _cOnnectionInterrupted;
-                Action action2;
+                Action current = _connectionInterrupted;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _cOnnectionInterrupted, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionInterrupted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
 
         /// <summary>
         ///重建通道失败事件
         /// </summary>
-        private event Action _constraintRebuildFailure;
+        private event Action _connectionRebuildFailure;
         public event System.Action ConnectionRebuildFailure
         {
             add
             {
-                Action action = _constraintRebuildFailure;
-                Action action2;
+                Action current = _connectionRebuildFailure;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildFailure, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _constraintRebuildFailure;
-                Action action2;
+                Action current = _connectionRebuildFailure;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildFailure, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildFailure, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
 
         /// <summary>
         ///启动重建长连接通道事件
         /// </summary>
-        private event Action _constraintRebuildStart;
+        private event Action _connectionRebuildStart;
         public event System.Action ConnectionRebuildStart
         {
             add
             {
-                Action action = _constraintRebuildStart;
-                Action action2;
+                Action current = _connectionRebuildStart;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildStart, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _constraintRebuildStart;
-                Action action2;
+                Action current = _connectionRebuildStart;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _constraintRebuildStart, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildStart, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         /// <summary>
@@ -150,27 +150,27 @@ namespace Torradex.Platform.ImImpl
         {
             add
             {
-                Action action = _connectionRebuildSucceed;
-                Action action2;
+                Action current = _connectionRebuildSucceed;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action action = _connectionRebuildSucceed;
-                Action action2;
+                Action current = _connectionRebuildSucceed;
+                Action expected;
                 do
                 {
-                    action2 = action;
-                    Action value2 = (Action)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, value2, action2);
+                    expected = current;
+                    Action updated = (Action)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action>(ref _connectionRebuildSucceed, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         /// <summary>
@@ -181,27 +181,27 @@ namespace Torradex.Platform.ImImpl
         {
             add
             {
-                Action<ImLogonResponse> action = _relogonCompleted;
-                Action<ImLogonResponse> action2;
+                Action<ImLogonResponse> current = _relogonCompleted;
+                Action<ImLogonResponse> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImLogonResponse> value2 = (Action<ImLogonResponse>)Delegate.Combine(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, value2, action2);
+                    expected = current;
+                    Action<ImLogonResponse> updated = (Action<ImLogonResponse>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                Action<ImLogonResponse> action = _relogonCompleted;
-                Action<ImLogonResponse> action2;
+                Action<ImLogonResponse> current = _relogonCompleted;
+                Action<ImLogonResponse> expected;
                 do
                 {
-                    action2 = action;
-                    Action<ImLogonResponse> value2 = (Action<ImLogonResponse>)Delegate.Remove(action2, value);
-                    action = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, value2, action2);
+                    expected = current;
+                    Action<ImLogonResponse> updated = (Action<ImLogonResponse>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<Action<ImLogonResponse>>(ref _relogonCompleted, updated, expected);
                 }
-                while ((object)action != (object)action2);
+                while ((object)current != (object)expected);
             }
         }
         #endregion
@@ -420,16 +420,16 @@ namespace Torradex.Platform.ImImpl
         public ImLogonResponse Initialize(string userID, string logonPassword, string serverIP, int serverPort, IImCustomizeHandler customizeHandler)
         {
             // Keep the handler before Initialize, since broadcasts are routed through this field.
-            _imCustomeHandler = customizeHandler;
+            _imCustomizeHandler = customizeHandler;
             ESPlus.Application.CustomizeInfo.ICustomizeHandler handler = new ImCustomizeHandler(customizeHandler);
 
             // The engine events are subscribed only after Initialize returns. Calling Initialize
             // twice would subscribe every handler a second time.
             LogonResponse logonResponse =_rapidEngine.Initialize(userID, logonPassword, serverIP, serverPort, handler);
-            _rapidEngine.ConnectionInterrupted += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionInterrupted);
-            _rapidEngine.ConnectionRebuildStart += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildStart);
-            _rapidEngine.ConnectionRebuildSucceed += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildSucceed);
-            _rapidEngine.ConnectionRebuildFailure += new ESBasic.CbGeneric(TcpPassiveEngine_ConnectionRebuildFailure);
+            _rapidEngine.ConnectionInterrupted += new ESBasic.CbGeneric(_rapidEngine_ConnectionInterrupted);
+            _rapidEngine.ConnectionRebuildStart += new ESBasic.CbGeneric(_rapidEngine_ConnectionRebuildStart);
+            _rapidEngine.ConnectionRebuildSucceed += new ESBasic.CbGeneric(_rapidEngine_ConnectionRebuildSucceed);
+            _rapidEngine.ConnectionRebuildFailure += new ESBasic.CbGeneric(_rapidEngine_ConnectionRebuildFailure);
             _rapidEngine.RelogonCompleted += new ESBasic.CbGeneric<LogonResponse>(_rapidEngine_RelogonCompleted);
 
            
@@ -449,11 +449,11 @@ namespace Torradex.Platform.ImImpl
         {
             if ((string.IsNullOrEmpty(broadcasterID)))
             {
-                _imCustomeHandler.HandleBroadcastFromServer(groupID, broadcastType, info);
+                _imCustomizeHandler.HandleBroadcastFromServer(groupID, broadcastType, info);
             }
             else
             {
-                _imCustomeHandler.HandleBroadcast(broadcasterID, groupID, broadcastType, info);
+                _imCustomizeHandler.HandleBroadcast(broadcasterID, groupID, broadcastType, info);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Torradex.Platform.ImImpl
         #endregion
 
 
-        void TcpPassiveEngine_ConnectionRebuildSucceed()
+        void _rapidEngine_ConnectionRebuildSucceed()
         {
             
             // The null check skips raising the event when there are no subscribers, which would
@@ -488,27 +488,27 @@ namespace Torradex.Platform.ImImpl
             }
         }
 
-        void TcpPassiveEngine_ConnectionRebuildStart()
+        void _rapidEngine_ConnectionRebuildStart()
         {
-            if (_constraintRebuildStart != null)
+            if (_connectionRebuildStart != null)
             {
-                _constraintRebuildStart();
+                _connectionRebuildStart();
             }
         }
 
-        void TcpPassiveEngine_ConnectionRebuildFailure()
+        void _rapidEngine_ConnectionRebuildFailure()
         {
-            if (_constraintRebuildFailure != null)
+            if (_connectionRebuildFailure != null)
             {
-                _constraintRebuildFailure();
+                _connectionRebuildFailure();
             }
         }
 
-        void TcpPassiveEngine_ConnectionInterrupted()
+        void _rapidEngine_ConnectionInterrupted()
         {
-            if (_cOnnectionInterrupted != null)
+            if (_connectionInterrupted != null)
             {
-                _cOnnectionInterrupted();
+                _connectionInterrupted();
             }
         }
 
@@ -516,18 +516,18 @@ namespace Torradex.Platform.ImImpl
         /// The engine's LogonResponse is converted to ImLogonResponse only when someone is
         /// subscribed.
         /// </summary>
-        void _rapidEngine_RelogonCompleted(LogonResponse obj)
+        void _rapidEngine_RelogonCompleted(LogonResponse logonResponse)
         {
             if (_relogonCompleted != null)
             {
-                _relogonCompleted(MyExtensions.Convert<LogonResponse,ImLogonResponse>(obj));
+                _relogonCompleted(MyExtensions.Convert<LogonResponse,ImLogonResponse>(logonResponse));
             }
         }
 
         #region privates
 
         private RapidPassiveEngine _rapidEngine = null;
-        private IImCustomizeHandler _imCustomeHandler = null;
+        private IImCustomizeHandler _imCustomizeHandler = null;
 
         #endregion 
 
