@@ -61,7 +61,7 @@ namespace Torradex.Winform.Contorls.Attachment
         private IContainer components = null;
         private bool _readOnly = false;//只读
         private string _currentDirectory = "";//当前目录
-        private bool _useRecycle = false;//是否使用回收站，只对一개相关页有效
+        private bool _useRecycle = false;//是否使用回收站，只对一个相关页有效
         private object _recyclesDataSource;//回收站数据
         private UpdateLogFields _updateFields;
         private string _fileDescriptionField = string.Empty;

@@ -243,7 +243,7 @@ namespace Torradex.Winform.Contorls.Editor
             this._edit.Leave += new EventHandler(_edit_Leave);
 
             this.Controls.Add(this._edit);
-            // Line 273 has just forced the button's alignment to Near, so a Right or Center
+            // The button's alignment was just forced to Near above, so a Right or Center
             // alignment set earlier must be applied again here.
             if (this._readOnly)
                 this.OnReadOnlyChanged(EventArgs.Empty);
